@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FetchText : MonoBehaviour {
+
+	private void Start(){
+	}
+}

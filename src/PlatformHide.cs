@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class PlatformHide : MonoBehaviour {
+
+
+    public bool isAndroidOnly;
+
+	// Use this for initialization
+	void Awake () {
+        bool isActive = false;
+
+        if (isAndroidOnly)
+            isActive = true;
+
+        gameObject.SetActive(isActive);
+      
+	}
+	
+}
