@@ -1,0 +1,268 @@
+// Prefab setup for "BattleScene" (what Unity's prefab files would hold): the arenas
+// Sprites/Arena/Scenes/SceneCamera1..6, the boss and critter prefabs, the pooled objects the battle code
+// asks ObjectPooler for, the action button with its description, the effect icon, and the animation
+// events that the fighters', bosses', critters' and menus' clips would call, registered on the Animator
+// parameter that starts each clip.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class BattlePrefabs
+{
+	static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
+
+	// An inspector-field prefab: made once as an asset, made again after Engine.Reset destroyed it.
+	static GameObject Asset(string key, System.Func<GameObject> make)
+	{
+		GameObject asset;
+		if (!assets.TryGetValue(key, out asset) || asset == null)
+		{
+			asset = Engine.CreateAsset(make);
+			assets[key] = asset;
+		}
+		return asset;
+	}
+
+	public static void Register()
+	{
+		for (int c = 1; c <= 6; c++)
+		{
+			int chapter = c;
+			Resources.RegisterPrefab("Sprites/Arena/Scenes/SceneCamera" + c, () => Arena(chapter));
+		}
+		for (int i = 0; i < 8; i++)
+		{
+			int id = i;
+			Resources.RegisterPrefab("Sprites/critters/critterPrefab/" + i + "_critter", () => BossPrefab("Critter" + id, BossKind.Critter));
+		}
+	}
+
+	// ---- Arena: root, child 0 the camera (Camera, CameraController, AudioSource, Bounds), its child 0
+	// the scrolling background, and the crowd (two PublicBubbles, the last two objectsToHide).
+	static GameObject Arena(int chapter)
+	{
+		GameObject root = Build.Obj("SceneCamera" + chapter);
+		GameObject cam = Build.Obj("Main Camera", root.transform);
+		cam.tag = "MainCamera";
+		Build.Add<Camera>(cam);
+		Build.Add<AudioSource>(cam);
+		GameObject background = Build.Obj("Background", cam.transform);
+		Build.Add<scroll>(background);
+		GameObject boundsObj = Build.Obj("Bounds", root.transform);
+		BoxCollider2D bounds = Build.Add<BoxCollider2D>(boundsObj);
+		bounds.size = new Vector2(12f, 6f);
+		bounds.enabled = false;
+		GameObject[] crowd = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			crowd[i] = Build.Obj("Crowd" + i, root.transform);
+			GameObject bubbles = Build.Obj("Bubbles", crowd[i].transform);
+			Build.Add<Canvas>(bubbles);
+			PublicBubble pb = Build.Add<PublicBubble>(bubbles);
+			pb.distance = i;
+		}
+		CameraController cc = Build.Add<CameraController>(cam);
+		cc.isPalace = false;
+		cc.Bounds = bounds;
+		cc.objectsToHide = crowd;
+		return root;
+	}
+
+	// ---- Bosses and critters: Boss and Animator at the root, a SpriteRenderer on child 0.
+	public enum BossKind { Critter, Gladiator, Platformer, TankA, TankB, Healer, ExorcistA, ExorcistB }
+
+	public static GameObject Boss(BossKind kind)
+	{
+		return Asset("boss" + kind, () => BossPrefab("Boss" + kind, kind));
+	}
+
+	static GameObject BossPrefab(string name, BossKind kind)
+	{
+		GameObject root = Build.Obj(name);
+		Animator animator = Build.Add<Animator>(root);
+		Boss boss = Build.Add<Boss>(root);
+		Build.Add<SpriteRenderer>(Build.Obj("Body", root.transform));
+		GameObject fx0 = Build.Obj("Effect0", root.transform);
+		GameObject fx1 = Build.Obj("Effect1", root.transform);
+		boss.effectLocation = new Transform[] { fx0.transform, fx1.transform };
+		AddBossEvents(animator, boss, kind);
+		return root;
+	}
+
+	// The clips every boss and critter shares: the melee hit, the kill, and the rest.
+	static void AddBossEvents(Animator a, Boss b, BossKind kind)
+	{
+		a.AddEvent("Hit_0", 0.2f, b, "hitOpponent");
+		a.AddEvent("Hit_0", 0.4f, b, "moveBack");
+		a.AddEvent("Hit_0", 0.45f, b, "finishAction");
+		a.AddEvent("kill", 0.5f, b, "killPlayer");
+		a.AddStateBehaviour("kill", new Kill());
+		switch (kind)
+		{
+			case BossKind.Gladiator:
+				a.AddEvent("smash", 0.3f, b, "smashGround");
+				a.AddEvent("smash", 0.5f, b, "finishAction");
+				break;
+			case BossKind.Platformer:
+				a.AddEvent("shoot", 0.3f, b, "castDarkMissile");
+				a.AddEvent("shoot", 0.5f, b, "finishAction");
+				a.AddEvent("Cast", 0.3f, b, "boss2SelfCast");
+				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				a.AddEvent("ultimate", 0.2f, b, "chargeAttack");
+				a.AddEvent("ultimate", 0.5f, b, "finishAction");
+				break;
+			case BossKind.TankA:
+				a.AddEvent("Transform", 0.3f, b, "makeTransformExplosion");
+				a.AddEvent("Transform", 0.5f, b, "bossTransform");
+				break;
+			case BossKind.TankB:
+				a.AddEvent("Cast", 0.3f, b, "castFireball");
+				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				a.AddEvent("ultimate", 0.3f, b, "castBomb");
+				a.AddEvent("ultimate", 0.5f, b, "finishAction");
+				a.AddEvent("scream", 0.3f, b, "makeBigDust");
+				a.AddEvent("scream", 0.5f, b, "finishAction");
+				break;
+			case BossKind.Healer:
+				a.AddEvent("shoot", 0.3f, b, "castRandomMissile");
+				a.AddEvent("shoot", 0.5f, b, "finishAction");
+				a.AddEvent("Cast", 0.3f, b, "boss2SelfCast");
+				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				break;
+			case BossKind.ExorcistA:
+				a.AddEvent("goToNext", 0.3f, b, "showNextCinematic");
+				a.AddEvent("Cast", 0.3f, b, "castSlash");
+				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				break;
+			case BossKind.ExorcistB:
+				a.AddEvent("Cast", 0.3f, b, "castSlash");
+				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				break;
+		}
+	}
+
+	// ---- The fighters' sprite clips (CharacterBuilder relays on the "Sprite" child).
+	public static void AddFighterEvents(Animator a, CharacterBuilder cb)
+	{
+		a.AddEvent("Hit_0", 0.2f, cb, "hitOpponent");
+		a.AddEvent("Hit_0", 0.4f, cb, "moveBack");
+		a.AddEvent("Hit_0", 0.45f, cb, "finishAction");
+		a.AddEvent("Hit_1", 0.2f, cb, "criticalHit");
+		a.AddEvent("Hit_1", 0.4f, cb, "moveBack");
+		a.AddEvent("Hit_1", 0.45f, cb, "finishAction");
+		a.AddEvent("miss", 0.2f, cb, "miss");
+		a.AddEvent("miss", 0.4f, cb, "moveBack");
+		a.AddEvent("miss", 0.45f, cb, "finishAction");
+		a.AddEvent("kill", 0.5f, cb, "killPlayer");
+		a.AddStateBehaviour("kill", new Kill());
+		a.AddEvent("backStab", 0.3f, cb, "backStab");
+		a.AddEvent("backStab", 0.5f, cb, "finishAction");
+		a.AddEvent("pierce", 0.3f, cb, "pierce");
+		a.AddEvent("pierce", 0.5f, cb, "finishAction");
+		a.AddEvent("bash", 0.3f, cb, "bash");
+		a.AddEvent("bash", 0.5f, cb, "finishAction");
+		a.AddEvent("breakshield", 0.5f, cb, "finishAction");
+		a.AddEvent("pickpocket", 0.5f, cb, "finishAction");
+	}
+
+	// ---- UI prefabs held by inspector fields.
+	public static GameObject ActionButton()
+	{
+		return Asset("actionButton", () =>
+		{
+			GameObject root = Build.Obj("ActionButton");
+			Build.Add<Image>(root);
+			Button button = Build.Add<Button>(root);
+			Image icon = Build.Image("Icon", root.transform);
+			PointerListener pl = Build.Add<PointerListener>(root);
+			pl.button = button;
+			pl.iconImage = icon;
+			pl.descriptionPrefab = ActionDescriptionPrefab();
+			button.onClick.AddCall(pl, "click");
+			return root;
+		});
+	}
+
+	static GameObject ActionDescriptionPrefab()
+	{
+		return Asset("actionDescription", () =>
+		{
+			GameObject root = Build.Obj("ActionDescription");
+			ActionDescription ad = Build.Add<ActionDescription>(root);
+			ad.actionTitle = Build.Text("Title", root.transform);
+			ad.actionDescription = Build.Text("Description", root.transform);
+			ad.actionCost = Build.Text("Cost", root.transform);
+			return root;
+		});
+	}
+
+	public static GameObject EffectImage()
+	{
+		return Asset("effectImage", () =>
+		{
+			GameObject root = Build.Obj("EffectImage");
+			Build.Add<Image>(root);
+			return root;
+		});
+	}
+
+	// ---- The objects the battle code asks ObjectPooler for, by name.
+	static readonly string[] plainPooled = {
+		"dust", "dustmissile", "consumePrefab", "shoutPrefab", "levelUpPrefab", "attributePrefab",
+		"strenghtenSpellPrefab", "roguePrefab", "channelingPrefab", "bleedingPrefab", "stunPrefab", "burnPrefab",
+		"greenburnPrefab", "poisonPrefab", "freezePrefab", "shieldPrefab", "berserkPrefab", "strenghtenPrefab",
+		"powerPrefab", "curePrefab", "magicshieldPrefab", "regenPrefab", "breakshieldPrefab", "hastePrefab",
+		"weakenPrefab", "spikePrefab", "manaburnPrefab", "pickpocketPrefab", "chargePrefab", "healPrefab",
+		"backstabExplosionPrefab", "bloodSplatter", "deadExplosionPrefab", "hitGroundExplosionPrefab",
+		"bashGroundExplosionPrefab", "powerExplosionPrefab", "experienceExplosionPrefab", "bombExplosionPrefab",
+		"demonBreathPrefab", "transformExplosionPrefab", "bashExplosionPrefab", "blueBombExplosionPrefab",
+		"machineGunExplosionPrefab",
+	};
+	static readonly string[] splashPooled = { "sleepPrefab", "manastealPrefab" };
+
+	// Spells that fly at the opponent (the others are self effects or melee clips).
+	static readonly string[] missileSpells = {
+		"slash", "fireball", "poisonball", "frostball", "energyball", "greenfireball", "thunderball",
+		"weaken", "sing", "bleed", "stun", "breakshield", "pickpocket",
+	};
+
+	/// <summary>The prefab assets for ObjectPooler.pooledObjects, each named by its pool key.</summary>
+	public static GameObject[] PooledObjects()
+	{
+		List<GameObject> pooled = new List<GameObject>();
+		foreach (string name in plainPooled)
+		{
+			string n = name;
+			pooled.Add(Asset("pool:" + n, () => Build.Obj(n)));
+		}
+		foreach (string name in splashPooled)
+		{
+			string n = name;
+			pooled.Add(Asset("pool:" + n, () => { GameObject o = Build.Obj(n); Build.Add<SplashEffect>(o); return o; }));
+		}
+		pooled.Add(Asset("pool:CBT", () => { GameObject o = Build.Obj("CBT"); Build.Add<Text>(o); return o; }));
+		pooled.Add(Asset("pool:textBubble", () =>
+		{
+			GameObject o = Build.Obj("textBubble");
+			GameObject bubble = Build.Obj("Bubble", o.transform);
+			Build.Add<Image>(bubble);
+			Build.Text("Text", bubble.transform);
+			return o;
+		}));
+		pooled.Add(Asset("pool:throwablePrefab", () => MissileObj("throwablePrefab")));
+		foreach (string spell in missileSpells)
+		{
+			string n = spell + "SpellPrefab";
+			pooled.Add(Asset("pool:" + n, () => MissileObj(n)));
+		}
+		return pooled.ToArray();
+	}
+
+	static GameObject MissileObj(string name)
+	{
+		GameObject o = Build.Obj(name);
+		Build.Add<Missile>(o);
+		Build.Add<SpriteRenderer>(Build.Obj("Sprite", o.transform));
+		return o;
+	}
+}
