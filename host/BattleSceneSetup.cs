@@ -1,0 +1,2 @@
+// Placeholder: the scene helper that owns this file replaces it with the scene and prefab setup.
+public static class BattleSceneSetup { public static void Register() { } }

@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine's Color32: four byte channels.
+using System;
+
+namespace UnityEngine {
+	[Serializable]
+	public struct Color32 {
+		public byte r;
+		public byte g;
+		public byte b;
+		public byte a;
+
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for the Unity engine's MonoBehaviour: the base of game scripts; the engine calls their private
+// Awake/OnEnable/Start/Update/LateUpdate/OnDisable/OnDestroy by reflection. StartCoroutine steps once a frame.
+using System;
+using System.Collections;
+
+namespace UnityEngine {
+	public class MonoBehaviour : Behaviour {
+		[NonSerialized] internal bool awoken;
+		[NonSerialized] internal bool started;
+		[NonSerialized] internal bool onEnableCalled;
+
+		public MonoBehaviour() { }
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	// Stand-in for the Unity engine's Coroutine: a handle on a running iterator.
+	public class Coroutine {
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal bool done;
+	}
+}
