@@ -1,0 +1,42 @@
+// Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): a full-screen ad.
+// It never loads: LoadAd answers at once with OnAdFailedToLoad, IsLoaded is false, Show does nothing,
+// OnAdLoaded / OnAdOpening / OnAdClosed are never raised.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+	public class InterstitialAd
+	{
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		public string AdUnitId { get; private set; }
+
+		public InterstitialAd(string adUnitId)
+		{
+			AdUnitId = adUnitId;
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			EventHandler<AdFailedToLoadEventArgs> failed = OnAdFailedToLoad;
+			if (failed != null)
+				failed(this, new AdFailedToLoadEventArgs { Message = AdFailedToLoadEventArgs.NoFillMessage });
+		}
+
+		public bool IsLoaded()
+		{
+			return false;
+		}
+
+		public void Show()
+		{
+		}
+
+		public void Destroy()
+		{
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): marker for store-specific extensions.
+namespace UnityEngine.Purchasing
+{
+	public interface IStoreExtension
+	{
+	}
+}
