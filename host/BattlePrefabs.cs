@@ -9,6 +9,18 @@ using UnityEngine.UI;
 
 public static class BattlePrefabs
 {
+	// Stand-in for the action button's icon art: a text screen cannot show the icon, so the button is named
+	// after its action's title (what the icon depicts) when it starts.
+	public class ActionLabel : MonoBehaviour
+	{
+		void Start()
+		{
+			PointerListener listener = GetComponent<PointerListener>();
+			if (listener != null && listener.gameStatus != null)
+				gameObject.name = listener.gameStatus.getActionByID(listener.id).getTitle();
+		}
+	}
+
 	static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
 
 	// An inspector-field prefab: made once as an asset, made again after Engine.Reset destroyed it.
@@ -179,6 +191,7 @@ public static class BattlePrefabs
 			pl.iconImage = icon;
 			pl.descriptionPrefab = ActionDescriptionPrefab();
 			button.onClick.AddCall(pl, "click");
+			Build.Add<ActionLabel>(root);
 			return root;
 		});
 	}

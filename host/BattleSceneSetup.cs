@@ -3,6 +3,7 @@
 // battle), escape, the loot, game-over, game-finished and boss-dialog menus, the cinematic, and the references
 // the inspector would set. The arena, bosses, critters and pooled objects are in BattlePrefabs.cs.
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class BattleSceneSetup
