@@ -1770,7 +1770,7 @@ public class GameStatus : MonoBehaviour
                 setEnemy(currentOpponentIndex);
                 characterBuilderOpponent.updateSize();
 
-                if (enemyCount >= chapterCount[0] + chapterCount[1] + chapterCount[2])
+                if (currentOpponentIndex >= chapterCount[0] + chapterCount[1] + chapterCount[2])
                     setBossMusic(false, 1);
                 else
                     setBossMusic(false, 0);
