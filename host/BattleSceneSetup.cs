@@ -146,7 +146,7 @@ public static class BattleSceneSetup
 		loot.expText = LootLine("Experience", win.transform, loot);
 		gs.lootAnimator = loot;
 		GameObject lootItems = Build.Obj("LootItems", win.transform, false);
-		Shop lootShop = LootShop(lootItems.transform, win.transform, inv);
+		Shop lootShop = LootShop(lootItems.transform, inv);
 		gs.lootShop = lootShop;
 		Button palace = ToScene("Back to the Palace", lootItems.transform, menus, loadMenu, loadScreen);
 		loot.itemsToShow = new GameObject[] { lootItems };
@@ -194,6 +194,9 @@ public static class BattleSceneSetup
 		menus.cinematic = Build.Add<Menu>(cinematic.gameObject);
 		// The cinematic's closing brings the opponent back (GameStatus.unpauseOpponent, the loot after a boss movie).
 		cinematic.GetComponent<Animator>().AddEvent("off", 0.6f, gs, "unpauseOpponent");
+
+		// The item description is shown over the bag and over the loot, so it sits outside both menus.
+		inv.menuFinder.transform.SetParent(canvas, false);
 	}
 
 	// A fighter: Player, AudioSource and the trigger box on the root (tag = name); child 0 "Sprite" with its
@@ -251,9 +254,9 @@ public static class BattleSceneSetup
 		return text;
 	}
 
-	// The loot Shop (isLoot): its children are the loot slots (the last one is never filled), its own
+	// The loot Shop (isLoot): its children are the loot slots (the last one is never filled), the bag's
 	// MenuFinder whose "buy" panel takes the item, and the Take all button.
-	static Shop LootShop(Transform parent, Transform menu, Inventory inv)
+	static Shop LootShop(Transform parent, Inventory inv)
 	{
 		GameObject obj = Build.Obj("Loot", parent);
 		for (int i = 0; i < 7; i++)
@@ -265,7 +268,8 @@ public static class BattleSceneSetup
 		Shop shop = Build.Add<Shop>(obj);
 		shop.isLoot = true;
 		shop.inventory = inv;
-		MenuFinder finder = SharedPrefabs.MenuFinder("LootDescription", menu, inv);
+		// One MenuFinder in battle: the bag's. A loot item opens its "buy" panel, which takes the item.
+		MenuFinder finder = inv.menuFinder;
 		GameObject take = Build.Obj("TakePanel", finder.descriptionPanel.transform, false);
 		Button takeButton = Build.Button("Take", take.transform, inv, "grab");
 		Build.Text("Price", takeButton.transform);
