@@ -54,8 +54,10 @@ public static class BattleSceneSetup
 		gs.menuManager = menus;
 
 		// ---- the fighters ----
-		GameObject playerObj = Fighter("Player", -2f, gs, true);
-		GameObject opponentObj = Fighter("Opponent", 2f, gs, false);
+		// The fighters stand on the arena floor, an object at the centre (the first boss walks up to it).
+		Transform floor = Build.Obj("Arena floor").transform;
+		GameObject playerObj = Fighter("Player", floor, -2f, gs, true);
+		GameObject opponentObj = Fighter("Opponent", floor, 2f, gs, false);
 		gs.Player = playerObj;
 		gs.Opponent = opponentObj;
 		gs.characterBuilderPlayer = playerObj.transform.GetChild(0).GetComponent<CharacterBuilder>();
@@ -202,9 +204,9 @@ public static class BattleSceneSetup
 	// A fighter: Player, AudioSource and the trigger box on the root (tag = name); child 0 "Sprite" with its
 	// Animator and CharacterBuilder (9 sprite parts); child 1 "PlayerCanvas" (floating texts, effect icons);
 	// child 2 the shadow.
-	static GameObject Fighter(string name, float x, GameStatus gs, bool isPlayer)
+	static GameObject Fighter(string name, Transform floor, float x, GameStatus gs, bool isPlayer)
 	{
-		GameObject obj = Build.Obj(name);
+		GameObject obj = Build.Obj(name, floor);
 		obj.tag = name;
 		obj.transform.position = new Vector3(x, 0f, 0f);
 		Build.Add<AudioSource>(obj);
