@@ -1,6 +1,7 @@
 // Part of the Unity engine stand-in: Object.Instantiate. A deep copy of the object tree; each component is made
 // with its constructor (field initialisers run) and then gets the original's serialized fields (public and
 // [SerializeField] ones of serializable types), with references into the copied tree pointing at the copies.
+#pragma warning disable SYSLIB0050
 using System;
 using System.Collections;
 using System.Collections.Generic;

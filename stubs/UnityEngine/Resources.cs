@@ -13,7 +13,14 @@ namespace UnityEngine {
 		private static Dictionary<string, string> singles;
 		private static Dictionary<string, KeyValuePair<int, string>> sheets;
 
-		private static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+		// Resources/ beside the program; src/Resources/ if the build copied the files under their own path.
+		private static string Root {
+			get {
+				string beside = Path.Combine(AppContext.BaseDirectory, "Resources");
+				string nested = Path.Combine(AppContext.BaseDirectory, "src", "Resources");
+				return !Directory.Exists(beside) && Directory.Exists(nested) ? nested : beside;
+			}
+		}
 
 		private static string Clean(string path) { return (path ?? "").Replace('\\', '/').Trim('/'); }
 
