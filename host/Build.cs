@@ -24,15 +24,18 @@ public static class Build {
 		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		for (Type t = target.GetType(); t != null; t = t.BaseType) {
 			FieldInfo f = t.GetField(field, flags);
-			if (f != null) {
-				f.SetValue(target, value);
-				return;
+			PropertyInfo p = f == null ? t.GetProperty(field, flags) : null;
+			if (f == null && (p == null || !p.CanWrite))
+				continue;
+			try {
+				if (f != null)
+					f.SetValue(target, value);
+				else
+					p.SetValue(target, value);
+			} catch (ArgumentException e) {
+				throw new ArgumentException(target.GetType().Name + "." + field + ": " + e.Message, e);
 			}
-			PropertyInfo p = t.GetProperty(field, flags);
-			if (p != null && p.CanWrite) {
-				p.SetValue(target, value);
-				return;
-			}
+			return;
 		}
 		throw new MissingFieldException(target.GetType().Name, field);
 	}

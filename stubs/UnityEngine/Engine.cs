@@ -245,7 +245,14 @@ namespace UnityEngine {
 		}
 
 		internal static void ReportException(Exception e, string where) {
-			string top = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+			// The first frame with a file and line (the game's or the setup's code), else the first frame.
+			string top = "";
+			if (e.StackTrace != null) {
+				string[] frames = e.StackTrace.Split('\n');
+				top = frames[0].Trim();
+				foreach (string f in frames)
+					if (f.Contains(":line ")) { top = f.Trim(); break; }
+			}
 			Report("exception in " + where + ": " + e.GetType().Name + ": " + e.Message + " " + top);
 			if (Environment.GetEnvironmentVariable("GAME_DEBUG_LOG") == "1")
 				Console.Error.WriteLine(e);
