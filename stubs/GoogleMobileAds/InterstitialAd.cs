@@ -3,6 +3,9 @@
 // OnAdLoaded / OnAdOpening / OnAdClosed are never raised.
 using System;
 
+// The events no ad service would ever raise are declared but never raised (CS0067 is expected).
+#pragma warning disable CS0067
+
 namespace GoogleMobileAds.Api
 {
 	public class InterstitialAd

@@ -5,6 +5,9 @@
 // the real singleton.
 using System;
 
+// The events no ad service would ever raise are declared but never raised (CS0067 is expected).
+#pragma warning disable CS0067
+
 namespace GoogleMobileAds.Api
 {
 	public class RewardBasedVideoAd
