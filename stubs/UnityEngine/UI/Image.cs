@@ -1,8 +1,14 @@
-// Stand-in for the Unity engine's UI Image: stores its sprite, fill amount and settings; nothing is drawn.
+// Stand-in for the Unity engine's UI Image: stores its sprite, fill amount (kept within 0..1, as Unity does) and
+// settings; nothing is drawn.
 namespace UnityEngine.UI {
 	public class Image : MaskableGraphic {
 		public Sprite sprite;
-		public float fillAmount = 1f;
 		public bool preserveAspect;
+		private float fill = 1f;
+
+		public float fillAmount {
+			get { return fill; }
+			set { fill = Mathf.Clamp01(value); }
+		}
 	}
 }
