@@ -56,7 +56,7 @@ namespace UnityEngine {
 			foreach (Component c in src.components) {
 				if (c is Transform || c.destroyed)
 					continue;
-				Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component nc = GameObject.New(c.GetType());
 				go.Attach(nc);
 				if (c is Behaviour)
 					((Behaviour)nc).SetEnabledSilently(((Behaviour)c).enabled);

@@ -82,10 +82,27 @@ namespace UnityEngine {
 				if (GetComponent(required) == null)
 					AddComponent(required);
 			}
-			Component c = (Component)Activator.CreateInstance(type, true);
+			Component c = New(type);
 			Attach(c);
 			Engine.ComponentAdded(c);
 			return c;
+		}
+
+		/// <summary>A new component by its parameterless constructor (field initialisers run); a script that declares
+		/// only constructors with parameters (PlayerController) is made without one, as Unity's serializer can.</summary>
+		internal static Component New(Type type) {
+			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			if (type.GetConstructor(flags, null, Type.EmptyTypes, null) != null)
+				return (Component)Activator.CreateInstance(type, true);
+			object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			for (Type t = type.BaseType; t != null; t = t.BaseType) {
+				System.Reflection.ConstructorInfo ctor = t.GetConstructor(flags, null, Type.EmptyTypes, null);
+				if (ctor != null) {
+					ctor.Invoke(c, null);
+					break;
+				}
+			}
+			return (Component)c;
 		}
 
 		internal void Attach(Component c) {
