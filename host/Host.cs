@@ -37,6 +37,21 @@ public static class Host {
 		string rest = parts.Length > 1 ? parts[1].Trim() : "";
 		Engine.notices.Clear();
 		StringBuilder output = new StringBuilder();
+		try {
+			if (!Run(command, rest, output))
+				return output.ToString();
+		} catch (Exception e) {
+			// As Unity logs an exception from a handler and goes on, the host reports it and keeps running.
+			output.Append("exception: " + e.GetType().Name + ": " + e.Message);
+		}
+		foreach (string notice in Engine.notices)
+			output.Append("\n" + notice);
+		Engine.notices.Clear();
+		return output.ToString();
+	}
+
+	/// <summary>Runs one command into output; false when output is the whole answer (usage, quit).</summary>
+	private static bool Run(string command, string rest, StringBuilder output) {
 		switch (command) {
 			case "screen":
 				output.Append(Screen());
@@ -52,30 +67,33 @@ public static class Host {
 				output.Append(Type(rest));
 				break;
 			case "key":
-				if (rest.Length == 0)
-					return Usage;
+				if (rest.Length == 0) {
+					output.Append(Usage);
+					return false;
+				}
 				Input.PressKey(rest);
 				Engine.RunSeconds(ActionSeconds);
 				output.Append("key " + rest);
 				break;
 			case "wait":
 				float seconds;
-				if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
-					return Usage;
+				if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0) {
+					output.Append(Usage);
+					return false;
+				}
 				Engine.RunSeconds(seconds);
 				output.Append("waited " + rest + " s");
 				break;
 			case "quit":
 				PlayerPrefs.Save();
 				QuitRequested = true;
-				return "bye";
+				output.Append("bye");
+				return false;
 			default:
-				return Usage;
+				output.Append(Usage);
+				return false;
 		}
-		foreach (string notice in Engine.notices)
-			output.Append("\n" + notice);
-		Engine.notices.Clear();
-		return output.ToString();
+		return true;
 	}
 
 	private static string Screen() {
