@@ -4,6 +4,7 @@
 using System.Reflection;
 using System.Threading;
 using Firebase.Invites;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -78,5 +79,22 @@ public class ServicesTests {
 		Assert.True(SpinWait.SpinUntil(() => Option.getGemCount() != gems, 5000));
 		Assert.Equal(gems + 20, Option.getGemCount());
 		Assert.True(Option.isFriendInvited);
+	}
+
+	// No ad is ever ready, so showReward falls back to the game's own rule (GameStatus.showUnityRewardAd): the reward
+	// is granted directly, and rewardPlayer grants it only in the Palace. Elsewhere the player gets nothing.
+	[Fact]
+	public void RewardWithoutAnAdGivesNothingOutsideThePalace() {
+		newOption();
+		Option.adsOn = true;
+		GameStatus gs = Build.Add<GameStatus>(Build.Obj("GameStatus", null, false));
+		Build.Set(gs, "rewardBasedVideo", RewardBasedVideoAd.Instance);
+		gs.scene = "Gladiators";
+		int gold = gs.getGold();
+		int gems = Option.getGemCount();
+
+		gs.showReward();
+		Assert.Equal(gold, gs.getGold());
+		Assert.Equal(gems, Option.getGemCount());
 	}
 }
