@@ -41,7 +41,7 @@ public class Missile : MonoBehaviour {
         this.direction = direction;
         this.turns = turns;
         this.isMagic = isMagic;
-        chance = 100;
+        chance = -1;
         potionEffect = null;
         isFlying = false;
         hasBounced = false;
@@ -62,6 +62,9 @@ public class Missile : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// The action's chance, in percent, that its effect lands; a thrown item has none.
+    /// </summary>
     public void setChance(int chance) {
         this.chance = chance;
     }
@@ -132,7 +135,8 @@ public class Missile : MonoBehaviour {
     /// A thrown or cast missile may bounce off a target with a bounce chance, once, and fly back at
     /// the caster. Otherwise the target takes the damage (its armour by isMagic, the item type or
     /// spell name deciding the hit's sound and knock-back), then the potion's effect (3 turns, as a
-    /// drunk potion) or, by the action's chance, the spell's effect for its turns.
+    /// drunk potion) or, by the action's chance, the spell's effect for its turns. The chance is
+    /// rolled as Player.getChance does: p succeeds on p+1 of 100 rolls.
     /// </summary>
     private void arrive() {
         Player caster = getCaster();
@@ -153,7 +157,7 @@ public class Missile : MonoBehaviour {
         }
         if (!string.IsNullOrEmpty(potionEffect)) {
             target.setEffect(potionEffect, 3);
-        } else if (turns > 0 && UnityEngine.Random.Range(0, 100) <= chance) {
+        } else if (UnityEngine.Random.Range(0, 100) <= chance) {
             target.setEffect(type, turns);
         }
         if (direction != 0) {

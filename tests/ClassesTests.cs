@@ -1,9 +1,11 @@
 // Rules of the game's own classes that jobs rest on (issue 3), each through the game code that calls them:
-// learning into a free slot and unlearning (job 13), one menu shown at a time (jobs 7, 18, 25-27).
+// a missile's damage on arrival (job 21), learning into a free slot and unlearning (job 13), one menu shown
+// at a time (jobs 7, 18, 25-27).
 using System.Collections.Generic;
 using System.Reflection;
 using LitJson;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -22,6 +24,32 @@ public class ClassesTests {
 			actions.Add(new Action(data[i], gs));
 		Build.Set(gs, "actionList", actions);
 		return gs;
+	}
+
+	[Fact]
+	public void SpellMissileDamagesOnArrival() {
+		Host.Start();
+		if (!SceneManager.IsRegistered("BattleScene"))
+			return; // needs the battle scene setup (issue 8)
+		Random.InitState(1);
+		SceneManager.LoadScene("BattleScene");
+		Engine.RunSeconds(1);
+		GameStatus gs = GameObject.Find("GameStatus").GetComponent<GameStatus>();
+		Enemy enemy = gs.currentEnemy;
+		enemy.HP = enemy.currentHP = 100;
+		enemy.magicArmor = 0;
+		enemy.chanceToBounce = 0;
+		gs.getOpp().setBlock(false);
+		gs.currentMana = 100;
+
+		gs.getPlayer().cast(1f, "energyball", 19, false); // as GameStatus.doAction casts action 19
+		Missile missile = Missile.missileList[0];
+		Engine.Frame();
+		Assert.Equal(100, enemy.currentHP); // still flying
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(80, enemy.currentHP); // 20 magic damage, no magic armour
+		Assert.Empty(Missile.missileList);
+		Assert.False(missile.gameObject.activeSelf); // back in the pool
 	}
 
 	[Fact]
