@@ -20,7 +20,7 @@ namespace UnityEngine.Events {
 		internal List<PersistentCall> calls = new List<PersistentCall>();
 
 		/// <summary>Non-Unity: wires target.method(args) as the inspector would (public or private method).
-		/// With no args, an event that carries a value (UnityEvent&lt;T&gt;) passes that value.</summary>
+		/// With no args, an event that carries a value (UnityEvent&lt;T&gt;) passes that value (a method without parameters is called without it, as Unity's "Void" mode).</summary>
 		public void AddCall(Object target, string method, params object[] args) {
 			calls.Add(new PersistentCall { target = target, method = method, args = args ?? new object[0] });
 		}
@@ -47,7 +47,7 @@ namespace UnityEngine.Events {
 			foreach (PersistentCall c in calls.ToArray()) {
 				if (c.target == null)
 					continue;
-				Reflect.Call(c.target, c.method, c.args.Length == 0 ? dynamicArgs : c.args);
+				Reflect.Call(c.target, c.method, c.args.Length == 0 && Reflect.Has(c.target, c.method, dynamicArgs.Length) ? dynamicArgs : c.args);
 			}
 		}
 	}
