@@ -102,6 +102,7 @@ public class Option : MonoBehaviour {
         adsOn = PlayerPrefs.GetInt("isAds", 1) == 1 ? true : false;
         isSignedIn = PlayerPrefs.GetInt("isSignedIn", 1) == 1 ? true : false;
         isFriendInvited = PlayerPrefs.GetInt(FRIEND_INVITED, 0) == 1 ? true : false;
+        testMode = PlayerPrefs.GetInt("testMode", 0) == 1;
 
         loadGlobalItems();
     }
@@ -113,6 +114,7 @@ public class Option : MonoBehaviour {
         PlayerPrefs.SetInt("isAds", adsOn ? 1 : 0);
         PlayerPrefs.SetInt("isSignedIn", isSignedIn ? 1 : 0);
         PlayerPrefs.SetInt(FRIEND_INVITED, isFriendInvited?1:0 );
+        PlayerPrefs.SetInt("testMode", testMode ? 1 : 0);
 
         Translator.saveCurrentLanguage();
         saveGlobalItems();
@@ -174,7 +176,7 @@ public class Option : MonoBehaviour {
 
     public void ToggleTestMode()
     {
-        bool val = PlayerPrefs.GetInt("testMode", 1) == 1 ? true : false;
+        bool val = PlayerPrefs.GetInt("testMode", 0) == 1 ? true : false;
         val = !val;
         PlayerPrefs.SetInt("testMode", val ? 1 : 0);
         testMode = val;
