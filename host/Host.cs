@@ -66,6 +66,8 @@ public static class Host {
 				output.Append("waited " + rest + " s");
 				break;
 			case "quit":
+				// As Unity on quitting: the scene's objects are destroyed (OnDisable/OnDestroy, where the game saves).
+				foreach (GameObject go in Engine.AllSceneObjects()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
 				PlayerPrefs.Save();
 				QuitRequested = true;
 				return "bye";
