@@ -86,7 +86,9 @@ public static class Host {
 				break;
 			case "quit":
 				// As Unity on quitting: the scene's objects are destroyed (OnDisable/OnDestroy, where the game saves).
-				foreach (GameObject go in Engine.AllSceneObjects()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+				foreach (GameObject go in Engine.AllSceneObjects())
+					if (go.transform.parent == null)
+						UnityEngine.Object.DestroyImmediate(go);
 				PlayerPrefs.Save();
 				QuitRequested = true;
 				output.Append("bye");

@@ -1,6 +1,5 @@
 // The console program: starts the game's first scene and runs the typed commands, one a line, from standard input.
 using System;
-using UnityEngine;
 
 public static class Program {
 
@@ -15,6 +14,7 @@ public static class Program {
 			if (Host.QuitRequested)
 				return;
 		}
-		PlayerPrefs.Save();
+		// End of input: quit as the `quit` command does (the scene is destroyed, where the game saves).
+		Host.Execute("quit");
 	}
 }
