@@ -6,6 +6,5 @@ namespace Firebase.Invites
 	public class InviteReceivedEventArgs : EventArgs
 	{
 		public string InvitationId { get; set; }
-		public string DeepLink { get; set; }
 	}
 }

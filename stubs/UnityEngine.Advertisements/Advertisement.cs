@@ -5,12 +5,9 @@ namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; private set; }
-
 		public static void Initialize(string gameId)
 		{
-			// Nothing to connect to; remembered only so isInitialized reads true.
-			isInitialized = true;
+			// Nothing to connect to.
 		}
 
 		public static bool IsReady(string placementId)

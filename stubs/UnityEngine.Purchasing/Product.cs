@@ -7,7 +7,6 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition { get; private set; }
 		public bool availableToPurchase { get { return false; } }
 		public bool hasReceipt { get { return false; } }
-		public string receipt { get { return null; } }
 		public string transactionID { get { return null; } }
 
 		public Product(ProductDefinition definition)

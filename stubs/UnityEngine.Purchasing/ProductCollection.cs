@@ -13,8 +13,6 @@ namespace UnityEngine.Purchasing
 				products.Add(new Product(d));
 		}
 
-		public Product[] all { get { return products.ToArray(); } }
-
 		// Null for an id that was not configured, as in Unity IAP.
 		public Product WithID(string id)
 		{
