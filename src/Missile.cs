@@ -32,6 +32,15 @@ public class Missile : MonoBehaviour {
     private bool hasCollided;
     private float flownTime;
     private Vector3 startPosition;
+    private Vector3 childScale;
+    private Vector3 childAngles;
+
+    void Awake() {
+        // Inventory.throwItem flips and turns the child sprite for items drawn sideways; finish
+        // puts it back before the next throw.
+        childScale = getChildSprite().localScale;
+        childAngles = getChildSprite().localEulerAngles;
+    }
 
     public void castMissile(GameStatus gameStatus, string target, string spellOrItemType, float damage, int direction, int turns, int isMagic) {
         this.gameStatus = gameStatus;
@@ -170,6 +179,8 @@ public class Missile : MonoBehaviour {
     private void finish() {
         missileList.Remove(this);
         stuckTo = null;
+        getChildSprite().localScale = childScale;
+        getChildSprite().localEulerAngles = childAngles;
         ObjectPooler.Destroy(gameObject);
     }
 

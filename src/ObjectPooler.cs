@@ -19,7 +19,7 @@ public class ObjectPooler : MonoBehaviour {
 
     void Awake() {
         instance = this;
-        for (int i = 0; i < pooledObjects.Length; i++) {
+        for (int i = 0; pooledObjects != null && i < pooledObjects.Length; i++) {
             if (pooledObjects[i] != null) {
                 prefabs[pooledObjects[i].name] = pooledObjects[i];
                 freeObjects[pooledObjects[i].name] = new List<GameObject>();
