@@ -86,8 +86,45 @@ public static class PalacePrefabs
 		return Engine.CreateAsset(() => { GameObject go = Build.Obj("PriceTag"); Build.Add<Text>(go); return go; });
 	}
 
-	/// <summary>The ObjectPooler entries the palace asks for.</summary>
-	public static void ObjectPooler()
+	/// <summary>The ObjectPooler entries the palace asks for (prefab assets keyed by name): the floating combat
+	/// texts, dust and speech bubble the Player keeps, the eaten or read item floating up, the potion missile, and
+	/// the splash effects of level-ups, points, books, training and potion effects.</summary>
+	public static GameObject[] PooledObjects()
 	{
+		System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
+		list.Add(Engine.CreateAsset(() => { GameObject go = Build.Obj("CBT"); Build.Add<Text>(go); return go; }));
+		list.Add(Engine.CreateAsset(() =>
+		{
+			GameObject go = Build.Obj("textBubble");
+			GameObject bubble = Build.Obj("Bubble", go.transform);
+			Build.Text("Said", bubble.transform);
+			return go;
+		}));
+		list.Add(Engine.CreateAsset(() =>
+		{
+			GameObject go = Build.Obj("consumePrefab");
+			GameObject holder = Build.Obj("Float", go.transform);
+			Build.Add<SpriteRenderer>(Build.Obj("ItemSprite", holder.transform));
+			return go;
+		}));
+		list.Add(Engine.CreateAsset(() =>
+		{
+			GameObject go = Build.Obj("throwablePrefab");
+			Build.Add<SpriteRenderer>(Build.Obj("Sprite", go.transform));
+			Build.Add<Missile>(go);
+			return go;
+		}));
+		string[] plain = { "dust", "dustmissile", "levelUpPrefab", "attributePrefab", "strenghtenSpellPrefab",
+			"powerExplosionPrefab", "experienceExplosionPrefab", "shoutPrefab", "roguePrefab", "channelingPrefab",
+			"bleedingPrefab", "stunPrefab", "burnPrefab", "greenburnPrefab", "poisonPrefab", "freezePrefab",
+			"shieldPrefab", "berserkPrefab", "strenghtenPrefab", "curePrefab", "magicshieldPrefab", "regenPrefab",
+			"breakshieldPrefab", "healPrefab", "hastePrefab", "weakenPrefab", "spikePrefab", "manaburnPrefab",
+			"sleepPrefab", "manastealPrefab", "bloodSplatter", "hitGroundExplosionPrefab" };
+		foreach (string name in plain)
+		{
+			string key = name;
+			list.Add(Engine.CreateAsset(() => Build.Obj(key)));
+		}
+		return list.ToArray();
 	}
 }

@@ -3,6 +3,7 @@
 // day card, sleep and night, training, trophies, the gem shop, the cinematic, the tutorial and the menus that
 // hold them, with the buttons wired to the game's handlers and the animation events that carry the flows on.
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class PalaceScene
@@ -37,7 +38,8 @@ public static class PalaceScene
 		gs.currentMusicSource = global::Build.Add<AudioSource>(gsObj);
 		gs.clickAudioSource = global::Build.Add<AudioSource>(global::Build.Obj("ClickSound", gsObj.transform));
 
-		PalacePrefabs.ObjectPooler();
+		ObjectPooler pooler = global::Build.Add<ObjectPooler>(global::Build.Obj("ObjectPooler"));
+		pooler.pooledObjects = PalacePrefabs.PooledObjects();
 
 		GameObject scroller = global::Build.Obj("Background");
 		gs.backgroundScroller = global::Build.Add<scroll>(scroller);
@@ -102,12 +104,16 @@ public static class PalaceScene
 		// ---- the player's parts outside battle ----
 		GameObject playerCanvas = global::Build.Obj("PlayerCanvas", canvas);
 		characterPicture picture = global::Build.Add<characterPicture>(playerCanvas);
+		picture.playerCanvas = playerCanvas.transform;
+		picture.parts = new Image[9];
+		for (int i = 0; i < 9; i++)
+			picture.parts[i] = global::Build.Image("PicturePart" + i, playerCanvas.transform);
 		player.characterPicture = picture;
 		player.effectPanel = global::Build.Obj("EffectPanel", canvas).transform;
 		player.effectImagePrefab = Engine.CreateAsset(() => { GameObject e = global::Build.Obj("EffectImage"); global::Build.Add<Image>(e); return e; });
 
 		// ---- the menus ----
-		mainMenu = MenuObj("MainMenu", true);
+		mainMenu = MenuObj("MainMenu", false);
 		Menu gladiatorMenu = MenuObj("GladiatorMenu", false);
 		Menu shopMenu = MenuObj("ShopMenu", false);
 		Menu magicMenu = MenuObj("MagicShopMenu", false);
@@ -118,7 +124,7 @@ public static class PalaceScene
 		Menu trophyMenu = MenuObj("TrophyMenu", false);
 		Menu gemMenu = MenuObj("GemShopMenu", false);
 		Menu introMenu = MenuObj("IntroMenu", false);
-		Menu emptyMenu = MenuObj("EmptyMenu", false);
+		Menu emptyMenu = MenuObj("EmptyMenu", true);
 		Menu loadMenu = MenuObj("LoadScreen", false);
 
 		// Stats and attributes (in the gladiator menu).
@@ -295,12 +301,13 @@ public static class PalaceScene
 		TrophiesIn(trophyMenu);
 		GemShopIn(gemMenu);
 		Cinematic cinematic = SharedPrefabs.Cinematic(canvas, gs);
-		global::Build.Set(menus, "cinematic", cinematic.gameObject);
+		menus.cinematic = global::Build.Add<Menu>(cinematic.gameObject);
 		TutorialIn(canvas);
 		cam.greetingBubbleShop = Greeting("ShopGreeting", shopMenu.transform, false, false);
 		cam.greetingBubbleMagicShop = Greeting("MagicGreeting", magicMenu.transform, false, true);
 
-		global::Build.Set(menus, "mainMenu", mainMenu);
+		menus.mainMenu = mainMenu;
+		menus.currentMenu = emptyMenu;
 		gs.quitButton = global::Build.Button("Quit", main, menus, "ShowMenu", mainMenu);
 	}
 
