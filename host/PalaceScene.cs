@@ -172,7 +172,9 @@ public static class PalaceScene
 		gs.historyText = history;
 
 		// The ability panel (inactive at load) and its description overlay.
-		GameObject abilityObj = global::Build.Obj("AbilityPanel", abilityMenu.transform, false);
+		// The ability menu is the AbilityPanel object (inactive at load; GameStatus.Start wakes it): the library
+		// slots are its children.
+		GameObject abilityObj = abilityMenu.gameObject;
 		AbilityPanel abilityPanel = global::Build.Add<AbilityPanel>(abilityObj);
 		abilityPanel.gameStatus = gs;
 		abilityPanel.cameraController = cam;
@@ -225,10 +227,14 @@ public static class PalaceScene
 		Button trainerButton = Nav("Trainer", main, trainerMenu, "trainer");
 		Nav("Palace", main, null, "palace");
 		Nav("Overview", main, null, "initial");
-		Button abilitiesButton = Nav("Abilities", main, abilityMenu, "player");
-		Call(abilitiesButton, abilityObj, "SetActive", true);
-		Call(abilitiesButton, abilityPanel, "refreshSlots");
-		Call(abilitiesButton, abilityPanel, "hideButtonArrow");
+		foreach (Transform holder in new Transform[] { main, stats })
+		{
+			Button abilities = Nav("Abilities", holder, abilityMenu, "player");
+			Call(abilities, abilityPanel, "refreshSlots");
+			Call(abilities, abilityPanel, "hideButtonArrow");
+		}
+		Back(stats);
+		Back(abilityMenu.transform);
 		Nav("Trophies", main, trophyMenu, null);
 		Nav("Gem shop", main, gemMenu, null);
 		cam.playerButtonTransform = gladiatorButton.GetComponent<RectTransform>();
@@ -292,7 +298,12 @@ public static class PalaceScene
 		intro.text = global::Build.Text("IntroText", introMenu.transform);
 		intro.imageLoader = enemyPanel.imageLoader;
 		intro.transitionScreen = transitionObj;
-		intro.skipButton = Nav("Begin", introMenu.transform, mainMenu, "initial").gameObject;
+		// The first day: the intro's button goes to the palace, and the run's starting items and first book are
+		// given and the book opened.
+		Button begin = Nav("Begin", introMenu.transform, mainMenu, "initial");
+		Call(begin, inv, "readFirstBook", 0);
+		Call(begin, inv, "readFirstBook");
+		intro.skipButton = begin.gameObject;
 
 		// ---- training ----
 		TrainerIn(trainerMenu, player, playerAnimator, trainingSpot);
@@ -308,7 +319,9 @@ public static class PalaceScene
 
 		menus.mainMenu = mainMenu;
 		menus.currentMenu = emptyMenu;
-		gs.quitButton = global::Build.Button("Quit", main, menus, "ShowMenu", mainMenu);
+		// Escape on the main menu presses the quit button: here it only leaves the main menu as it is.
+		gs.quitButton = global::Build.Button("Quit", main, menus, "goToMainMenu");
+		gs.quitButton.gameObject.SetActive(false);
 	}
 
 	// ---- helpers ----
