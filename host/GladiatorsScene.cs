@@ -39,7 +39,6 @@ public static class GladiatorsScene
 		gs.clickAudioSource = Build.Add<AudioSource>(Build.Obj("ClickSound", gsObj.transform));
 		// Arrays the inspector leaves empty (Unity serializes them as empty, never null).
 		gs.chapter = new Transform[0];
-		gs.critterPrefab = new GameObject[0];
 
 		gs.backgroundScroller = Build.Add<scroll>(Build.Obj("Background"));
 
