@@ -3,6 +3,7 @@
 // day card, sleep and night, training, trophies, the gem shop, the cinematic, the tutorial and the menus that
 // hold them, with the buttons wired to the game's handlers and the animation events that carry the flows on.
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class PalaceScene
@@ -37,7 +38,8 @@ public static class PalaceScene
 		gs.currentMusicSource = global::Build.Add<AudioSource>(gsObj);
 		gs.clickAudioSource = global::Build.Add<AudioSource>(global::Build.Obj("ClickSound", gsObj.transform));
 
-		PalacePrefabs.ObjectPooler();
+		ObjectPooler pooler = global::Build.Add<ObjectPooler>(global::Build.Obj("ObjectPooler"));
+		pooler.pooledObjects = PalacePrefabs.PooledObjects();
 
 		GameObject scroller = global::Build.Obj("Background");
 		gs.backgroundScroller = global::Build.Add<scroll>(scroller);
@@ -102,12 +104,16 @@ public static class PalaceScene
 		// ---- the player's parts outside battle ----
 		GameObject playerCanvas = global::Build.Obj("PlayerCanvas", canvas);
 		characterPicture picture = global::Build.Add<characterPicture>(playerCanvas);
+		picture.playerCanvas = playerCanvas.transform;
+		picture.parts = new Image[9];
+		for (int i = 0; i < 9; i++)
+			picture.parts[i] = global::Build.Image("PicturePart" + i, playerCanvas.transform);
 		player.characterPicture = picture;
 		player.effectPanel = global::Build.Obj("EffectPanel", canvas).transform;
 		player.effectImagePrefab = Engine.CreateAsset(() => { GameObject e = global::Build.Obj("EffectImage"); global::Build.Add<Image>(e); return e; });
 
 		// ---- the menus ----
-		mainMenu = MenuObj("MainMenu", true);
+		mainMenu = MenuObj("MainMenu", false);
 		Menu gladiatorMenu = MenuObj("GladiatorMenu", false);
 		Menu shopMenu = MenuObj("ShopMenu", false);
 		Menu magicMenu = MenuObj("MagicShopMenu", false);
@@ -118,7 +124,7 @@ public static class PalaceScene
 		Menu trophyMenu = MenuObj("TrophyMenu", false);
 		Menu gemMenu = MenuObj("GemShopMenu", false);
 		Menu introMenu = MenuObj("IntroMenu", false);
-		Menu emptyMenu = MenuObj("EmptyMenu", false);
+		Menu emptyMenu = MenuObj("EmptyMenu", true);
 		Menu loadMenu = MenuObj("LoadScreen", false);
 
 		// Stats and attributes (in the gladiator menu).
@@ -166,7 +172,9 @@ public static class PalaceScene
 		gs.historyText = history;
 
 		// The ability panel (inactive at load) and its description overlay.
-		GameObject abilityObj = global::Build.Obj("AbilityPanel", abilityMenu.transform, false);
+		// The ability menu is the AbilityPanel object (inactive at load; GameStatus.Start wakes it): the library
+		// slots are its children.
+		GameObject abilityObj = abilityMenu.gameObject;
 		AbilityPanel abilityPanel = global::Build.Add<AbilityPanel>(abilityObj);
 		abilityPanel.gameStatus = gs;
 		abilityPanel.cameraController = cam;
@@ -219,10 +227,14 @@ public static class PalaceScene
 		Button trainerButton = Nav("Trainer", main, trainerMenu, "trainer");
 		Nav("Palace", main, null, "palace");
 		Nav("Overview", main, null, "initial");
-		Button abilitiesButton = Nav("Abilities", main, abilityMenu, "player");
-		Call(abilitiesButton, abilityObj, "SetActive", true);
-		Call(abilitiesButton, abilityPanel, "refreshSlots");
-		Call(abilitiesButton, abilityPanel, "hideButtonArrow");
+		foreach (Transform holder in new Transform[] { main, stats })
+		{
+			Button abilities = Nav("Abilities", holder, abilityMenu, "player");
+			Call(abilities, abilityPanel, "refreshSlots");
+			Call(abilities, abilityPanel, "hideButtonArrow");
+		}
+		Back(stats);
+		Back(abilityMenu.transform);
 		Nav("Trophies", main, trophyMenu, null);
 		Nav("Gem shop", main, gemMenu, null);
 		cam.playerButtonTransform = gladiatorButton.GetComponent<RectTransform>();
@@ -286,7 +298,12 @@ public static class PalaceScene
 		intro.text = global::Build.Text("IntroText", introMenu.transform);
 		intro.imageLoader = enemyPanel.imageLoader;
 		intro.transitionScreen = transitionObj;
-		intro.skipButton = Nav("Begin", introMenu.transform, mainMenu, "initial").gameObject;
+		// The first day: the intro's button goes to the palace, and the run's starting items and first book are
+		// given and the book opened.
+		Button begin = Nav("Begin", introMenu.transform, mainMenu, "initial");
+		Call(begin, inv, "readFirstBook", 0);
+		Call(begin, inv, "readFirstBook");
+		intro.skipButton = begin.gameObject;
 
 		// ---- training ----
 		TrainerIn(trainerMenu, player, playerAnimator, trainingSpot);
@@ -295,13 +312,16 @@ public static class PalaceScene
 		TrophiesIn(trophyMenu);
 		GemShopIn(gemMenu);
 		Cinematic cinematic = SharedPrefabs.Cinematic(canvas, gs);
-		global::Build.Set(menus, "cinematic", cinematic.gameObject);
+		menus.cinematic = global::Build.Add<Menu>(cinematic.gameObject);
 		TutorialIn(canvas);
 		cam.greetingBubbleShop = Greeting("ShopGreeting", shopMenu.transform, false, false);
 		cam.greetingBubbleMagicShop = Greeting("MagicGreeting", magicMenu.transform, false, true);
 
-		global::Build.Set(menus, "mainMenu", mainMenu);
-		gs.quitButton = global::Build.Button("Quit", main, menus, "ShowMenu", mainMenu);
+		menus.mainMenu = mainMenu;
+		menus.currentMenu = emptyMenu;
+		// Escape on the main menu presses the quit button: here it only leaves the main menu as it is.
+		gs.quitButton = global::Build.Button("Quit", main, menus, "goToMainMenu");
+		gs.quitButton.gameObject.SetActive(false);
 	}
 
 	// ---- helpers ----
