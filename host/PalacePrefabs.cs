@@ -31,6 +31,10 @@ public static class PalacePrefabs
 		slot.levelText = Build.Text("EnemyLevel", go.transform);
 		slot.lockedText = Build.Text("EnemyLocked", go.transform);
 		slot.flag = Build.Obj("Flag", go.transform);
+		ButtonName label = Build.Add<ButtonName>(go);
+		label.source = slot.nameText;
+		label.prefix = "Fight ";
+		label.fallback = "Locked enemy";
 		return go;
 	}
 
@@ -53,8 +57,12 @@ public static class PalacePrefabs
 		Build.Set(item, "priceText", Build.Text("GemPrice", price.transform));
 		Build.Set(item, "checkMarkObject", Build.Obj("CheckMark", owned.transform));
 		Build.Set(item, "itemImage", Build.Image("GemItemPicture", go.transform));
-		Build.Set(item, "titleText", Build.Text("GemItemName", go.transform));
+		Text title = Build.Text("GemItemName", go.transform);
+		Build.Set(item, "titleText", title);
 		Build.Set(item, "qtyText", Build.Text("GemItemCount", go.transform));
+		ButtonName label = Build.Add<ButtonName>(go);
+		label.source = title;
+		label.prefix = "Gem item: ";
 		return go;
 	}
 

@@ -180,6 +180,7 @@ public static class SharedPrefabs
 		slot.actionObject = Build.Obj("Action", go.transform, false);
 		slot.actionImage = Build.Add<Image>(slot.actionObject);
 		slot.levelText = Build.Text("Level", go.transform);
+		Build.Add<ActionSlotName>(go).slot = slot;
 		return slot;
 	}
 
