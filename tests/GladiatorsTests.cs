@@ -180,6 +180,10 @@ public class GladiatorsTests
 		Assert.Equal(25, Option.getGemCount());
 		Assert.Equal(1, PlayerPrefs.GetInt("gameRated"));
 		Assert.DoesNotContain("] Rate", Host.Execute("screen"));
+		// Only a test's own completed purchase pays: the second donation's gems, and no more ads.
+		Assert.True(UnityEngine.Purchasing.StoreStandIn.CompletePurchase(Purchaser.kProductIDConsumable_1));
+		Assert.Equal(125, Option.getGemCount());
+		Assert.False(Option.adsOn);
 	}
 
 	// ---- the rules the jobs rest on ----
