@@ -113,7 +113,7 @@ public static class BattleSceneSetup
 		GameObject escapeObj = Build.Obj("Escape", buttons.transform);
 		Build.Add<Image>(escapeObj);
 		Button escapeButton = Build.Add<Button>(escapeObj);
-		Build.Text("Label", escapeObj.transform, "Escape");
+		Build.Text("EscapeLabel", escapeObj.transform, "Escape");
 		EscapeButton escape = Build.Add<EscapeButton>(escapeObj);
 		escapeButton.onClick.AddCall(escape, "tryToEscape");
 		escape.gameStatus = gs;
