@@ -39,7 +39,7 @@ public class BattleTests
 	/// <summary>The Lanista's first chapter, its first enemy: the fight starts.</summary>
 	static GameStatus FightFirstEnemy(int seed = 1)
 	{
-		Run("click Lanista", "wait 0.5", "click Chapter I", "wait 0.5");
+		Run("click Lanista", "wait 0.5", "click Chapter I", "wait 0.5", "screen");
 		Random.InitState(seed);
 		Run("click 1", "wait 1.5");
 		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
@@ -52,12 +52,43 @@ public class BattleTests
 		return FightFirstEnemy(seed);
 	}
 
+	/// <summary>Back in the Palace: the day card, trophy pop-ups and cinematics are closed until the main menu shows.</summary>
+	static void ToPalaceMainMenu()
+	{
+		for (int i = 0; i < 20; i++)
+		{
+			string screen = Host.Execute("screen");
+			if (screen.Contains("] Lanista"))
+				return;
+			foreach (string button in new[] { "OK", "Continue", "Skip" })
+				if (screen.Contains("] " + button))
+				{
+					Run("click " + button);
+					break;
+				}
+			Run("wait 1");
+		}
+		Assert.Contains("] Lanista", Host.Execute("screen"));
+	}
+
 	/// <summary>Waits until it is the player's turn again (the opponent's turn runs by itself).</summary>
 	static void UntilPlayersTurn(GameStatus gs)
 	{
 		for (int i = 0; i < 60 && !gs.getPlayer().isTurn(); i++)
 			Host.Execute("wait 0.5");
 		Assert.True(gs.getPlayer().isTurn());
+	}
+
+	/// <summary>The number after label on the screen.</summary>
+	static int Shown(string screen, string label)
+	{
+		int at = screen.IndexOf(label);
+		Assert.True(at >= 0, label + " not on screen");
+		string rest = screen.Substring(at + label.Length);
+		int end = 0;
+		while (end < rest.Length && char.IsDigit(rest[end]))
+			end++;
+		return int.Parse(rest.Substring(0, end));
 	}
 
 	// ---- one test a job ----
@@ -178,5 +209,58 @@ public class BattleTests
 		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
 		Assert.False(gs.getPlayer().isTurn());
 		Assert.Contains("You could not get away!", Host.Execute("screen"));
+	}
+
+	[Fact]
+	public void WinCountsTheLootLevelsUpAndUnlocksTheNextOpponent()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		int gold = gs.getGold();
+		gs.getPlayer().killOpponent();
+		Run("wait 4");
+		string screen = Host.Execute("screen");
+		Assert.Contains("Defeated: You defeated " + gs.getEnemyName() + "!", screen);
+		int goldBonus = Shown(screen, "GoldBonus: Gold: +");
+		int crowdBonus = Shown(screen, "CrowdBonus: Crowd Bonus: +");
+		int experience = Shown(screen, "Experience: Experience: +");
+		Assert.Equal(gold + goldBonus + crowdBonus, gs.getGold());
+		Assert.Equal(2, gs.getLevel());
+		// Take one item (its description, Take), then the rest.
+		Run("click 1");
+		Assert.Contains("] Take", Host.Execute("screen"));
+		Run("click Take", "click Take all");
+		Assert.DoesNotContain("] Take all", Host.Execute("screen"));
+		Run("click Back to the Palace", "wait 1");
+		Assert.Equal("Palace", SceneManager.GetActiveScene().name);
+		Assert.Equal(0, PlayerPrefs.GetInt("locked1", 1));
+		Assert.Equal(2, PlayerPrefs.GetInt("level"));
+		Assert.Equal(experience, PlayerPrefs.GetInt("exp"));
+	}
+
+	[Fact]
+	public void LoseShowsScoreBestAndGemsThenANewGame()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		gs.getPlayer().killOpponent();
+		Run("wait 4", "click Take all", "click Back to the Palace", "wait 1");
+		ToPalaceMainMenu();
+		gs = FightFirstEnemy();
+		int gems = Option.getGemCount();
+		gs.getOpp().killOpponent();
+		Run("wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt(GameStatus.GAME_TO_RESET));
+		int score = Trophy.getGameScore();
+		Assert.True(score >= 125);
+		Assert.Equal(gems + score / 125, Option.getGemCount());
+		Run("wait 8");
+		string screen = Host.Execute("screen");
+		Assert.Contains("Score: " + score, screen);
+		Assert.Contains("Best: Best score!", screen);
+		Assert.Contains("SoulGemCount: " + score / 125, screen);
+		Run("click New game", "wait 1");
+		Assert.Equal("Gladiators", SceneManager.GetActiveScene().name);
+		Assert.Equal(0, PlayerPrefs.GetInt(GameStatus.GAME_TO_RESET));
 	}
 }
