@@ -221,7 +221,7 @@ public static class BattlePrefabs
 
 	// ---- The objects the battle code asks ObjectPooler for, by name.
 	static readonly string[] plainPooled = {
-		"dust", "dustmissile", "consumePrefab", "shoutPrefab", "levelUpPrefab", "attributePrefab",
+		"dust", "dustmissile", "shoutPrefab", "levelUpPrefab", "attributePrefab",
 		"strenghtenSpellPrefab", "roguePrefab", "channelingPrefab", "bleedingPrefab", "stunPrefab", "burnPrefab",
 		"greenburnPrefab", "poisonPrefab", "freezePrefab", "shieldPrefab", "berserkPrefab", "strenghtenPrefab",
 		"powerPrefab", "curePrefab", "magicshieldPrefab", "regenPrefab", "breakshieldPrefab", "hastePrefab",
@@ -253,6 +253,12 @@ public static class BattlePrefabs
 			string n = name;
 			pooled.Add(Asset("pool:" + n, () => { GameObject o = Build.Obj(n); Build.Add<SplashEffect>(o); return o; }));
 		}
+		pooled.Add(Asset("pool:consumePrefab", () =>
+		{
+			GameObject o = Build.Obj("consumePrefab");
+			Build.Add<SpriteRenderer>(Build.Obj("Item", Build.Obj("Float", o.transform).transform));
+			return o;
+		}));
 		pooled.Add(Asset("pool:CBT", () => { GameObject o = Build.Obj("CBT"); Build.Add<Text>(o); return o; }));
 		pooled.Add(Asset("pool:textBubble", () =>
 		{

@@ -263,4 +263,30 @@ public class BattleTests
 		Assert.Equal("Gladiators", SceneManager.GetActiveScene().name);
 		Assert.Equal(0, PlayerPrefs.GetInt(GameStatus.GAME_TO_RESET));
 	}
+
+	[Fact]
+	public void ThrowEatAndEquipInBattle()
+	{
+		NewRunInPalace();
+		Run("click Shop", "wait 1", "click Throwing Stone", "click Buy", "click Cheese", "click Buy", "click Leather Cap", "click Buy",
+			"click Pot Helm", "click Buy", "click Back", "wait 1");
+		ToPalaceMainMenu();
+		GameStatus gs = FightFirstEnemy();
+		UntilPlayersTurn(gs);
+		float stamina = gs.currentStamina;
+		Run("click Bag", "click Throwing Stone", "click Throw", "wait 2");
+		Assert.Contains("You throw Throwing Stone", Host.Execute("screen"));
+		Assert.True(gs.currentStamina < stamina);
+		Assert.Contains("] Attack", Host.Execute("screen"));
+		int hunger = gs.getHunger();
+		Run("click Bag", "click Cheese", "click Eat");
+		Assert.False(gs.getPlayer().isTurn());
+		Assert.True(gs.getHunger() < hunger);
+		UntilPlayersTurn(gs);
+		float armor = gs.armor;
+		// The cap was put on when bought; the helm goes on in battle in its place.
+		Run("click Bag", "click Pot Helm", "click Equip");
+		Assert.False(gs.getPlayer().isTurn());
+		Assert.True(gs.armor > armor);
+	}
 }
