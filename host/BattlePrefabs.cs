@@ -101,56 +101,90 @@ public static class BattlePrefabs
 		return root;
 	}
 
-	// The clips every boss and critter shares: the melee hit, the kill, and the rest.
+	// Stand-in for the final boss's intro states: each "goToNext" enters the next intro state, whose clip shows
+	// the next opening cinematic (Boss.showNextCinematic); the last state's clip ends the wait instead
+	// (Boss.showNextDialog), and the fight begins.
+	public class ExorcistIntro : StateMachineBehaviour
+	{
+		public int cinematics = 5;
+		int entered;
+		Boss current;
+
+		public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+		{
+			Boss boss = animator.GetComponent<Boss>();
+			// One behaviour serves every copy of the prefab: a new fight starts the intro again.
+			if (boss != current)
+			{
+				current = boss;
+				entered = 0;
+			}
+			entered++;
+			if (entered <= cinematics)
+				boss.showNextCinematic();
+			else
+				boss.showNextDialog();
+		}
+	}
+
+	// The clips of the bosses and critters: the melee hit, the kill, and each boss's own moves; a move
+	// that makes the opponent's controller wait (isWait) ends with Boss.finishAction.
 	static void AddBossEvents(Animator a, Boss b, BossKind kind)
 	{
 		a.AddEvent("Hit_0", 0.2f, b, "hitOpponent");
 		a.AddEvent("Hit_0", 0.4f, b, "moveBack");
 		a.AddEvent("Hit_0", 0.45f, b, "finishAction");
-		a.AddEvent("kill", 0.5f, b, "killPlayer");
-		a.AddStateBehaviour("kill", new Kill());
+		if (kind == BossKind.ExorcistA)
+		{
+			// The first form does not die: its kill clip turns it into the second form.
+			a.AddEvent("kill", 0.5f, b, "finalBossTransform");
+		}
+		else
+		{
+			a.AddEvent("kill", 0.5f, b, "killPlayer");
+			a.AddStateBehaviour("kill", new Kill());
+		}
 		switch (kind)
 		{
 			case BossKind.Gladiator:
-				a.AddEvent("smash", 0.3f, b, "smashGround");
-				a.AddEvent("smash", 0.5f, b, "finishAction");
+				Move(a, b, "smash", "smashGround");
 				break;
 			case BossKind.Platformer:
-				a.AddEvent("shoot", 0.3f, b, "castDarkMissile");
-				a.AddEvent("shoot", 0.5f, b, "finishAction");
-				a.AddEvent("Cast", 0.3f, b, "boss2SelfCast");
-				a.AddEvent("Cast", 0.5f, b, "finishAction");
-				a.AddEvent("ultimate", 0.2f, b, "chargeAttack");
-				a.AddEvent("ultimate", 0.5f, b, "finishAction");
+				Move(a, b, "shoot", "castDarkMissile");
+				Move(a, b, "Cast", "boss2SelfCast");
+				Move(a, b, "ultimate", "chargeAttack");
 				break;
 			case BossKind.TankA:
 				a.AddEvent("Transform", 0.3f, b, "makeTransformExplosion");
+				a.AddEvent("Transform", 0.4f, b, "finishAction");
 				a.AddEvent("Transform", 0.5f, b, "bossTransform");
 				break;
 			case BossKind.TankB:
-				a.AddEvent("Cast", 0.3f, b, "castFireball");
-				a.AddEvent("Cast", 0.5f, b, "finishAction");
-				a.AddEvent("ultimate", 0.3f, b, "castBomb");
-				a.AddEvent("ultimate", 0.5f, b, "finishAction");
-				a.AddEvent("scream", 0.3f, b, "makeBigDust");
-				a.AddEvent("scream", 0.5f, b, "finishAction");
+				Move(a, b, "Cast", "castFireball");
+				Move(a, b, "ultimate", "castBomb");
 				break;
 			case BossKind.Healer:
-				a.AddEvent("shoot", 0.3f, b, "castRandomMissile");
-				a.AddEvent("shoot", 0.5f, b, "finishAction");
-				a.AddEvent("Cast", 0.3f, b, "boss2SelfCast");
-				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				Move(a, b, "shoot", "castRandomMissile");
+				Move(a, b, "Cast", "boss2SelfCast");
 				break;
 			case BossKind.ExorcistA:
-				a.AddEvent("goToNext", 0.3f, b, "showNextCinematic");
-				a.AddEvent("Cast", 0.3f, b, "castSlash");
-				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				a.AddStateBehaviour("goToNext", new ExorcistIntro());
+				Move(a, b, "Cast", "castSlash");
 				break;
 			case BossKind.ExorcistB:
-				a.AddEvent("Cast", 0.3f, b, "castSlash");
-				a.AddEvent("Cast", 0.5f, b, "finishAction");
+				Move(a, b, "Cast", "castSlash");
+				Move(a, b, "bossShout", "shout");
+				Move(a, b, "scream", "demonBreathOfFire");
+				a.AddEvent("scream", 0.35f, b, "applyDemonBreath");
 				break;
 		}
+	}
+
+	// A boss move: its clip calls method, then finishAction.
+	static void Move(Animator a, Boss b, string parameter, string method)
+	{
+		a.AddEvent(parameter, 0.3f, b, method);
+		a.AddEvent(parameter, 0.5f, b, "finishAction");
 	}
 
 	// ---- The fighters' sprite clips (CharacterBuilder relays on the "Sprite" child).
