@@ -195,7 +195,7 @@ public static class BattleSceneSetup
 		Cinematic cinematic = SharedPrefabs.Cinematic(canvas, gs);
 		menus.cinematic = Build.Add<Menu>(cinematic.gameObject);
 		// The cinematic's closing brings the opponent back (GameStatus.unpauseOpponent, the loot after a boss movie).
-		cinematic.GetComponent<Animator>().AddEvent("off", 0.6f, gs, "unpauseOpponent");
+		cinematic.GetComponent<Animator>().AddEvent("off", 0.4f, gs, "unpauseOpponent");
 
 		// The item description is shown over the bag and over the loot, so it sits outside both menus.
 		inv.menuFinder.transform.SetParent(canvas, false);

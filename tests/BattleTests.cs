@@ -217,6 +217,7 @@ public class BattleTests
 		GameStatus gs = NewFight();
 		UntilPlayersTurn(gs);
 		int gold = gs.getGold();
+		Assert.Equal(1, PlayerPrefs.GetInt("locked2"));
 		gs.getPlayer().killOpponent();
 		Run("wait 4");
 		string screen = Host.Execute("screen");
@@ -233,7 +234,7 @@ public class BattleTests
 		Assert.DoesNotContain("] Take all", Host.Execute("screen"));
 		Run("click Back to the Palace", "wait 1");
 		Assert.Equal("Palace", SceneManager.GetActiveScene().name);
-		Assert.Equal(0, PlayerPrefs.GetInt("locked1", 1));
+		Assert.Equal(0, PlayerPrefs.GetInt("locked2", 1)); // enemy 1 (slot 0 is the player)
 		Assert.Equal(2, PlayerPrefs.GetInt("level"));
 		Assert.Equal(experience, PlayerPrefs.GetInt("exp"));
 	}
@@ -288,5 +289,72 @@ public class BattleTests
 		Run("click Bag", "click Pot Helm", "click Equip");
 		Assert.False(gs.getPlayer().isTurn());
 		Assert.True(gs.armor > armor);
+	}
+
+	/// <summary>Closes the cinematics (Skip) until none is on screen.</summary>
+	static void SkipCinematics()
+	{
+		for (int i = 0; i < 12; i++)
+		{
+			if (Host.Execute("screen").Contains("] Skip"))
+				Run("click Skip");
+			Run("wait 1");
+		}
+	}
+
+	[Fact]
+	public void BossFightOpensWithItsDialogAndEndsWithItsMovieAndTheNextChapter()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[0]); // what the Lanista's boss slot calls once the chapter is done
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		Assert.True(gs.getOpp().isBoss);
+		Run("wait 3");
+		Assert.Contains("BubbleRightText: ", Host.Execute("screen"));
+		SkipCinematics();
+		UntilPlayersTurn(gs);
+		Assert.Equal(1, PlayerPrefs.GetInt("locked" + (GameStatus.chapterCount[0] + 1)));
+		gs.getPlayer().killOpponent();
+		Run("wait 2");
+		Assert.Contains("] Skip", Host.Execute("screen"));
+		Run("click Skip", "wait 1");
+		Assert.Contains("Defeated: You defeated", Host.Execute("screen"));
+		Run("wait 3", "click Back to the Palace", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("unlockedChap1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("locked" + (GameStatus.chapterCount[0] + 1), 1)); // chapter 2's first enemy
+	}
+
+	[Fact]
+	public void SleepingLeadsToACritterFightThePlayerStarts()
+	{
+		NewRunInPalace();
+		Run("click Sleep", "wait 4");
+		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
+		GameStatus gs = Gs();
+		Assert.True(gs.getOpp().isCritter);
+		Assert.True(gs.getPlayer().isTurn());
+		Assert.Contains("You start the fight.", Host.Execute("screen"));
+	}
+
+	[Fact]
+	public void TheFinalBossTransformsAndItsDefeatShowsTheGameFinishedScreen()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[4]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		SkipCinematics();
+		Assert.Equal("EnemyName: Demonus the Game Master", Host.Execute("screen").Split('\n')[4]);
+		gs.getPlayer().killOpponent();
+		Run("wait 0.7");
+		Assert.Equal(14, gs.getBossFace());
+		Assert.True(gs.getOpp().isPlayerAlive());
+		gs.getPlayer().killOpponent();
+		Run("wait 2", "click Skip", "wait 30");
+		Assert.Equal(1, PlayerPrefs.GetInt("gameFinished"));
+		string screen = Host.Execute("screen");
+		Assert.Contains("EndText: ", screen);
+		Assert.Contains("] To the Palace", screen);
 	}
 }
