@@ -357,4 +357,104 @@ public class BattleTests
 		Assert.Contains("EndText: ", screen);
 		Assert.Contains("] To the Palace", screen);
 	}
+
+	// ---- the rules the battle rests on ----
+
+	/// <summary>Damage the player takes from `damage` points of the given kind, at full health.</summary>
+	static int Taken(GameStatus gs, int damage, int isMagic)
+	{
+		gs.updateHealth(1000);
+		float before = gs.currentHealth;
+		gs.getPlayer().applyDamage(damage, "red", "hit", isMagic);
+		return (int)(before - gs.currentHealth);
+	}
+
+	[Fact]
+	public void ArmourReducesPhysicalDamageMagicArmourSpellsAndBlockingHalves()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		gs.armor = 0;
+		Assert.Equal(100, Taken(gs, 100, 0));
+		gs.armor = 100;
+		Assert.Equal(33, Taken(gs, 100, 0));  // 0.00003x^2 - 0.0097x + 1.0097 up to 134
+		gs.armor = 200;
+		Assert.Equal(23, Taken(gs, 100, 0));  // 1 - 0.05x / (1 + 0.06x) above
+		Assert.Equal(100, Taken(gs, 100, 2)); // armour-piercing (the rogue's bonus)
+		gs.magicArmor = 50;
+		Assert.Equal(15, Taken(gs, 30, 1));   // 1 - 0.04x / (1 + 0.06x)
+		gs.armor = 0;
+		Run("click Block");
+		Assert.Equal(20, Taken(gs, 40, 0));   // halved before armour while blocking
+	}
+
+	[Fact]
+	public void CriticalHitsAndEvasionRollAgainstTheirChancesEvasionCappedAt65()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		gs.chanceToCrit = 30;
+		Random.InitState(1); // roll 24
+		Assert.True(gs.getPlayer().isCritical());
+		Random.InitState(0); // roll 72
+		Assert.False(gs.getPlayer().isCritical());
+		gs.chanceToEvade = 100;
+		Random.InitState(0); // 72 > the cap of 65
+		Assert.False(gs.getPlayer().isEvade());
+		Random.InitState(1);
+		Assert.True(gs.getPlayer().isEvade());
+	}
+
+	[Fact]
+	public void AnActionThatCannotBePaidIsRefused()
+	{
+		GameStatus gs = NewFight("Mage");
+		UntilPlayersTurn(gs);
+		gs.currentStamina = 5;
+		gs.getPlayer().attack();
+		Assert.Equal(5, gs.currentStamina);
+		Assert.False(gs.getPlayer().isMoving());
+		Assert.Contains("Need stamina!", Host.Execute("screen"));
+		gs.currentStamina = 24;
+		gs.currentMana = 0;
+		gs.getPlayer().cast(1f, "fireball", gs.getActionId("fireball"), false);
+		Assert.Equal(24, gs.currentStamina);
+		Assert.Contains("Need Mana!", Host.Execute("screen"));
+	}
+
+	[Fact]
+	public void AnEffectTicksAtTheStartOfEachTurnAndEndsAfterItsTurns()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		Player player = gs.getPlayer();
+		gs.magicArmor = 0; // the bleeding is magic damage
+		player.setEffect("pierce", 1);
+		Assert.True(player.hasEffect("pierce"));
+		Run("click Block");
+		UntilPlayersTurn(gs);
+		// Bleeding took 5% of the maximum health at the turn's start, then its one turn was over.
+		Assert.Contains("You take " + (int)(gs.health * 0.05f) + " damage.", Host.Execute("screen"));
+		Assert.False(player.hasEffect("pierce"));
+	}
+
+	[Fact]
+	public void TheOpponentRanksItsActionsByPriority()
+	{
+		GameStatus gs = NewFight();
+		Enemy enemy = gs.currentEnemy;
+		AvailableAction attack = new AvailableAction(0, 0, new Action(gs.getActionByID(0), enemy), enemy, gs.getOpp());
+		AvailableAction block = new AvailableAction(1, 1, new Action(gs.getActionByID(1), enemy), enemy, gs.getOpp());
+		enemy.currentHP = enemy.HP;
+		Assert.True(attack.initialize());
+		Assert.False(block.initialize()); // healing or blocking is not wanted at full health
+		Assert.Equal(150, attack.getPriority());
+		enemy.currentHP = enemy.HP * 0.4f;
+		Assert.True(block.initialize());
+		System.Collections.Generic.List<AvailableAction> list = new System.Collections.Generic.List<AvailableAction> { attack, block };
+		list.Sort();
+		Assert.Same(block, list[0]); // 200 at or below half health, above the attack's 150
+		block.cast();
+		Assert.False(block.initialize()); // used this turn
+	}
 }
