@@ -190,6 +190,27 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ALearnedSpellFliesAtTheOpponentAsAMissile()
+	{
+		NewRunInPalace("Mage");
+		// The first book (seed 1) holds Slash: into the library, learned, then a fight.
+		Run("click Book: Slash", "click Add to library", "wait 1", "click Abilities", "wait 0.5", "click Library: Slash",
+			"click Learn", "click Back", "wait 0.5");
+		ToPalaceMainMenu();
+		GameStatus gs = FightFirstEnemy();
+		UntilPlayersTurn(gs);
+		float enemyHP = gs.currentEnemy.currentHP;
+		float stamina = gs.currentStamina;
+		Run("click Slash");
+		Assert.Single(Missile.missileList);
+		Run("wait 1");
+		Assert.Empty(Missile.missileList);
+		Assert.Equal(stamina - 15, gs.currentStamina);
+		Assert.True(gs.currentEnemy.currentHP < enemyHP);
+		Assert.Contains("You use Slash.", Host.Execute("screen"));
+	}
+
+	[Fact]
 	public void EscapeSucceedsBackToThePalace()
 	{
 		GameStatus gs = NewFight();
