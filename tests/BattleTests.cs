@@ -118,7 +118,8 @@ public class BattleTests
 		float enemyHP = gs.currentEnemy.currentHP;
 		Run("click Attack", "wait 0.5");
 		Assert.True(gs.getPlayer().isMoving());
-		Run("wait 3");
+		Assert.DoesNotContain("] Attack", Host.Execute("screen")); // the dim block covers the buttons meanwhile
+		Run("wait 4");
 		Assert.Equal(stamina - 10, gs.currentStamina);
 		Assert.True(gs.currentEnemy.currentHP < enemyHP || Host.Execute("screen").Contains("MISS") || Host.Execute("screen").Contains("EVADE"));
 		// An attack does not pass the turn.
@@ -134,7 +135,7 @@ public class BattleTests
 		Assert.Contains("Title: Attack", Host.Execute("screen"));
 		Run("release Attack");
 		Assert.DoesNotContain("Title: Attack", Host.Execute("screen"));
-		Run("click Attack", "wait 3", "click Attack", "wait 3");
+		Run("click Attack", "wait 4", "click Attack", "wait 4");
 		Assert.True(gs.currentStamina < 10);
 		string screen = Host.Execute("screen");
 		Assert.DoesNotContain("] Attack", screen);
@@ -160,7 +161,7 @@ public class BattleTests
 	{
 		GameStatus gs = NewFight();
 		UntilPlayersTurn(gs);
-		Run("click Attack", "wait 3");
+		Run("click Attack", "wait 4");
 		float stamina = gs.currentStamina;
 		Run("click Rest");
 		Assert.False(gs.getPlayer().isTurn());
