@@ -83,7 +83,9 @@ public static class PalacePrefabs
 			PageIndicator dot = Build.Add<PageIndicator>(go);
 			Build.Add<Button>(go).onClick.AddCall(dot, "goToPage");
 			GameObject on = Build.Obj("Current", go.transform);
-			Build.Text("PageNumber", on.transform);
+			ButtonName label = Build.Add<ButtonName>(go);
+			label.source = Build.Text("PageNumber", on.transform);
+			label.prefix = "Page ";
 			return go;
 		});
 	}
@@ -91,7 +93,7 @@ public static class PalacePrefabs
 	/// <summary>The price tag the shops put on each item (a Text).</summary>
 	public static GameObject PriceTagPrefab()
 	{
-		return Engine.CreateAsset(() => { GameObject go = Build.Obj("PriceTag"); Build.Add<Text>(go); return go; });
+		return Engine.CreateAsset(() => { GameObject go = Build.Obj("Price"); Build.Add<Text>(go); return go; });
 	}
 
 	/// <summary>The ObjectPooler entries the palace asks for (prefab assets keyed by name): the floating combat

@@ -152,6 +152,8 @@ public static class PalaceScene
 		gs.luckButton = global::Build.Button("+ Luck", stats, gs, "addPoint", "luck").gameObject;
 		gs.resetButton = global::Build.Button("Reset points", stats, gs, "resetAttributes").gameObject;
 		gs.applyButton = global::Build.Button("Apply points", stats, gs, "applyAttribute").gameObject;
+		gs.resetButton.SetActive(false);
+		gs.applyButton.SetActive(false);
 		gs.arrowStats = global::Build.Obj("PointsArrow", mainMenu.transform);
 		gs.characterBuilderPlayer = SharedPrefabs.CharacterImage("Gladiator", stats, gs, true, player);
 		GameObject statsPanel = global::Build.Obj("StatsPanel", stats, false);
@@ -204,7 +206,9 @@ public static class PalaceScene
 		BookScreen book = SharedPrefabs.BookScreen(canvas, gs, abilityPanel);
 
 		// The inventory ("Inventory": Inventory + ItemDatabase), its bag and equipment in the gladiator menu.
-		Inventory inv = SharedPrefabs.Inventory(stats, gs);
+		// One item description (MenuFinder) over every menu: the bag's and the shops' items open it, and buying
+		// or selling closes it through the inventory.
+		Inventory inv = SharedPrefabs.Inventory(stats, gs, canvas);
 		inv.player = player;
 		inv.warningScreen = warning;
 		inv.readBookScreen = book;
@@ -213,6 +217,7 @@ public static class PalaceScene
 		// The two shops.
 		Shop shop = ShopIn(shopMenu, inv, false);
 		Shop magicShop = ShopIn(magicMenu, inv, true);
+		inv.goldText = new Text[] { inv.goldText[0], global::Build.Text("Gold", shopMenu.transform), global::Build.Text("Gold", magicMenu.transform) };
 
 		// ---- the main menu: the palace buttons over the camera's bubbles ----
 		Transform main = mainMenu.transform;
@@ -233,7 +238,7 @@ public static class PalaceScene
 			Call(abilities, abilityPanel, "refreshSlots");
 			Call(abilities, abilityPanel, "hideButtonArrow");
 		}
-		Back(stats);
+		Call(Back(stats), inv.menuFinder, "setInventory");
 		Back(abilityMenu.transform);
 		Nav("Trophies", main, trophyMenu, null);
 		Nav("Gem shop", main, gemMenu, null);
@@ -384,7 +389,7 @@ public static class PalaceScene
 		shop.arrowRight = global::Build.Button("Next page", parent, shop, "flipPage", 1).gameObject;
 		shop.arrowLeft.SetActive(false);
 		shop.exclamationShop = global::Build.Obj(isMagic ? "MagicNewItems" : "NewItems", mainMenu.transform, false);
-		shop.shopMenuFinder = SharedPrefabs.MenuFinder(isMagic ? "MagicShopDescription" : "ShopDescription", parent, inv);
+		shop.shopMenuFinder = inv.menuFinder;
 		// Selling: the bag in the gladiator menu, with the other shop's items dimmed.
 		Button sell = global::Build.Button("Sell items", parent, inv.menuFinder, isMagic ? "setMagicShopSelling" : "setShopSelling");
 		Call(sell, menus, "ShowMenu", inv.inventoryPanel.transform.parent.GetComponent<Menu>());

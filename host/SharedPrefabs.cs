@@ -245,8 +245,9 @@ public static class SharedPrefabs
 	}
 
 	/// <summary>The object named "Inventory" (Inventory + ItemDatabase) with its bag and equipment panels under
-	/// panelParent, its MenuFinder, and the gold texts. The caller sets player, warningScreen, readBookScreen.</summary>
-	public static Inventory Inventory(Transform panelParent, GameStatus gameStatus)
+	/// panelParent, its MenuFinder (under descriptionParent, default panelParent), and the gold text. The caller
+	/// sets player, warningScreen, readBookScreen.</summary>
+	public static Inventory Inventory(Transform panelParent, GameStatus gameStatus, Transform descriptionParent = null)
 	{
 		GameObject go = Build.Obj("Inventory");
 		Inventory inv = Build.Add<Inventory>(go);
@@ -269,7 +270,7 @@ public static class SharedPrefabs
 		inv.goldText = new Text[] { Build.Text("Gold", panel.transform) };
 		inv.enchantAnimationPrefab = Engine.CreateAsset(() => Build.Obj("EnchantAnimation"));
 		inv.sellAnimationPrefab = Engine.CreateAsset(() => Build.Obj("SellAnimation"));
-		inv.menuFinder = MenuFinder("InventoryMenuFinder", panelParent, inv);
+		inv.menuFinder = MenuFinder("InventoryMenuFinder", descriptionParent != null ? descriptionParent : panelParent, inv);
 		return inv;
 	}
 
