@@ -344,13 +344,12 @@ public static class PalaceScene
 		return global::Build.Add<Menu>(go);
 	}
 
-	/// <summary>A stat Text whose parent's parent has the Animator the "glow" of a new point triggers.</summary>
+	/// <summary>A stat Text whose parent has the Animator the "glow" of a new point triggers.</summary>
 	static Text StatText(string name, Transform parent)
 	{
 		GameObject holder = global::Build.Obj(name + "Stat", parent);
 		global::Build.Add<Animator>(holder);
-		GameObject row = global::Build.Obj(name + "Row", holder.transform);
-		return global::Build.Text(name, row.transform);
+		return global::Build.Text(name, holder.transform);
 	}
 
 	static void Call(Button button, UnityEngine.Object target, string method, params object[] args)

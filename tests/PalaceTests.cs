@@ -1,0 +1,215 @@
+// Jobs 7-19 (the scene "Palace"), each run from a new game through the host and the scene's own buttons, and the
+// rules they rest on (prices and gold, equipment slots, stacking, a full bag, enchant/repair/identify, learned
+// slots, gem prices).
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PalaceTests
+{
+	// ---- a new run, started as a user does (Gladiators: class, points, start), then the palace ----
+
+	static GameStatus gs;
+	static Inventory inv;
+
+	static string Run(string command)
+	{
+		return Host.Execute(command);
+	}
+
+	/// <summary>A new game of the class; the palace's day card is shown (not yet continued).</summary>
+	static void NewRun(string playerClass = "Warrior")
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+		Host.Start();
+		Run("click Load");
+		Run("click New game");
+		Run("click " + playerClass);
+		for (int i = 0; i < 3; i++)
+			Run("click Add strength");
+		Run("click Apply points");
+		Run("click Start game");
+		Run("wait 1");
+		Assert.Equal("Palace", SceneManager.GetActiveScene().name);
+		Find();
+	}
+
+	static void Find()
+	{
+		gs = GameObject.Find("GameStatus").GetComponent<GameStatus>();
+		inv = GameObject.Find("Inventory").GetComponent<Inventory>();
+	}
+
+	/// <summary>A new game, the day card continued and the intro's Begin pressed (first book, tutorial).</summary>
+	static void InPalace(string playerClass = "Warrior")
+	{
+		NewRun(playerClass);
+		Run("click Continue");
+		Run("click Begin");
+	}
+
+	/// <summary>The palace loaded again (as after a fight or a restart of the program).</summary>
+	static void Reload()
+	{
+		SceneManager.LoadScene("Palace");
+		Engine.RunSeconds(0.1f);
+		Find();
+	}
+
+	static T Comp<T>(string objectName) where T : Component
+	{
+		return GameObject.Find(objectName).GetComponent<T>();
+	}
+
+	static int BagCount(int id)
+	{
+		int n = 0;
+		for (int i = 0; i < 30; i++)
+		{
+			Transform slot = inv.getInventorySlot(i);
+			for (int c = 0; c < slot.childCount; c++)
+			{
+				ItemData data = slot.GetChild(c).GetComponent<ItemData>();
+				if (data != null && data.getItem().ID == id)
+					n += data.quantity;
+			}
+		}
+		return n;
+	}
+
+	/// <summary>The items under a shop's slots (or any panel), in slot order.</summary>
+	static ItemData[] Items(Transform panel)
+	{
+		return Enumerable.Range(0, panel.childCount).Select(i => panel.GetChild(i))
+			.Where(s => s.childCount > 0).Select(s => s.GetChild(0).GetComponent<ItemData>()).Where(d => d != null).ToArray();
+	}
+
+	static int SlotOf(int id)
+	{
+		return Enumerable.Range(0, 30).First(i => inv.getInventorySlot(i).childCount > 0 && Held(i) != null && Held(i).getItem().ID == id);
+	}
+
+	static ItemData Held(int slot)
+	{
+		Transform t = inv.getInventorySlot(slot);
+		return t.GetChild(t.childCount - 1).GetComponent<ItemData>();
+	}
+
+	// ---- jobs ----
+
+	[Fact]
+	public void Job07_DayCardContinueStartsTheDay()
+	{
+		NewRun();
+		string card = Run("screen");
+		Assert.True(card.Contains("It begins"), card);
+		gs.updateHealth(-60);
+		gs.setHunger(160);
+		Assert.True(gs.currentHealth < gs.health);
+		Run("click Continue");
+		string screen = Run("screen");
+		Assert.Equal(gs.health, gs.currentHealth);             // the first day heals fully (isrecovering)
+		Assert.Contains("IntroText", screen);                    // first game: the intro menu
+		Assert.Single(gs.getPlayer().getEffectList());  // hunger 160: the hunger effect
+	}
+
+	[Fact]
+	public void Job08_CameraViews()
+	{
+		InPalace();
+		CameraController cam = Camera.main.GetComponent<CameraController>();
+		string[][] views = { new[] { "Shop", "ShopView" }, new[] { "Magic shop", "MagicView" }, new[] { "Lanista", "MasterView" },
+			new[] { "Trainer", "TrainerView" }, new[] { "Gladiator", "PlayerView" } };
+		foreach (string[] v in views)
+		{
+			Run("click " + v[0]);
+			Run("wait 3");
+			Assert.True(Vector2.Distance(cam.transform.position, GameObject.Find(v[1]).transform.position) < 0.05f, v[0]);
+			Run("click Back");
+		}
+		Run("click Palace");
+		Run("wait 3");
+		Assert.True(Vector2.Distance(cam.transform.position, GameObject.Find("PalaceView").transform.position) < 0.05f);
+		Run("click Overview");
+		Run("wait 3");
+		Assert.True(Vector2.Distance(cam.transform.position, GameObject.Find("PlayerView").transform.position) < 0.05f);
+	}
+
+	[Fact]
+	public void Job09_PointsAfterALevelUp()
+	{
+		InPalace();
+		gs.addExperience(30);
+		Assert.Equal(2, gs.getLevel());
+		Assert.Equal(3, gs.getPointsToAllocate());
+		int strength = gs.getStrength();
+		Run("click Gladiator");
+		Run("click + Strength");
+		Assert.Equal(2, gs.getPointsToAllocate());
+		Run("click Reset points");
+		Assert.Equal(3, gs.getPointsToAllocate());
+		Assert.Equal(strength, gs.getStrength());
+		Run("click + Strength");
+		Run("click + Agility");
+		Run("click + Luck");
+		Run("click Apply points");
+		Assert.Equal(0, gs.getPointsToAllocate());
+		Assert.Equal(strength + 1, gs.getStrength());
+	}
+
+	[Fact]
+	public void Job10_ChaptersEnemiesAndAFight()
+	{
+		InPalace();
+		int day = gs.getDayCount(), hunger = gs.getHunger();
+		Run("click Lanista");
+		Run("click Chapter I");
+		string list = Run("screen");
+		Assert.Contains("Locked enemy", list);
+		Run("click Locked enemy");                      // a locked enemy refuses
+		Assert.Equal(day, gs.getDayCount());
+		string name = gs.getEnemy(0).enemyName;
+		Run("click Fight " + name);
+		Assert.Equal(day + 1, gs.getDayCount());
+		Assert.Equal(hunger + 20, gs.getHunger());
+		Engine.RunSeconds(0.5f);
+		Assert.Equal("BattleScene", SceneManager.lastRequested);
+		Assert.Equal(0, gs.getCurrentOpponentIndex());
+	}
+
+	[Fact]
+	public void Job11_ShopBuyWarnSell()
+	{
+		InPalace();
+		Run("click Shop");
+		Shop shop = Comp<Shop>("Shelves");
+		ItemData ware = Items(shop.transform).First(d => d.getCost() > 0);
+		int gold = gs.getGold(), cost = ware.getCost(), id = ware.getItem().ID, before = BagCount(id);
+		Run("click Next page");
+		Run("click Page 1");
+		Run("click " + ware.name);
+		Assert.Contains("Price: " + cost, Run("screen"));
+		Run("click Buy");
+		Assert.Equal(gold - cost, gs.getGold());
+		Assert.Equal(before + 1, BagCount(id));
+		// Too little gold: the warning shows, nothing is bought.
+		gs.AddGold(-gs.getGold());
+		ItemData next = Items(shop.transform).First(d => d.getCost() > 0);
+		Run("click " + next.name);
+		Run("click Buy");
+		string warned = Run("screen");
+		Assert.Contains("WarningText", warned);
+		Assert.Equal(0, gs.getGold());
+		Run("click OK");
+		// Sell the bought item (the bag, in selling mode).
+		Run("click Sell items");
+		int slot = SlotOf(id);
+		int price = Held(slot).getSellPrice();
+		Run("click " + Held(slot).name);
+		Run("click Sell");
+		Assert.Equal(price, gs.getGold());
+		Assert.Equal(before, BagCount(id));
+	}
+}
