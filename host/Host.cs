@@ -100,6 +100,8 @@ public static class Host {
 		return true;
 	}
 
+	/// <summary>The text of every active, enabled Text (`name: text`), every active InputField (`input NAME: text`,
+	/// the NAME for `type`), then every active, interactable Button numbered (`[N] name`).</summary>
 	private static string Screen() {
 		StringBuilder sb = new StringBuilder();
 		List<GameObject> order = HierarchyOrder();
@@ -107,6 +109,11 @@ public static class Host {
 			Text t = go.GetComponent<Text>();
 			if (t != null && t.enabled && go.activeInHierarchy && t.text.Length > 0)
 				sb.Append(go.name + ": " + t.text + "\n");
+		}
+		foreach (GameObject go in order) {
+			InputField field = go.GetComponent<InputField>();
+			if (field != null && field.enabled && go.activeInHierarchy)
+				sb.Append("input " + go.name + ": " + field.text + "\n");
 		}
 		numbered = Buttons(order);
 		for (int i = 0; i < numbered.Count; i++)
