@@ -1,6 +1,6 @@
 // Scene setup for the scene "Gladiators" (what Unity's scene file would create): the GameStatus (outside battle and
 // palace), the Translator, the Canvas with its MenuManager and menus (main menu, class choice, character creation,
-// naming, options, load screen), the game-over reset screen, the options' services (purchases, sign-in, rating,
+// look, naming, options, load screen), the game-over reset screen, the options' services (purchases, sign-in, rating,
 // invites) and the buttons wired to the game's handlers, as the scene's buttons are.
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -106,6 +106,7 @@ public static class GladiatorsScene
 		Build.Button("Change look", creation, menus, "ShowMenu", lookMenu);
 		Transform look = lookMenu.transform;
 		Label("Choose your look", look);
+		// One button a sprite of Sprites/Unit/character (4), hair (8) and beard (6); the index goes straight in.
 		for (int i = 0; i < 4; i++)
 			Build.Button("Body " + (i + 1), look, gs, "changeBody", i);
 		for (int i = 0; i < 8; i++)
@@ -174,14 +175,14 @@ public static class GladiatorsScene
 		GameObject purchaseScreen = Build.Obj("PurchaseScreen", indicatorObj.transform);
 		indicator.PurchaseScreenAnimator = Build.Add<Animator>(purchaseScreen);
 		Build.Text("PurchaseText", purchaseScreen.transform, "Purchasing...");
-		// The "hide" clip ends with the dim screen gone.
-		indicator.PurchaseScreenAnimator.AddEvent("hide", 0.25f, purchaseScreen, "SetActive", false);
+		// The "hide" clip ends with the dim screen gone (the game's TurnOff, for animation and UI events).
+		indicator.PurchaseScreenAnimator.AddEvent("hide", 0.25f, Build.Add<TurnOff>(purchaseScreen), "turnOff");
 		indicator.PurchaseScreen = purchaseScreen;
 		GameObject errorScreen = Build.Obj("ErrorScreen", indicatorObj.transform);
 		indicator.ErrorScreenAnimator = Build.Add<Animator>(errorScreen);
 		Build.Text("ErrorText", errorScreen.transform, "The purchase could not be completed.");
 		Button ok = Build.Button("OK", errorScreen.transform, indicator, "hideErrorScreen");
-		ok.onClick.AddCall(errorScreen, "SetActive", false);
+		ok.onClick.AddCall(Build.Add<TurnOff>(errorScreen), "turnOff");
 		indicator.ErrorScreen = errorScreen;
 		BuildPurchaser(indicator);
 

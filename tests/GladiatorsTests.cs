@@ -172,7 +172,8 @@ public class GladiatorsTests
 		FirstStart();
 		Run("click Load", "wait 1", "click Options");
 		Assert.Contains("The purchase could not be completed.", Run("click Donate 1", "screen"));
-		Run("click OK", "click Google Play", "click Achievements", "click Leaderboard", "click Invite a friend", "wait 0.5");
+		Assert.DoesNotContain("could not be completed", Run("click OK", "screen"));
+		Run("click Google Play", "click Achievements", "click Leaderboard", "click Invite a friend", "wait 0.5");
 		Assert.Equal(0, Option.getGemCount());
 		Assert.Equal(0, PlayerPrefs.GetInt("isSignedIn"));
 		Assert.DoesNotContain("signed in", Host.Execute("screen"));
