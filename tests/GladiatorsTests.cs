@@ -172,7 +172,8 @@ public class GladiatorsTests
 		FirstStart();
 		Run("click Load", "wait 1", "click Options");
 		Assert.Contains("The purchase could not be completed.", Run("click Donate 1", "screen"));
-		Run("click OK", "click Google Play", "click Achievements", "click Leaderboard", "click Invite a friend", "wait 0.5");
+		Assert.DoesNotContain("could not be completed", Run("click OK", "screen"));
+		Run("click Google Play", "click Achievements", "click Leaderboard", "click Invite a friend", "wait 0.5");
 		Assert.Equal(0, Option.getGemCount());
 		Assert.Equal(0, PlayerPrefs.GetInt("isSignedIn"));
 		Assert.DoesNotContain("signed in", Host.Execute("screen"));
@@ -180,6 +181,10 @@ public class GladiatorsTests
 		Assert.Equal(25, Option.getGemCount());
 		Assert.Equal(1, PlayerPrefs.GetInt("gameRated"));
 		Assert.DoesNotContain("] Rate", Host.Execute("screen"));
+		// Only a test's own completed purchase pays: the second donation's gems, and no more ads.
+		Assert.True(UnityEngine.Purchasing.StoreStandIn.CompletePurchase(Purchaser.kProductIDConsumable_1));
+		Assert.Equal(125, Option.getGemCount());
+		Assert.False(Option.adsOn);
 	}
 
 	// ---- the rules the jobs rest on ----
