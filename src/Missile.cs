@@ -32,6 +32,15 @@ public class Missile : MonoBehaviour {
     private bool hasCollided;
     private float flownTime;
     private Vector3 startPosition;
+    private Vector3 childScale;
+    private Vector3 childAngles;
+
+    void Awake() {
+        // Inventory.throwItem flips and turns the child sprite for items drawn sideways; finish
+        // puts it back before the next throw.
+        childScale = getChildSprite().localScale;
+        childAngles = getChildSprite().localEulerAngles;
+    }
 
     public void castMissile(GameStatus gameStatus, string target, string spellOrItemType, float damage, int direction, int turns, int isMagic) {
         this.gameStatus = gameStatus;
@@ -41,7 +50,7 @@ public class Missile : MonoBehaviour {
         this.direction = direction;
         this.turns = turns;
         this.isMagic = isMagic;
-        chance = 100;
+        chance = -1;
         potionEffect = null;
         isFlying = false;
         hasBounced = false;
@@ -62,6 +71,9 @@ public class Missile : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// The action's chance, in percent, that its effect lands; a thrown item has none.
+    /// </summary>
     public void setChance(int chance) {
         this.chance = chance;
     }
@@ -132,7 +144,8 @@ public class Missile : MonoBehaviour {
     /// A thrown or cast missile may bounce off a target with a bounce chance, once, and fly back at
     /// the caster. Otherwise the target takes the damage (its armour by isMagic, the item type or
     /// spell name deciding the hit's sound and knock-back), then the potion's effect (3 turns, as a
-    /// drunk potion) or, by the action's chance, the spell's effect for its turns.
+    /// drunk potion) or, by the action's chance, the spell's effect for its turns. The chance is
+    /// rolled as Player.getChance does: p succeeds on p+1 of 100 rolls.
     /// </summary>
     private void arrive() {
         Player caster = getCaster();
@@ -153,7 +166,7 @@ public class Missile : MonoBehaviour {
         }
         if (!string.IsNullOrEmpty(potionEffect)) {
             target.setEffect(potionEffect, 3);
-        } else if (turns > 0 && UnityEngine.Random.Range(0, 100) <= chance) {
+        } else if (UnityEngine.Random.Range(0, 100) <= chance) {
             target.setEffect(type, turns);
         }
         if (direction != 0) {
@@ -166,6 +179,8 @@ public class Missile : MonoBehaviour {
     private void finish() {
         missileList.Remove(this);
         stuckTo = null;
+        getChildSprite().localScale = childScale;
+        getChildSprite().localEulerAngles = childAngles;
         ObjectPooler.Destroy(gameObject);
     }
 
