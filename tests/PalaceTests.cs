@@ -212,4 +212,121 @@ public class PalaceTests
 		Assert.Equal(price, gs.getGold());
 		Assert.Equal(before, BagCount(id));
 	}
+
+	/// <summary>The scroll id whose effect (shuffled per run) is the given one.</summary>
+	static int Scroll(string effect)
+	{
+		return Enumerable.Range(11, 7).First(id => inv.fetchItemByID(id).effectName == effect);
+	}
+
+	/// <summary>Puts an item in the bag (as loot would) and returns its slot.</summary>
+	static int Give(int id, bool discovered = true)
+	{
+		int slot = inv.addItemToInventory(id);
+		if (discovered)
+			Held(slot).setDiscovered(true);
+		return slot;
+	}
+
+	[Fact]
+	public void Job12_InventoryEquipDrinkReadEat()
+	{
+		InPalace();
+		Run("click Gladiator");
+		float attack = gs.attack;
+		Give(41);
+		Run("click Short Sword");
+		Run("click Equip");
+		Assert.Equal(41, Held(24).getItem().ID);           // the weapon slot
+		Assert.True(gs.attack > attack);
+		Run("click Short Sword");
+		Run("click Unequip");
+		Assert.Equal(attack, gs.attack);
+		// A potion: drunk (a missile at oneself), used up and known from now on.
+		Give(1, false);
+		Run("click Red Potion");
+		Run("click Use");
+		Assert.Equal(0, BagCount(1));
+		Assert.True(inv.fetchItemByID(1).discovered);
+		// A stat scroll: a permanent point.
+		int strength = gs.getStrength();
+		Give(Scroll("Strength"));
+		Run("click " + inv.fetchItemByID(Scroll("Strength")).name);
+		Run("click Read scroll");
+		Assert.Equal(strength + 1, gs.getStrength());
+		// Discovery: 3 to 5 locked enemies become known.
+		int locked = gs.getEnemyList().Take(GameStatus.enemyCount).Count(e => e.getSavedCharacter().locked);
+		Give(Scroll("Discovery"));
+		Run("click " + inv.fetchItemByID(Scroll("Discovery")).name);
+		Run("click Read scroll");
+		Assert.InRange(locked - gs.getEnemyList().Take(GameStatus.enemyCount).Count(e => e.getSavedCharacter().locked), 3, 5);
+		// Food: hunger goes down.
+		gs.setHunger(150);
+		Give(101);
+		Run("click Cheese");
+		Run("click Eat");
+		Assert.Equal(0, gs.getHunger());
+		// A book: the book screen with three abilities.
+		Give(105);
+		Run("click Tome of Telum");
+		Run("click Read book");
+		Assert.True(Comp<BookScreen>("BookScreen").gameObject.activeSelf);
+		Assert.Equal(0, BagCount(105));
+	}
+
+	[Fact]
+	public void Job13_AbilitiesLibraryLearnUnlearnBook()
+	{
+		InPalace();
+		string book = Run("screen");
+		string first = book.Split('\n').First(l => l.Contains("] Book: ")).Split("] ")[1];
+		Run("click " + first);
+		Run("click Add to library");
+		string title = first.Substring("Book: ".Length);
+		SavedAction added = gs.getSavedActionList()[4];
+		Assert.Equal(title, gs.getActionByID(added.getActionID()).getTitle());
+		Run("click Abilities");
+		Run("click Library: " + title);
+		Run("click Learn");
+		Assert.True(added.isLearned);
+		Assert.Contains("Learned: " + title, Run("screen"));
+		Run("click Learned: " + title);
+		Run("click Unlearn");
+		Assert.False(added.isLearned);
+		Run("click Library: Attack");
+		Run("click Forget");                          // the four base actions stay
+		Assert.True(gs.getSavedActionList()[0].isLearned);
+	}
+
+	[Fact]
+	public void Job14_SleepNightCritter()
+	{
+		InPalace();
+		int day = gs.getDayCount();
+		Run("click Sleep");
+		Run("wait 1.2");
+		Assert.Contains("IntroText", Run("screen"));   // the night screen
+		Run("wait 2.5");
+		Assert.Equal("BattleScene", SceneManager.lastRequested);
+		Assert.InRange(gs.getCurrentOpponentIndex(), GameStatus.critterID[0], GameStatus.critterID[7]);
+		Assert.Equal(day + 1, gs.getDayCount());
+		Assert.Equal(1, PlayerPrefs.GetInt("isrecovering"));
+	}
+
+	[Fact]
+	public void Job15_TrainingWithThePunchingBag()
+	{
+		InPalace();
+		Run("click Trainer");
+		Run("click Train");                            // no punching bag: back to the palace
+		Assert.DoesNotContain("Tap", Run("screen"));
+		Give(141);
+		Run("click Trainer");
+		Run("click Train");
+		for (int i = 0; i < 5; i++)
+			Run("click Tap");
+		Run("wait 6");
+		Assert.Equal((int)(5 * 3 * (1 + gs.getLuck() / 50f)), gs.getExpRatio() * 25, 3);   // level 1 spans 0..25
+		Assert.Equal(0, BagCount(141));
+	}
 }
