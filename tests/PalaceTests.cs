@@ -329,4 +329,92 @@ public class PalaceTests
 		Assert.Equal((int)(5 * 3 * (1 + gs.getLuck() / 50f)), gs.getExpRatio() * 25, 3);   // level 1 spans 0..25
 		Assert.Equal(0, BagCount(141));
 	}
+
+	[Fact]
+	public void Job16_GemShopBuyToggleAndNextRun()
+	{
+		InPalace();
+		Option.addGems(100 - Option.getGemCount());
+		Run("click Gem shop");
+		Run("click Next gem items");
+		Run("click Previous gem items");
+		Run("click Gem item: " + inv.fetchItemByID(41).name);   // slot 1: Short Sword, 95 gems
+		Assert.Contains("GemItemPrice: 95", Run("screen"));
+		Run("click Buy with gems");
+		Assert.Equal(5, Option.getGemCount());
+		Assert.Equal(1, Option.savedItems[1]);
+		Run("click Gem item: " + inv.fetchItemByID(60).name);   // 95 gems: too few, refused
+		Run("click Buy with gems");
+		Assert.Equal(5, Option.getGemCount());
+		Assert.Equal(0, Option.savedItems[2]);
+		Run("click Close item");
+		Run("click Use next run");                            // the bought item: off, then on again
+		Assert.Equal(2, Option.savedItems[1]);
+		Run("click Use next run");
+		Assert.Equal(1, Option.savedItems[1]);
+		// The next run starts with it, equipped.
+		InPalace();
+		Assert.Equal(41, Held(24).getItem().ID);
+	}
+
+	[Fact]
+	public void Job17_TrophyDescriptionAndUnlockPopUp()
+	{
+		InPalace();
+		Run("click Trophies");
+		Run("click Trophy 1");
+		Assert.Contains("TrophyTitle: " + GameStatus.trophyList[0].getTitle(), Run("screen"));
+		Run("click Close trophy");
+		GameStatus.unlockTrophy(0);
+		Reload();
+		Run("click Continue");
+		Assert.Contains("TrophyUnlocked: " + GameStatus.trophyList[0].getTitle(), Run("screen"));
+		Run("wait 4");                                         // the pop-up closes by itself
+		Assert.DoesNotContain("TrophyUnlocked", Run("screen"));
+	}
+
+	[Fact]
+	public void Job18_CinematicAndTutorial()
+	{
+		InPalace();
+		Assert.Contains("Welcome to the palace.", Run("screen"));
+		Run("click Next tip");
+		Run("click Next tip");
+		Run("click Next tip");
+		Assert.DoesNotContain("TutorialText", Run("screen"));
+		Run("click Tutorial");
+		Assert.Contains("Welcome to the palace.", Run("screen"));
+		// After a win over the first enemy the next day opens with the Lanista's cinematic.
+		PlayerPrefs.SetInt("lastOpp", 0);
+		Reload();
+		Run("click Continue");
+		Run("wait 1");
+		string first = Run("screen");
+		Assert.Contains("Welcome to the school, Gladiator.", first);
+		Run("click Next");
+		Run("wait 0.5");
+		Assert.Contains("I am Morphus.", Run("screen"));
+		Run("click Skip");
+		Run("wait 1");
+		Assert.False(GameObject.Find("Cinematic") != null);
+		Assert.Equal(1, PlayerPrefs.GetInt("cinematic_0"));
+		Assert.Contains("] Lanista", Run("screen"));
+	}
+
+	[Fact]
+	public void Job19_RoamAfterTheGameIsFinished()
+	{
+		InPalace();
+		Assert.DoesNotContain("] Roam", Run("screen"));
+		PlayerPrefs.SetInt("gameFinished", 1);
+		Reload();
+		Run("click Continue");
+		string screen = Run("screen");
+		Assert.Contains("] Roam", screen);
+		Assert.DoesNotContain("] Lanista", screen);
+		Run("click Roam");
+		Assert.Equal(GameStatus.enemyCount - 1, gs.getCurrentOpponentIndex());
+		Engine.RunSeconds(0.5f);
+		Assert.Equal("BattleScene", SceneManager.lastRequested);
+	}
 }
