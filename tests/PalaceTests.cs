@@ -417,4 +417,135 @@ public class PalaceTests
 		Engine.RunSeconds(0.5f);
 		Assert.Equal("BattleScene", SceneManager.lastRequested);
 	}
+
+	// ---- the rules the jobs rest on ----
+
+	static void Equip(int slot)
+	{
+		Run("click " + Held(slot).name);
+		Run("click Equip");
+	}
+
+	[Fact]
+	public void Rule_PricesByKnowledgeAndLevelAndGoldNeverBelowZero()
+	{
+		InPalace();
+		ItemData sword = Held(Give(41));                    // Short Sword, cost 30
+		sword.setLevel(sword.getItem().itemLevel + 2);      // +2 levels: +20 %, down to a multiple of 5
+		Assert.Equal(35, sword.getCost());
+		Assert.Equal(22, Held(Give(40, false)).getCost());  // unknown gear: 75 % of 30
+		Assert.Equal(50, Held(Give(2, false)).getCost());   // unknown potion: 50
+		Assert.Equal(0, sword.getSellPrice() % 5);
+		gs.AddGold(-100000);
+		Assert.Equal(0, gs.getGold());
+	}
+
+	[Fact]
+	public void Rule_EquipmentSlotsByTypeAndClass()
+	{
+		InPalace("Rogue");
+		Run("click Gladiator");
+		Equip(Give(20));                                      // helmet
+		Equip(Give(112));                                     // armor
+		Equip(Give(92));                                      // ring: first ring slot
+		Equip(Give(93));                                      // ring: second ring slot
+		Assert.Equal(new[] { 20, 112, 92, 93 }, new[] { 25, 27, 28, 29 }.Select(i => Held(i).getItem().ID));
+		int shield = Give(70);
+		Equip(shield);                                        // a Rogue has no shield slot
+		Assert.Equal(70, Held(shield).getItem().ID);
+		InPalace("Warrior");
+		Run("click Gladiator");
+		Equip(Give(70));
+		Assert.Equal(70, Held(26).getItem().ID);
+		Equip(Give(92));
+		int second = Give(93);
+		Equip(second);                                        // a Warrior has one ring slot: the second is refused
+		Assert.Equal(92, Held(28).getItem().ID);
+		Assert.Equal(93, Held(second).getItem().ID);
+	}
+
+	[Fact]
+	public void Rule_StackingAndAFullBag()
+	{
+		InPalace();
+		Assert.Equal(Give(1), Give(1));                      // potions stack in one slot
+		Assert.Equal(2, BagCount(1));
+		Assert.NotEqual(Give(40), Give(40));                 // gear does not
+		while (inv.getEmptyInventoryIndex() < 23)
+			Give(40);
+		Assert.Equal(-1, inv.addItemToInventory(41));        // full: refused with the warning
+		Assert.Contains("WarningText: Inventory is full.", Run("screen"));
+	}
+
+	[Fact]
+	public void Rule_EnchantRepairIdentify()
+	{
+		InPalace();
+		Run("click Gladiator");
+		int sword = Give(41), armor = Give(112), unknown = Give(113, false);
+		Give(Scroll("Enchant Weapon"));
+		Run("click " + inv.fetchItemByID(Scroll("Enchant Weapon")).name);
+		Run("click Read scroll");
+		Run("click Short Sword");                             // the armed enchant goes to the next item clicked
+		Assert.True(Held(sword).itemGlow.activeSelf);
+		int level = Held(armor).level;
+		Give(135);
+		Run("click Hammer");
+		Run("click Use");
+		Run("click Cloth Tunic");                             // hammer: armor repaired and one level up
+		Assert.Equal(level + 1, Held(armor).level);
+		Assert.Equal(200f, Held(armor).getItemHp());
+		Give(Scroll("Identification"));
+		Run("click " + inv.fetchItemByID(Scroll("Identification")).name);
+		Run("click Read scroll");
+		Run("click Leather Vest");
+		Assert.True(Held(unknown).getIsDiscovered());
+		Give(132);
+		Run("click Sharpening Stone");
+		Run("click Use");
+		Run("click Back");                                    // leaving cancels the armed repair: it fails
+		Assert.Contains("History", Run("screen"));
+		Assert.Equal(0, BagCount(132));
+	}
+
+	[Fact]
+	public void Rule_LearnedSlotsLimitedByAbility()
+	{
+		InPalace();
+		string first = Run("screen").Split('\n').First(l => l.Contains("] Book: ")).Split("] ")[1];
+		Run("click " + first);
+		Run("click Add to library");
+		Run("click Gladiator");
+		Give(106);
+		Run("click Tome of Salutem");
+		Run("click Read book");
+		string second = Run("screen").Split('\n').First(l => l.Contains("] Book: ") && !l.EndsWith(first)).Split("] ")[1];
+		Run("click " + second);
+		Run("click Add to library");
+		Assert.Equal(1, (int)gs.ability);                    // ability 1: one learned slot beyond the base four
+		Run("click Abilities");
+		Run("click Library: " + first.Substring(6));
+		Run("click Learn");
+		Run("click Library: " + second.Substring(6));
+		Run("click Learn");
+		SavedAction[] saved = gs.getSavedActionList();
+		Assert.True(saved[4].isLearned);
+		Assert.False(saved[5].isLearned);
+		Assert.Contains("Learned: locked", Run("screen"));
+	}
+
+	[Fact]
+	public void Rule_GemPrices()
+	{
+		InPalace();
+		Run("click Gem shop");
+		Option.addGems(69 - Option.getGemCount());
+		Run("click Gem item: Rusty Dagger");                 // 70 gems
+		Run("click Buy with gems");
+		Assert.Equal(0, Option.savedItems[0]);
+		Option.addGems(1);
+		Run("click Buy with gems");
+		Assert.Equal(1, Option.savedItems[0]);
+		Assert.Equal(0, Option.getGemCount());
+	}
 }
