@@ -21,6 +21,8 @@ public class PalaceTests
 	/// <summary>A new game of the class; the palace's day card is shown (not yet continued).</summary>
 	static void NewRun(string playerClass = "Warrior")
 	{
+		Engine.Reset();                                      // the last test's scene saves as it goes
+		System.Array.Clear(Option.savedItems);               // a fresh program owns no gem items
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
 		Host.Start();
