@@ -19,12 +19,15 @@ public class PalaceTests
 	}
 
 	/// <summary>A new game of the class; the palace's day card is shown (not yet continued).</summary>
-	static void NewRun(string playerClass = "Warrior")
+	static void NewRun(string playerClass = "Warrior", bool keepSaved = false)
 	{
 		Engine.Reset();                                      // the last test's scene saves as it goes
-		System.Array.Clear(Option.savedItems);               // a fresh program owns no gem items
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.Save();
+		if (!keepSaved)
+		{
+			System.Array.Clear(Option.savedItems);           // a fresh program owns no gem items
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Save();
+		}
 		Host.Start();
 		Run("click Load");
 		Run("click New game");
@@ -45,9 +48,9 @@ public class PalaceTests
 	}
 
 	/// <summary>A new game, the day card continued and the intro's Begin pressed (first book, tutorial).</summary>
-	static void InPalace(string playerClass = "Warrior")
+	static void InPalace(string playerClass = "Warrior", bool keepSaved = false)
 	{
-		NewRun(playerClass);
+		NewRun(playerClass, keepSaved);
 		Run("click Continue");
 		Run("click Begin");
 	}
@@ -354,8 +357,8 @@ public class PalaceTests
 		Assert.Equal(2, Option.savedItems[1]);
 		Run("click Use next run");
 		Assert.Equal(1, Option.savedItems[1]);
-		// The next run starts with it, equipped.
-		InPalace();
+		// The next run (the program started again, a new game) starts with it, equipped.
+		InPalace("Warrior", true);
 		Assert.Equal(41, Held(24).getItem().ID);
 	}
 
