@@ -185,6 +185,28 @@ public class PalaceTests
 	}
 
 	[Fact]
+	public void Job10_ChapterAndEnemyPages()
+	{
+		InPalace();
+		gs.getChapters()[1] = 1;                      // chapter II unlocked (as a boss win does), saved on leaving
+		Reload();
+		Run("click Continue");
+		Run("click Lanista");
+		Run("click Next chapters");
+		Assert.Contains("] Previous chapters", Run("screen"));
+		Run("click Previous chapters");
+		Run("click Chapter II");
+		Assert.Equal(2, gs.getChapterId());
+		Assert.Equal(12, Run("screen").Split('\n').Count(l => l.Contains("] Fight ") || l.Contains("] Locked enemy")));
+		Run("click Next enemies");                    // the page past the chapter's 12: the boss alone
+		string boss = Run("screen");
+		Assert.Contains("] Previous enemies", boss);
+		Assert.DoesNotContain("] Locked enemy", boss);
+		Run("click Previous enemies");
+		Assert.Contains("] Locked enemy", Run("screen"));
+	}
+
+	[Fact]
 	public void Job11_ShopBuyWarnSell()
 	{
 		InPalace();
