@@ -190,6 +190,27 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ALearnedSpellFliesAtTheOpponentAsAMissile()
+	{
+		NewRunInPalace("Mage");
+		// The first book (seed 1) holds Slash: into the library, learned, then a fight.
+		Run("click Book: Slash", "click Add to library", "wait 1", "click Abilities", "wait 0.5", "click Library: Slash",
+			"click Learn", "click Back", "wait 0.5");
+		ToPalaceMainMenu();
+		GameStatus gs = FightFirstEnemy();
+		UntilPlayersTurn(gs);
+		float enemyHP = gs.currentEnemy.currentHP;
+		float stamina = gs.currentStamina;
+		Run("click Slash");
+		Assert.Single(Missile.missileList);
+		Run("wait 1");
+		Assert.Empty(Missile.missileList);
+		Assert.Equal(stamina - 15, gs.currentStamina);
+		Assert.True(gs.currentEnemy.currentHP < enemyHP);
+		Assert.Contains("You use Slash.", Host.Execute("screen"));
+	}
+
+	[Fact]
 	public void EscapeSucceedsBackToThePalace()
 	{
 		GameStatus gs = NewFight();
@@ -217,6 +238,7 @@ public class BattleTests
 		GameStatus gs = NewFight();
 		UntilPlayersTurn(gs);
 		int gold = gs.getGold();
+		Assert.Equal(1, PlayerPrefs.GetInt("locked2"));
 		gs.getPlayer().killOpponent();
 		Run("wait 4");
 		string screen = Host.Execute("screen");
@@ -233,7 +255,7 @@ public class BattleTests
 		Assert.DoesNotContain("] Take all", Host.Execute("screen"));
 		Run("click Back to the Palace", "wait 1");
 		Assert.Equal("Palace", SceneManager.GetActiveScene().name);
-		Assert.Equal(0, PlayerPrefs.GetInt("locked1", 1));
+		Assert.Equal(0, PlayerPrefs.GetInt("locked2", 1)); // enemy 1 (slot 0 is the player)
 		Assert.Equal(2, PlayerPrefs.GetInt("level"));
 		Assert.Equal(experience, PlayerPrefs.GetInt("exp"));
 	}
@@ -262,5 +284,198 @@ public class BattleTests
 		Run("click New game", "wait 1");
 		Assert.Equal("Gladiators", SceneManager.GetActiveScene().name);
 		Assert.Equal(0, PlayerPrefs.GetInt(GameStatus.GAME_TO_RESET));
+	}
+
+	[Fact]
+	public void ThrowEatAndEquipInBattle()
+	{
+		NewRunInPalace();
+		Run("click Shop", "wait 1", "click Throwing Stone", "click Buy", "click Cheese", "click Buy", "click Leather Cap", "click Buy",
+			"click Pot Helm", "click Buy", "click Back", "wait 1");
+		ToPalaceMainMenu();
+		GameStatus gs = FightFirstEnemy();
+		UntilPlayersTurn(gs);
+		float stamina = gs.currentStamina;
+		Run("click Bag", "click Throwing Stone", "click Throw", "wait 2");
+		Assert.Contains("You throw Throwing Stone", Host.Execute("screen"));
+		Assert.True(gs.currentStamina < stamina);
+		Assert.Contains("] Attack", Host.Execute("screen"));
+		int hunger = gs.getHunger();
+		Run("click Bag", "click Cheese", "click Eat");
+		Assert.False(gs.getPlayer().isTurn());
+		Assert.True(gs.getHunger() < hunger);
+		UntilPlayersTurn(gs);
+		float armor = gs.armor;
+		// The cap was put on when bought; the helm goes on in battle in its place.
+		Run("click Bag", "click Pot Helm", "click Equip");
+		Assert.False(gs.getPlayer().isTurn());
+		Assert.True(gs.armor > armor);
+	}
+
+	/// <summary>Closes the cinematics (Skip) until none is on screen.</summary>
+	static void SkipCinematics()
+	{
+		for (int i = 0; i < 12; i++)
+		{
+			if (Host.Execute("screen").Contains("] Skip"))
+				Run("click Skip");
+			Run("wait 1");
+		}
+	}
+
+	[Fact]
+	public void BossFightOpensWithItsDialogAndEndsWithItsMovieAndTheNextChapter()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[0]); // what the Lanista's boss slot calls once the chapter is done
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		Assert.True(gs.getOpp().isBoss);
+		Run("wait 3");
+		Assert.Contains("BubbleRightText: ", Host.Execute("screen"));
+		SkipCinematics();
+		UntilPlayersTurn(gs);
+		Assert.Equal(1, PlayerPrefs.GetInt("locked" + (GameStatus.chapterCount[0] + 1)));
+		gs.getPlayer().killOpponent();
+		Run("wait 2");
+		Assert.Contains("] Skip", Host.Execute("screen"));
+		Run("click Skip", "wait 1");
+		Assert.Contains("Defeated: You defeated", Host.Execute("screen"));
+		Run("wait 3", "click Back to the Palace", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("unlockedChap1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("locked" + (GameStatus.chapterCount[0] + 1), 1)); // chapter 2's first enemy
+	}
+
+	[Fact]
+	public void SleepingLeadsToACritterFightThePlayerStarts()
+	{
+		NewRunInPalace();
+		Run("click Sleep", "wait 4");
+		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
+		GameStatus gs = Gs();
+		Assert.True(gs.getOpp().isCritter);
+		Assert.True(gs.getPlayer().isTurn());
+		Assert.Contains("You start the fight.", Host.Execute("screen"));
+	}
+
+	[Fact]
+	public void TheFinalBossTransformsAndItsDefeatShowsTheGameFinishedScreen()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[4]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		SkipCinematics();
+		Assert.Equal("EnemyName: Demonus the Game Master", Host.Execute("screen").Split('\n')[4]);
+		gs.getPlayer().killOpponent();
+		Run("wait 0.7");
+		Assert.Equal(14, gs.getBossFace());
+		Assert.True(gs.getOpp().isPlayerAlive());
+		gs.getPlayer().killOpponent();
+		Run("wait 2", "click Skip", "wait 30");
+		Assert.Equal(1, PlayerPrefs.GetInt("gameFinished"));
+		string screen = Host.Execute("screen");
+		Assert.Contains("EndText: ", screen);
+		Assert.Contains("] To the Palace", screen);
+	}
+
+	// ---- the rules the battle rests on ----
+
+	/// <summary>Damage the player takes from `damage` points of the given kind, at full health.</summary>
+	static int Taken(GameStatus gs, int damage, int isMagic)
+	{
+		gs.updateHealth(1000);
+		float before = gs.currentHealth;
+		gs.getPlayer().applyDamage(damage, "red", "hit", isMagic);
+		return (int)(before - gs.currentHealth);
+	}
+
+	[Fact]
+	public void ArmourReducesPhysicalDamageMagicArmourSpellsAndBlockingHalves()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		gs.armor = 0;
+		Assert.Equal(100, Taken(gs, 100, 0));
+		gs.armor = 100;
+		Assert.Equal(33, Taken(gs, 100, 0));  // 0.00003x^2 - 0.0097x + 1.0097 up to 134
+		gs.armor = 200;
+		Assert.Equal(23, Taken(gs, 100, 0));  // 1 - 0.05x / (1 + 0.06x) above
+		Assert.Equal(100, Taken(gs, 100, 2)); // armour-piercing (the rogue's bonus)
+		gs.magicArmor = 50;
+		Assert.Equal(15, Taken(gs, 30, 1));   // 1 - 0.04x / (1 + 0.06x)
+		gs.armor = 0;
+		Run("click Block");
+		Assert.Equal(20, Taken(gs, 40, 0));   // halved before armour while blocking
+	}
+
+	[Fact]
+	public void CriticalHitsAndEvasionRollAgainstTheirChancesEvasionCappedAt65()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		gs.chanceToCrit = 30;
+		Random.InitState(1); // roll 24
+		Assert.True(gs.getPlayer().isCritical());
+		Random.InitState(0); // roll 72
+		Assert.False(gs.getPlayer().isCritical());
+		gs.chanceToEvade = 100;
+		Random.InitState(0); // 72 > the cap of 65
+		Assert.False(gs.getPlayer().isEvade());
+		Random.InitState(1);
+		Assert.True(gs.getPlayer().isEvade());
+	}
+
+	[Fact]
+	public void AnActionThatCannotBePaidIsRefused()
+	{
+		GameStatus gs = NewFight("Mage");
+		UntilPlayersTurn(gs);
+		gs.currentStamina = 5;
+		gs.getPlayer().attack();
+		Assert.Equal(5, gs.currentStamina);
+		Assert.False(gs.getPlayer().isMoving());
+		Assert.Contains("Need stamina!", Host.Execute("screen"));
+		gs.currentStamina = 24;
+		gs.currentMana = 0;
+		gs.getPlayer().cast(1f, "fireball", gs.getActionId("fireball"), false);
+		Assert.Equal(24, gs.currentStamina);
+		Assert.Contains("Need Mana!", Host.Execute("screen"));
+	}
+
+	[Fact]
+	public void AnEffectTicksAtTheStartOfEachTurnAndEndsAfterItsTurns()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		Player player = gs.getPlayer();
+		gs.magicArmor = 0; // the bleeding is magic damage
+		player.setEffect("pierce", 1);
+		Assert.True(player.hasEffect("pierce"));
+		Run("click Block");
+		UntilPlayersTurn(gs);
+		// Bleeding took 5% of the maximum health at the turn's start, then its one turn was over.
+		Assert.Contains("You take " + (int)(gs.health * 0.05f) + " damage.", Host.Execute("screen"));
+		Assert.False(player.hasEffect("pierce"));
+	}
+
+	[Fact]
+	public void TheOpponentRanksItsActionsByPriority()
+	{
+		GameStatus gs = NewFight();
+		Enemy enemy = gs.currentEnemy;
+		AvailableAction attack = new AvailableAction(0, 0, new Action(gs.getActionByID(0), enemy), enemy, gs.getOpp());
+		AvailableAction block = new AvailableAction(1, 1, new Action(gs.getActionByID(1), enemy), enemy, gs.getOpp());
+		enemy.currentHP = enemy.HP;
+		Assert.True(attack.initialize());
+		Assert.False(block.initialize()); // healing or blocking is not wanted at full health
+		Assert.Equal(150, attack.getPriority());
+		enemy.currentHP = enemy.HP * 0.4f;
+		Assert.True(block.initialize());
+		System.Collections.Generic.List<AvailableAction> list = new System.Collections.Generic.List<AvailableAction> { attack, block };
+		list.Sort();
+		Assert.Same(block, list[0]); // 200 at or below half health, above the attack's 150
+		block.cast();
+		Assert.False(block.initialize()); // used this turn
 	}
 }
