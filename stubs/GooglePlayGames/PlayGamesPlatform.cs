@@ -1,17 +1,15 @@
 // Stand-in for Google Play Games: the platform behind Social once activated.
 // Sign-in always fails: localUser.Authenticate calls back false, IsAuthenticated is false, nobody is ever signed in.
-// Achievements and scores are never reported (callbacks get false); Show*UI and SignOut do nothing.
+// Achievements and scores are never reported (callbacks get false, as NoSocialPlatform answers); Show*UI and SignOut do nothing.
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
 
 namespace GooglePlayGames
 {
-	public class PlayGamesPlatform : ISocialPlatform
+	public class PlayGamesPlatform : NoSocialPlatform
 	{
 		private static PlayGamesPlatform instance;
-		private readonly SignedOutUser user = new SignedOutUser();
-
 		public static PlayGamesPlatform Instance
 		{
 			get
@@ -34,8 +32,6 @@ namespace GooglePlayGames
 			return Instance;
 		}
 
-		public ILocalUser localUser { get { return user; } }
-
 		public bool IsAuthenticated()
 		{
 			return false;
@@ -49,26 +45,6 @@ namespace GooglePlayGames
 		{
 			if (callback != null)
 				callback(false);
-		}
-
-		public void ReportProgress(string achievementID, double progress, System.Action<bool> callback)
-		{
-			if (callback != null)
-				callback(false);
-		}
-
-		public void ReportScore(long score, string board, System.Action<bool> callback)
-		{
-			if (callback != null)
-				callback(false);
-		}
-
-		public void ShowAchievementsUI()
-		{
-		}
-
-		public void ShowLeaderboardUI()
-		{
 		}
 	}
 }
