@@ -531,7 +531,7 @@ public class PalaceTests
 		Run("click Sharpening Stone");
 		Run("click Use");
 		Run("click Back");                                    // leaving cancels the armed repair: it fails
-		Assert.Contains("History", Run("screen"));
+		Assert.Contains("That cannot be enchanted.", Run("screen"));
 		Assert.Equal(0, BagCount(132));
 	}
 
