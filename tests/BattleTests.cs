@@ -79,6 +79,11 @@ public class BattleTests
 		Assert.True(gs.getPlayer().isTurn());
 	}
 
+	static float Cost(GameStatus gs, string action)
+	{
+		return gs.getAction(action).getStaminaCost();
+	}
+
 	/// <summary>The number after label on the screen.</summary>
 	static int Shown(string screen, string label)
 	{
@@ -120,7 +125,7 @@ public class BattleTests
 		Assert.True(gs.getPlayer().isMoving());
 		Assert.DoesNotContain("] Attack", Host.Execute("screen")); // the dim block covers the buttons meanwhile
 		Run("wait 4");
-		Assert.Equal(stamina - 10, gs.currentStamina);
+		Assert.Equal(stamina - Cost(gs, "attack_normal"), gs.currentStamina);
 		Assert.True(gs.currentEnemy.currentHP < enemyHP || Host.Execute("screen").Contains("MISS") || Host.Execute("screen").Contains("EVADE"));
 		// An attack does not pass the turn.
 		Assert.True(gs.getPlayer().isTurn());
@@ -135,8 +140,9 @@ public class BattleTests
 		Assert.Contains("Title: Attack", Host.Execute("screen"));
 		Run("release Attack");
 		Assert.DoesNotContain("Title: Attack", Host.Execute("screen"));
-		Run("click Attack", "wait 4", "click Attack", "wait 4");
-		Assert.True(gs.currentStamina < 10);
+		for (int i = 0; i < 10 && Host.Execute("screen").Contains("] Attack"); i++)
+			Run("click Attack", "wait 4");
+		Assert.True(gs.currentStamina < Cost(gs, "attack_normal"));
 		string screen = Host.Execute("screen");
 		Assert.DoesNotContain("] Attack", screen);
 		Assert.Contains("] Rest", screen);
@@ -175,7 +181,7 @@ public class BattleTests
 		UntilPlayersTurn(gs);
 		float stamina = gs.currentStamina;
 		Run("click Shout", "wait 1");
-		Assert.Equal(stamina - 10, gs.currentStamina);
+		Assert.Equal(stamina - Cost(gs, "shout"), gs.currentStamina);
 		Assert.Contains("You shout", Host.Execute("screen"));
 	}
 
@@ -186,7 +192,7 @@ public class BattleTests
 		UntilPlayersTurn(gs);
 		float stamina = gs.currentStamina;
 		Run("click Charge", "wait 2");
-		Assert.Equal(stamina - 20, gs.currentStamina);
+		Assert.Equal(stamina - Cost(gs, "charge"), gs.currentStamina);
 		Assert.Contains("You use Charge", Host.Execute("screen"));
 	}
 
@@ -206,7 +212,7 @@ public class BattleTests
 		Assert.Single(Missile.missileList);
 		Run("wait 1");
 		Assert.Empty(Missile.missileList);
-		Assert.Equal(stamina - 15, gs.currentStamina);
+		Assert.Equal(stamina - Cost(gs, "slash"), gs.currentStamina);
 		Assert.True(gs.currentEnemy.currentHP < enemyHP);
 		Assert.Contains("You use Slash.", Host.Execute("screen"));
 	}
@@ -432,9 +438,9 @@ public class BattleTests
 	{
 		GameStatus gs = NewFight("Mage");
 		UntilPlayersTurn(gs);
-		gs.currentStamina = 5;
+		gs.currentStamina = Cost(gs, "attack_normal") - 1;
 		gs.getPlayer().attack();
-		Assert.Equal(5, gs.currentStamina);
+		Assert.Equal(Cost(gs, "attack_normal") - 1, gs.currentStamina);
 		Assert.False(gs.getPlayer().isMoving());
 		Assert.Contains("Need stamina!", Host.Execute("screen"));
 		gs.currentStamina = 24;
