@@ -26,6 +26,7 @@ public class BattleTests
 	static void NewRunInPalace(string gladiatorClass = "Warrior", int seed = 1)
 	{
 		Engine.Reset();
+		System.Array.Clear(Option.savedItems); // a fresh program owns no gem items
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
 		typeof(GladiatorNamer).GetField("myName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
