@@ -166,7 +166,7 @@ public static class BattleSceneSetup
 		GameObject lootItems = Build.Obj("LootItems", win.transform, false);
 		Shop lootShop = LootShop(lootItems.transform, inv);
 		gs.lootShop = lootShop;
-		Button palace = ToScene("Back to the Palace", lootItems.transform, menus, loadMenu, loadScreen);
+		ToScene("Back to the Palace", lootItems.transform, menus, loadMenu, loadScreen);
 		loot.itemsToShow = new GameObject[] { lootItems };
 
 		// ---- game over: score, best, gems; its button starts a new game in "Gladiators" ----
