@@ -355,6 +355,27 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheThirdBossChargesAndTransformsIntoItsSecondForm()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[2]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		Assert.Equal(2, gs.getBossFace());
+		for (int i = 0; i < 40 && gs.getBossFace() != 3; i++)
+		{
+			string screen = Host.Execute("screen");
+			if (screen.Contains("] Skip"))
+				Run("click Skip");
+			else if (screen.Contains("] Block"))
+				Run("click Block");
+			Run("wait 1");
+		}
+		Assert.Equal(3, gs.getBossFace());
+		Assert.StartsWith("BossTankB", gs.getOpp().spriteTransform.name); // the second form's prefab (bossPrefab3)
+	}
+
+	[Fact]
 	public void SleepingLeadsToACritterFightThePlayerStarts()
 	{
 		NewRunInPalace();
