@@ -507,4 +507,16 @@ public class BattleTests
 		block.cast();
 		Assert.False(block.initialize()); // used this turn
 	}
+
+	[Fact]
+	public void FightMusicFollowsTheOpponentsChapter()
+	{
+		NewRunInPalace();
+		GameStatus gs = FightFirstEnemy();
+		Assert.Equal("MusicGladiators", gs.currentMusicSource.clip.name);
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.chapterCount[0] + GameStatus.chapterCount[1] + GameStatus.chapterCount[2]);
+		Run("wait 1.5");
+		Assert.Equal("MusicBoss0", Gs().currentMusicSource.clip.name); // from the fourth chapter on
+	}
 }
