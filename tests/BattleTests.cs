@@ -219,6 +219,35 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AChargedSpellChargesForATurnAndLandsAtTheStartOfTheNext()
+	{
+		NewRunInPalace("Mage", 2);
+		// The first book (seed 2) holds Thunder Ball, whose charging time is one turn.
+		Run("click Book: Thunder Ball", "click Add to library", "wait 1", "click Abilities", "wait 0.5",
+			"click Library: Thunder Ball", "click Learn", "click Back", "wait 0.5");
+		ToPalaceMainMenu();
+		GameStatus gs = FightFirstEnemy();
+		UntilPlayersTurn(gs);
+		Animator sprite = gs.getPlayer().spriteTransform.GetComponent<Animator>();
+		float mana = gs.currentMana;
+		Run("click Thunder Ball");
+		// Charging: the mana is paid, nothing flies yet, the turn passes.
+		Assert.Equal(mana - gs.getAction("thunderball").getManaCost(), gs.currentMana);
+		Assert.Empty(Missile.missileList);
+		Assert.True(sprite.GetBool("isCharging"));
+		Assert.False(gs.getPlayer().isTurn());
+		Assert.Contains("Charging!", Host.Execute("screen"));
+		UntilPlayersTurn(gs);
+		// The next turn opens with the charged spell: it flies, unpaid, and the turn is the player's.
+		Assert.Single(Missile.missileList);
+		Assert.False(sprite.GetBool("isCharging"));
+		Assert.Equal(mana - gs.getAction("thunderball").getManaCost(), gs.currentMana);
+		Run("wait 1.5");
+		Assert.Contains("] Attack", Host.Execute("screen"));
+		Assert.True(gs.getPlayer().isTurn());
+	}
+
+	[Fact]
 	public void EscapeSucceedsBackToThePalace()
 	{
 		GameStatus gs = NewFight();
