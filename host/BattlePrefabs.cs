@@ -21,6 +21,24 @@ public static class BattlePrefabs
 		}
 	}
 
+	// Stand-in for an effect icon's art: its label names the effect (the action whose icon it shows) and is
+	// called after its fighter ("PlayerEffect: Rogue", "OpponentEffect: Bash"), so `screen` shows the effects.
+	public class EffectLabel : MonoBehaviour
+	{
+		public Image icon;
+		public Text label;
+
+		void LateUpdate()
+		{
+			GameStatus gs = GameStatus.getGameStatus();
+			int id = icon.sprite == null ? -1 : System.Array.IndexOf(gs.getActionSpriteList(), icon.sprite);
+			string title = id < 0 ? "" : id < gs.getActionList().Count ? gs.getActionByID(id).getTitle() : "Hunger";
+			Transform fighter = transform.parent != null && transform.parent.parent != null ? transform.parent.parent.parent : null;
+			label.name = (fighter != null ? fighter.name : "") + "Effect";
+			label.text = title;
+		}
+	}
+
 	static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
 
 	// An inspector-field prefab: made once as an asset, made again after Engine.Reset destroyed it.
@@ -248,7 +266,9 @@ public static class BattlePrefabs
 		return Asset("effectImage", () =>
 		{
 			GameObject root = Build.Obj("EffectImage");
-			Build.Add<Image>(root);
+			EffectLabel effectLabel = Build.Add<EffectLabel>(root);
+			effectLabel.icon = Build.Add<Image>(root);
+			effectLabel.label = Build.Text("Effect", root.transform);
 			return root;
 		});
 	}
@@ -293,7 +313,14 @@ public static class BattlePrefabs
 			Build.Add<SpriteRenderer>(Build.Obj("Item", Build.Obj("Float", o.transform).transform));
 			return o;
 		}));
-		pooled.Add(Asset("pool:CBT", () => { GameObject o = Build.Obj("CBT"); Build.Add<Text>(o); return o; }));
+		// The floating text's rising clip ends by turning it off, which frees it for the next text.
+		pooled.Add(Asset("pool:CBT", () =>
+		{
+			GameObject o = Build.Obj("CBT");
+			Build.Add<Text>(o);
+			SharedPrefabs.OnEnableClip(o, 1f, Build.Add<TurnOff>(o), "turnOff");
+			return o;
+		}));
 		pooled.Add(Asset("pool:textBubble", () =>
 		{
 			GameObject o = Build.Obj("textBubble");
