@@ -44,6 +44,7 @@ public static class BattleSceneSetup
 		GameStatus gs = Build.Add<GameStatus>(gsObj);
 		gs.scene = "BattleScene";
 		gs.translator = translator;
+		gs.chapter = new Transform[0]; // no chapter panels here (an empty inspector array; test mode unlocks them at Start)
 		gs.crowdAudioSource = Build.Add<AudioSource>(Build.Obj("CrowdSound", gsObj.transform));
 		gs.currentMusicSource = Build.Add<AudioSource>(Build.Obj("Music", gsObj.transform));
 		gs.clickAudioSource = Build.Add<AudioSource>(Build.Obj("ClickSound", gsObj.transform));
