@@ -1,12 +1,10 @@
-// Jobs 28-31 (services): purchases, sign-in, invites and ads through the game's own classes, with the service
-// stand-ins answering as services that are not there. Each test builds only the few objects it needs; an Option on an
+// Jobs 29 and 31 (services): invites and ads through the game's own classes, with the service stand-ins answering
+// as services that are not there (purchases and sign-in are played through the options screen in GladiatorsTests). Each test builds only the few objects it needs; an Option on an
 // inactive object stands for the options screen (its Start, which wants every toggle of the screen, does not run).
-using System.Reflection;
 using System.Threading;
 using Firebase.Invites;
 using GoogleMobileAds.Api;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 public class ServicesTests {
@@ -15,47 +13,6 @@ public class ServicesTests {
 		Engine.Reset();
 		Option.soundOn = false;
 		return Build.Add<Option>(Build.Obj("Options", null, false));
-	}
-
-	[Fact]
-	public void DonationIsUnpaidUntilATestCompletesThePurchase() {
-		Option option = newOption();
-		PurchaseIndicatorScreen screen = Build.Add<PurchaseIndicatorScreen>(Build.Obj("DimScreen"));
-		screen.ErrorScreen = Build.Obj("ErrorScreen", screen.transform);
-		screen.PurchaseScreen = Build.Obj("PurchaseScreen", screen.transform);
-		screen.ErrorScreenAnimator = Build.Add<Animator>(screen.ErrorScreen);
-		screen.PurchaseScreenAnimator = Build.Add<Animator>(screen.PurchaseScreen);
-		Purchaser purchaser = Build.Add<Purchaser>(Build.Obj("Purchaser"));
-		Build.Set(purchaser, "dimScreenIndicator", screen);
-		purchaser.option = option;
-		// A fresh program: the store is not yet set up (Purchaser keeps it in a static).
-		typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Engine.Frame();
-		int gems = Option.getGemCount();
-
-		purchaser.BuyConsumable(2);
-		Assert.True(screen.ErrorScreen.activeSelf);
-		Assert.Equal(gems, Option.getGemCount());
-
-		Assert.True(StoreStandIn.CompletePurchase(Purchaser.kProductIDConsumable_2));
-		Engine.RunSeconds(0.2f);
-		Assert.Equal(gems + 350, Option.getGemCount());
-		Assert.False(Option.adsOn);
-	}
-
-	[Fact]
-	public void SignInFailsAndLeavesTheToggleOff() {
-		Option option = newOption();
-		option.GooglePlayToggle = Build.Obj("GooglePlayToggle");
-		option.GameCenterToggle = Build.Obj("GameCenterToggle");
-		option.testText = Build.Text("TestText", null);
-		option.gameStatus = Build.Add<GameStatus>(Build.Obj("GameStatus", null, false));
-
-		option.toggleGooglePlay();
-		Assert.False(option.GooglePlayToggle.activeSelf);
-		Assert.False(Option.isSignedIn);
-		Assert.Equal(0, PlayerPrefs.GetInt("isSignedIn", 1));
-		Assert.False(Social.localUser.authenticated);
 	}
 
 	[Fact]
