@@ -1,6 +1,7 @@
 // Jobs 29 and 31 (services): invites and ads through the game's own classes, with the service stand-ins answering
-// as services that are not there (purchases and sign-in are played through the options screen in GladiatorsTests). Each test builds only the few objects it needs; an Option on an
-// inactive object stands for the options screen (its Start, which wants every toggle of the screen, does not run).
+// as services that are not there (purchases and sign-in are played through the options screen in GladiatorsTests).
+// Each test builds only the few objects it needs; an Option on an inactive object stands for the options screen (its
+// Start, which wants every toggle of the screen, does not run).
 using System.Threading;
 using Firebase.Invites;
 using GoogleMobileAds.Api;
