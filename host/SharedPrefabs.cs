@@ -45,6 +45,9 @@ public static class SharedPrefabs
 		ItemData data = Build.Add<ItemData>(item);
 		Button button = Build.Add<Button>(item);
 		button.onClick.AddCall(data, "ShowItemDescription");
+		RaycastGate gate = Build.Add<RaycastGate>(item);
+		gate.image = item.GetComponent<Image>();
+		gate.button = button;
 		Build.Text("Level", item.transform);
 		Build.Text("Quantity", item.transform);
 		Image glow = Build.Image("Glow", item.transform);
