@@ -525,6 +525,7 @@ public class PalaceTests
 		Give(Scroll("Identification"));
 		Run("click " + inv.fetchItemByID(Scroll("Identification")).name);
 		Run("click Read scroll");
+		Assert.DoesNotContain("] Short Sword", Run("screen"));   // known items are greyed out: no click
 		Run("click Leather Vest");
 		Assert.True(Held(unknown).getIsDiscovered());
 		Give(132);
