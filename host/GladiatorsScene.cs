@@ -78,7 +78,7 @@ public static class GladiatorsScene
 		Build.Text("Title", main, "Gladiators");
 		GameObject saved = Build.Obj("SavedGladiator", main, false);
 		menus.continueButton = saved;
-		gs.characterBuilderPlayerImage = CharacterImage("GladiatorPortrait", saved.transform);
+		gs.characterBuilderPlayerImage = SharedPrefabs.CharacterImage("GladiatorPortrait", saved.transform, gs, true, null);
 		Text mainName = Build.Text("GladiatorName", saved.transform);
 		GoldDisplay("Gold", saved.transform);
 		Button continueButton = Build.Button("Continue", saved.transform, menus, "ShowMenu", loadMenu);
@@ -101,7 +101,7 @@ public static class GladiatorsScene
 		gs.txtClassName = Build.Text("Class", creation);
 		gs.txtLevel = Build.Text("Level", creation);
 		Text creationName = Build.Text("CharacterName", creation);
-		gs.characterBuilderPlayer = CharacterImage("Gladiator", creation);
+		gs.characterBuilderPlayer = SharedPrefabs.CharacterImage("Gladiator", creation, gs, true, null);
 
 		Build.Button("Change look", creation, menus, "ShowMenu", lookMenu);
 		Transform look = lookMenu.transform;
@@ -315,19 +315,5 @@ public static class GladiatorsScene
 		GameObject goldObj = Build.Obj(name, parent);
 		Build.Add<Gold>(goldObj);
 		return Build.Text(name + "Amount", goldObj.transform);
-	}
-
-	/// <summary>The player's look drawn as 9 UI images (CharacterBuilder with isImage; parts in its order).</summary>
-	static CharacterBuilder CharacterImage(string name, Transform parent)
-	{
-		GameObject root = Build.Obj(name, parent);
-		CharacterBuilder cb = Build.Add<CharacterBuilder>(root);
-		cb.gameStatus = gs;
-		cb.isImage = true;
-		cb.isPlayer = true;
-		string[] parts = { "Body", "Eyes", "Brows", "Hair", "Armor", "Beard", "Helmet", "Shield", "Weapon" };
-		foreach (string part in parts)
-			Build.Image(part, root.transform);
-		return cb;
 	}
 }

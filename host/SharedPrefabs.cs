@@ -143,6 +143,9 @@ public static class SharedPrefabs
 		return bar;
 	}
 
+	/// <summary>The 9 parts a CharacterBuilder draws, in SavedCharacterDisplay.getSprite's order.</summary>
+	public static readonly string[] CharacterParts = { "Body", "Eyes", "Brows", "Hair", "Armor", "Beard", "Helmet", "Shield", "Weapon" };
+
 	/// <summary>A character drawn as 9 UI images (isImage), e.g. the player's picture outside battle.</summary>
 	public static CharacterBuilder CharacterImage(string name, Transform parent, GameStatus gameStatus, bool isPlayer, Player player)
 	{
@@ -152,8 +155,7 @@ public static class SharedPrefabs
 		cb.isImage = true;
 		cb.isPlayer = isPlayer;
 		cb.player = player;
-		string[] parts = { "Body", "Eyes", "Hair", "Beard", "Armor", "Brows", "Helmet", "Weapon", "Shield" };
-		foreach (string part in parts)
+		foreach (string part in CharacterParts)
 			Build.Image(part, root.transform);
 		return cb;
 	}
