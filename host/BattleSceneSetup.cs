@@ -240,8 +240,7 @@ public static class BattleSceneSetup
 		cb.isImage = false;
 		cb.isPlayer = isPlayer;
 		cb.player = player;
-		string[] parts = { "Body", "Eyes", "Hair", "Beard", "Armor", "Brows", "Helmet", "Weapon", "Shield" };
-		foreach (string part in parts)
+		foreach (string part in SharedPrefabs.CharacterParts)
 			Build.Add<SpriteRenderer>(Build.Obj(part, sprite.transform));
 		BattlePrefabs.AddFighterEvents(animator, cb);
 
