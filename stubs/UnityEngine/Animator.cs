@@ -23,7 +23,6 @@ namespace UnityEngine {
 
 		[NonSerialized] private Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		[NonSerialized] private Dictionary<string, int> ints = new Dictionary<string, int>();
-		[NonSerialized] private Dictionary<string, float> floats = new Dictionary<string, float>();
 		[NonSerialized] private HashSet<string> triggers = new HashSet<string>();
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
 		internal List<StateBinding> states = new List<StateBinding>();
@@ -73,13 +72,6 @@ namespace UnityEngine {
 			ints[name] = value;
 			Raise(name, changed ? "int:" + name + "=" + value : null);
 		}
-
-		public float GetFloat(string name) {
-			float v;
-			return floats.TryGetValue(name, out v) ? v : 0f;
-		}
-
-		public void SetFloat(string name, float value) { floats[name] = value; }
 
 		private void Raise(string name, string valued) {
 			if (gameObject == null || !gameObject.activeInHierarchy || gameObject.isAsset)

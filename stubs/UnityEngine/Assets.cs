@@ -11,12 +11,10 @@ namespace UnityEngine {
 	public class Sprite : Object {
 		public Vector2 pivot { get; set; }
 		public float pixelsPerUnit { get; set; }
-		public Rect rect { get; set; }
-		public Sprite() { pixelsPerUnit = 100f; pivot = new Vector2(16, 16); rect = new Rect(0, 0, 32, 32); }
+		public Sprite() { pixelsPerUnit = 100f; pivot = new Vector2(16, 16); }
 	}
 
 	public class AudioClip : Object {
-		public float length { get { return 1f; } }
 	}
 
 	public class Font : Object { }

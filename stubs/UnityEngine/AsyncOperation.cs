@@ -3,6 +3,5 @@ namespace UnityEngine {
 	public class AsyncOperation {
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0.9f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -7,9 +7,6 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		[NonSerialized] private bool playing;
 
 		public bool isPlaying { get { return playing && clip != null; } }
@@ -20,16 +17,10 @@ namespace UnityEngine {
 
 		public void Pause() { playing = false; }
 
-		public void UnPause() { playing = true; }
-
-		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
-
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) {
 			if (oneShot == null)
 				throw new NullReferenceException("PlayOneShot was called with a null AudioClip.");
 		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) {
 			if (clip == null)

@@ -3,8 +3,7 @@
 namespace UnityEngine {
 	public class Camera : Behaviour {
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
-		public Color backgroundColor = Color.black;
+		public Color backgroundColor;
 
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }

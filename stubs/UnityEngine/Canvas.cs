@@ -3,7 +3,6 @@ namespace UnityEngine {
 	public class Canvas : Behaviour {
 		public float scaleFactor = 1f;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 	}
 
 	public class CanvasGroup : Behaviour {

@@ -1,20 +1,15 @@
-// Stand-in for the Unity engine's Collider2D and BoxCollider2D: a box at the object's position (plus offset) of the
+// Stand-in for the Unity engine's Collider2D and BoxCollider2D: a box at the object's position of the
 // given size; the engine calls OnTriggerEnter2D on both objects when two boxes begin to overlap.
 namespace UnityEngine {
 	public class Collider2D : Behaviour {
 		public bool isTrigger;
-		public Vector2 offset;
-
-		public virtual Bounds bounds {
-			get { return new Bounds(transform.position + (Vector3)offset, Vector3.zero); }
-		}
 	}
 
 	public class BoxCollider2D : Collider2D {
 		public Vector2 size = Vector2.one;
 
-		public override Bounds bounds {
-			get { return new Bounds(transform.position + (Vector3)offset, new Vector3(size.x, size.y, 0)); }
+		public Bounds bounds {
+			get { return new Bounds(transform.position, new Vector3(size.x, size.y, 0)); }
 		}
 
 		internal bool Overlaps(BoxCollider2D other) {

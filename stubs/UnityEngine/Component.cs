@@ -20,9 +20,5 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-
-		public bool CompareTag(string t) { return owner.tag == t; }
 	}
 }

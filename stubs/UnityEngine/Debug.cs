@@ -6,7 +6,6 @@ namespace UnityEngine {
 		private static readonly bool on = Environment.GetEnvironmentVariable("GAME_DEBUG_LOG") == "1";
 
 		public static void Log(object message) { if (on) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { if (on) Console.Error.WriteLine("warning: " + message); }
 		public static void LogError(object message) { if (on) Console.Error.WriteLine("error: " + message); }
 		public static void Break() { }
 	}

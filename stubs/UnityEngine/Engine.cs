@@ -291,12 +291,6 @@ namespace UnityEngine {
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) {
-			foreach (Coroutine c in coroutines)
-				if (c.owner == owner)
-					c.done = true;
-		}
-
 		private static void StepCoroutines() {
 			foreach (Coroutine c in coroutines.ToArray()) {
 				if (c.done)

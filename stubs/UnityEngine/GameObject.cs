@@ -12,8 +12,6 @@ namespace UnityEngine {
 		[NonSerialized] private bool active = true;
 		[NonSerialized] private string objectTag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) {
 			this.name = name;
 			Engine.ObjectCreated(this);
@@ -111,8 +109,6 @@ namespace UnityEngine {
 			components.Add(c);
 		}
 
-		public bool CompareTag(string t) { return objectTag == t; }
-
 		public static GameObject Find(string name) {
 			if (name == null)
 				return null;
@@ -141,13 +137,5 @@ namespace UnityEngine {
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjectsSnapshot())
-				if (go.objectTag == tag && go.activeInHierarchy)
-					found.Add(go);
-			return found.ToArray();
-		}
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine {
 	public class RectOffset {
 		public int left, right, top, bottom;
 		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
 	}
 
 	public struct Bounds {
@@ -23,9 +22,7 @@ namespace UnityEngine {
 		public Vector3 max { get { return center + size * 0.5f; } }
 	}
 
-	public enum Space { World = 0, Self = 1 }
+	public enum Space { World = 0 }
 
-	public struct SortingLayer {
-		public string name;
-	}
+	public struct SortingLayer { }
 }

@@ -13,13 +13,7 @@ namespace UnityEngine {
 
 		public static bool GetKeyDown(string key) { return down.Contains(Normalize(key)); }
 
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(Normalize(KeyName(key))); }
-
-		private static string KeyName(KeyCode key) {
-			if (key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9)
-				return ((int)key - (int)KeyCode.Alpha0).ToString();
-			return key.ToString();
-		}
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(Normalize(key.ToString())); }
 
 		private static string Normalize(string key) { return key == null ? "" : key.Trim().ToLowerInvariant(); }
 

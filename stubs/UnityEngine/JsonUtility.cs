@@ -24,9 +24,5 @@ namespace UnityEngine {
 		}
 
 		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
-
-		public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, options); }
-
-		public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
 	}
 }

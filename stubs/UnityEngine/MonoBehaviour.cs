@@ -12,10 +12,6 @@ namespace UnityEngine {
 		public MonoBehaviour() { }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	// Stand-in for the Unity engine's Coroutine: a handle on a running iterator.

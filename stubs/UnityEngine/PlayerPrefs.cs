@@ -92,8 +92,6 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
 
-		public static void DeleteKey(string key) { Remove(key); changed = true; }
-
 		public static void DeleteAll() { store = new Store(); changed = true; }
 	}
 }

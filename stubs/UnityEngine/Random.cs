@@ -18,7 +18,5 @@ namespace UnityEngine {
 			float t = rng.Next(16777217) / 16777216f;
 			return min + (max - min) * t;
 		}
-
-		public static float value { get { return Range(0f, 1f); } }
 	}
 }

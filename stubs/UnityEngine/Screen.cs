@@ -9,6 +9,5 @@ namespace UnityEngine {
 	// Stand-in for the Unity engine's SleepTimeout constants.
 	public static class SleepTimeout {
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 }

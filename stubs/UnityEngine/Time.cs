@@ -4,11 +4,9 @@ namespace UnityEngine {
 		public const float Step = 0.02f;
 
 		public static float deltaTime { get { return Step; } }
-		public static float fixedDeltaTime { get { return Step; } }
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 
-		internal static void Reset() { time = 0f; frameCount = 0; }
-		internal static void Advance() { time += Step; frameCount++; }
+		internal static void Reset() { time = 0f; }
+		internal static void Advance() { time += Step; }
 	}
 }

@@ -51,11 +51,6 @@ namespace UnityEngine {
 			set { localEuler = value; hasChanged = true; }
 		}
 
-		public Vector3 eulerAngles {
-			get { return ReferenceEquals(parentTransform, null) ? localEuler : parentTransform.eulerAngles + localEuler; }
-			set { localEulerAngles = ReferenceEquals(parentTransform, null) ? value : value - parentTransform.eulerAngles; }
-		}
-
 		public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
 
 		public Vector3 InverseTransformPoint(Vector3 p) { return Divide(p - position, lossyScale); }
@@ -87,8 +82,6 @@ namespace UnityEngine {
 
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
 		public void SetSiblingIndex(int index) {
 			if (ReferenceEquals(parentTransform, null))
 				return;
@@ -96,8 +89,6 @@ namespace UnityEngine {
 			list.Remove(this);
 			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
 		}
-
-		public int GetSiblingIndex() { return ReferenceEquals(parentTransform, null) ? 0 : parentTransform.children.IndexOf(this); }
 
 		/// <summary>A direct child by name, or a path of names separated by '/'.</summary>
 		public Transform Find(string name) {
@@ -116,19 +107,10 @@ namespace UnityEngine {
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
 		public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
 
 		public void Rotate(Vector3 axis, float angle) { localEulerAngles = localEuler + axis * angle; }
 
 		public void Rotate(float x, float y, float z) { localEulerAngles = localEuler + new Vector3(x, y, z); }
-
-		public bool IsChildOf(Transform other) {
-			for (Transform t = this; !ReferenceEquals(t, null); t = t.parentTransform)
-				if (ReferenceEquals(t, other))
-					return true;
-			return false;
-		}
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement {
 		private readonly string sceneName;
 		internal Scene(string name) { sceneName = name; }
 		public string name { get { return sceneName ?? ""; } }
-		public bool isLoaded { get { return sceneName != null; } }
 	}
 
 	public static class SceneManager {

@@ -8,7 +8,7 @@ namespace UnityEngine.UI {
 
 	public class GridLayoutGroup : LayoutGroup {
 		public Vector2 cellSize = new Vector2(100, 100);
-		public Vector2 spacing = Vector2.zero;
+		public Vector2 spacing;
 	}
 
 	public class HorizontalLayoutGroup : LayoutGroup {
