@@ -16,7 +16,6 @@ namespace UnityEngine {
 
 		public string tag {
 			get { return owner.tag; }
-			set { owner.tag = value; }
 		}
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }

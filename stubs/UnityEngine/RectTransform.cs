@@ -19,9 +19,5 @@ namespace UnityEngine {
 		public Vector2 offsetMax {
 			get { Vector2 s = sizeDelta; return new Vector2(anchoredPosition.x + s.x * (1 - pivot.x), anchoredPosition.y + s.y * (1 - pivot.y)); }
 		}
-
-		public Vector2 offsetMin {
-			get { Vector2 s = sizeDelta; return new Vector2(anchoredPosition.x - s.x * pivot.x, anchoredPosition.y - s.y * pivot.y); }
-		}
 	}
 }

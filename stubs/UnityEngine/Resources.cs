@@ -13,13 +13,9 @@ namespace UnityEngine {
 		private static Dictionary<string, string> singles;
 		private static Dictionary<string, KeyValuePair<int, string>> sheets;
 
-		// Resources/ beside the program; src/Resources/ if the build copied the files under their own path.
+		// Resources/ beside the program.
 		private static string Root {
-			get {
-				string beside = Path.Combine(AppContext.BaseDirectory, "Resources");
-				string nested = Path.Combine(AppContext.BaseDirectory, "src", "Resources");
-				return !Directory.Exists(beside) && Directory.Exists(nested) ? nested : beside;
-			}
+			get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
 		}
 
 		private static string Clean(string path) { return (path ?? "").Replace('\\', '/').Trim('/'); }

@@ -1,14 +1,9 @@
 // Stand-in for the Unity engine's UnityEvent family: "persistent calls" as the inspector wires them
-// (AddCall: target.method(args) by reflection, copied by Instantiate with the target remapped) and runtime
-// listeners (AddListener, not copied). Invoke runs the persistent calls, then the listeners, as Unity does.
+// (AddCall: target.method(args) by reflection, copied by Instantiate with the target remapped). Invoke runs them.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events {
-	public delegate void UnityAction();
-
-	public delegate void UnityAction<T0>(T0 arg0);
-
 	[Serializable]
 	internal class PersistentCall {
 		public Object target;
@@ -24,14 +19,6 @@ namespace UnityEngine.Events {
 		public void AddCall(Object target, string method, params object[] args) {
 			calls.Add(new PersistentCall { target = target, method = method, args = args ?? new object[0] });
 		}
-
-		public int GetPersistentEventCount() { return calls.Count; }
-
-		public string GetPersistentMethodName(int index) { return calls[index].method; }
-
-		public Object GetPersistentTarget(int index) { return calls[index].target; }
-
-		public abstract void RemoveAllListeners();
 
 		internal UnityEventBase CopyWith(Dictionary<object, object> map) {
 			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
@@ -53,34 +40,14 @@ namespace UnityEngine.Events {
 	}
 
 	public class UnityEvent : UnityEventBase {
-		[NonSerialized] private List<UnityAction> listeners = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-
-		public override void RemoveAllListeners() { listeners.Clear(); }
-
 		public void Invoke() {
 			InvokePersistent(new object[0]);
-			foreach (UnityAction a in listeners.ToArray())
-				a();
 		}
 	}
 
 	public class UnityEvent<T0> : UnityEventBase {
-		[NonSerialized] private List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-
-		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-
-		public override void RemoveAllListeners() { listeners.Clear(); }
-
 		public void Invoke(T0 arg0) {
 			InvokePersistent(new object[] { arg0 });
-			foreach (UnityAction<T0> a in listeners.ToArray())
-				a(arg0);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI layout groups and CanvasScaler: store what is set; nothing is laid out.
+// Stand-in for the Unity engine's UI LayoutGroup, GridLayoutGroup and CanvasScaler: store what is set; nothing is laid out.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
@@ -9,14 +9,6 @@ namespace UnityEngine.UI {
 	public class GridLayoutGroup : LayoutGroup {
 		public Vector2 cellSize = new Vector2(100, 100);
 		public Vector2 spacing;
-	}
-
-	public class HorizontalLayoutGroup : LayoutGroup {
-		public float spacing;
-	}
-
-	public class VerticalLayoutGroup : LayoutGroup {
-		public float spacing;
 	}
 
 	public class CanvasScaler : UIBehaviour {

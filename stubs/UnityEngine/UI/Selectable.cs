@@ -10,8 +10,6 @@ namespace UnityEngine.UI {
 				CanvasGroup group = t.GetComponent<CanvasGroup>();
 				if (group != null && group.enabled && !group.interactable)
 					return false;
-				if (group != null && group.ignoreParentGroups)
-					break;
 			}
 			return true;
 		}
