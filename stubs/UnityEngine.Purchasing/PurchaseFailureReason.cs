@@ -1,15 +1,8 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): why a purchase failed. The stand-in reports ProductUnavailable; the other values are never sent.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): why a purchase failed. Only the one the stand-in reports, ProductUnavailable.
 namespace UnityEngine.Purchasing
 {
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelledPurchase,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		ProductUnavailable
 	}
 }
