@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): the reward of a watched rewarded video. Only AdMobStandIn.RewardVideo (a test's call) makes one.
+// Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): the reward of a watched rewarded video. No video is ever watched, so none is ever made.
 using System;
 
 namespace GoogleMobileAds.Api

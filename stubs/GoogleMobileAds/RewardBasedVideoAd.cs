@@ -1,8 +1,7 @@
 // Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): the rewarded video (one shared Instance).
 // It never loads: LoadAd answers at once with OnAdFailedToLoad, IsLoaded is false, Show does nothing.
-// OnAdRewarded is raised only by AdMobStandIn.RewardVideo (a test's call); OnAdLoaded, OnAdOpening, OnAdStarted,
-// OnAdClosed and OnAdLeavingApplication are never raised. Handlers stay subscribed for the whole process, as with
-// the real singleton.
+// OnAdLoaded, OnAdOpening, OnAdStarted, OnAdRewarded, OnAdClosed and OnAdLeavingApplication are never raised.
+// Handlers stay subscribed for the whole process, as with the real singleton.
 using System;
 
 // The events no ad service would ever raise are declared but never raised (CS0067 is expected).
@@ -42,13 +41,6 @@ namespace GoogleMobileAds.Api
 
 		public void Show()
 		{
-		}
-
-		internal void raiseRewarded(Reward reward)
-		{
-			EventHandler<Reward> rewarded = OnAdRewarded;
-			if (rewarded != null)
-				rewarded(this, reward);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): the ad service.
-// No ad ever loads: IsReady is false and Show does nothing, so no result callback is ever called,
-// unless a test has called UnityAdsStandIn.LetNextAdFinish() (then one Show finishes at once with Finished).
+// No ad ever loads: IsReady is false and Show does nothing, so no result callback is ever called.
 namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
@@ -12,7 +11,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady(string placementId)
 		{
-			return UnityAdsStandIn.nextAdFinishes;
+			return false;
 		}
 
 		public static void Show(string placementId)
@@ -22,11 +21,6 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			if (!UnityAdsStandIn.nextAdFinishes)
-				return;
-			UnityAdsStandIn.nextAdFinishes = false;
-			if (options != null && options.resultCallback != null)
-				options.resultCallback(ShowResult.Finished);
 		}
 	}
 }

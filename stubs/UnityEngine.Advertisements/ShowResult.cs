@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): how a shown ad ended. Only UnityAdsStandIn (a test's call) ever leads to a result.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): how a shown ad ended. No ad is ever shown, so there is never a result.
 namespace UnityEngine.Advertisements
 {
 	public enum ShowResult
