@@ -5,7 +5,6 @@ namespace UnityEngine {
 		private readonly string content;
 		public TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
-		public override string ToString() { return content; }
 	}
 
 	public class Sprite : Object {

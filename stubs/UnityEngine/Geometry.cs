@@ -11,7 +11,6 @@ namespace UnityEngine {
 	[Serializable]
 	public class RectOffset {
 		public int left, right, top, bottom;
-		public RectOffset() { }
 	}
 
 	public struct Bounds {

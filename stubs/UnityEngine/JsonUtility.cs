@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's JsonUtility: hands on to System.Text.Json, fields only (public ones and
 // [SerializeField] ones), no engine object references, case-sensitive as in Unity.
-using System;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;

@@ -9,8 +9,6 @@ namespace UnityEngine {
 		[NonSerialized] internal bool started;
 		[NonSerialized] internal bool onEnableCalled;
 
-		public MonoBehaviour() { }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 	}
 

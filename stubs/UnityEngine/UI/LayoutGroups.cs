@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UI LayoutGroup, GridLayoutGroup and CanvasScaler: store what is set; nothing is laid out.
+// Stand-in for the Unity engine's UI LayoutGroup, GridLayoutGroup and CanvasScaler: store what is set; nothing is
+// laid out.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
