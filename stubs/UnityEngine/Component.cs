@@ -16,13 +16,8 @@ namespace UnityEngine {
 
 		public string tag {
 			get { return owner.tag; }
-			set { owner.tag = value; }
 		}
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-
-		public bool CompareTag(string t) { return owner.tag == t; }
 	}
 }

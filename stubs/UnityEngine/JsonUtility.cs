@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's JsonUtility: hands on to System.Text.Json, fields only (public ones and
 // [SerializeField] ones), no engine object references, case-sensitive as in Unity.
-using System;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
@@ -24,9 +23,5 @@ namespace UnityEngine {
 		}
 
 		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
-
-		public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, options); }
-
-		public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
 	}
 }

@@ -6,8 +6,6 @@ namespace UnityEngine {
 	public class RectTransform : Transform {
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 
 		public Vector2 anchoredPosition {
 			get { return new Vector2(localPosition.x, localPosition.y); }
@@ -20,10 +18,6 @@ namespace UnityEngine {
 
 		public Vector2 offsetMax {
 			get { Vector2 s = sizeDelta; return new Vector2(anchoredPosition.x + s.x * (1 - pivot.x), anchoredPosition.y + s.y * (1 - pivot.y)); }
-		}
-
-		public Vector2 offsetMin {
-			get { Vector2 s = sizeDelta; return new Vector2(anchoredPosition.x - s.x * pivot.x, anchoredPosition.y - s.y * pivot.y); }
 		}
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UI layout groups and CanvasScaler: store what is set; nothing is laid out.
+// Stand-in for the Unity engine's UI LayoutGroup, GridLayoutGroup and CanvasScaler: store what is set; nothing is
+// laid out.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
@@ -8,15 +9,7 @@ namespace UnityEngine.UI {
 
 	public class GridLayoutGroup : LayoutGroup {
 		public Vector2 cellSize = new Vector2(100, 100);
-		public Vector2 spacing = Vector2.zero;
-	}
-
-	public class HorizontalLayoutGroup : LayoutGroup {
-		public float spacing;
-	}
-
-	public class VerticalLayoutGroup : LayoutGroup {
-		public float spacing;
+		public Vector2 spacing;
 	}
 
 	public class CanvasScaler : UIBehaviour {
