@@ -91,11 +91,12 @@ public class MenuManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// runSaved is GameStatus.newGame, true once a run has been saved from the Palace.
+    /// runSaved is GameStatus.newGame, true once a run has been saved from the Palace; it is also set
+    /// when a reset regenerates the world, so Continue needs a started run (GameStatus.isGameStarted) too.
     /// </summary>
     public void setNewGame(bool runSaved) {
         if (continueButton != null) {
-            continueButton.SetActive(runSaved);
+            continueButton.SetActive(runSaved && GameStatus.isGameStarted);
         }
     }
 
