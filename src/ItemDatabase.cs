@@ -318,8 +318,8 @@ public class Item{
             perLevel = float.Parse(item["perLevel"].ToString());
             if (type.Equals("weapon"))
             {
-                // The data stores precision as a miss value; for example precision 15 gives
-                // accuracy 85.
+                // The data stores precision as a hit chance; accuracy keeps the rest, which
+                // ItemStats and Enemy add to the miss chance: precision 85 gives accuracy 15.
                 accuracy = 100 - (int)item["precision"];
             } else if (type.Equals("armor"))
             {
