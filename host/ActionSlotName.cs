@@ -1,6 +1,6 @@
-// Scene setup helper, stand-in for an ability slot's icon: it names the slot's object after the action it holds
-// ("Library: Attack", "Learned: Block", "Book: Evasion", "Library: empty"), so `screen` and `click NAME` can tell
-// the slots apart.
+// Scene setup helper, stand-in for an ability slot's icon: it names the slot's object and its icon (the click
+// target) after the action it holds ("Library: Attack", "Learned: Block", "Book: Evasion", "Library: empty"), so
+// `screen` and `click NAME` can tell the slots apart.
 using UnityEngine;
 
 public class ActionSlotName : MonoBehaviour
@@ -19,5 +19,6 @@ public class ActionSlotName : MonoBehaviour
 		string wanted = place + ": " + what;
 		if (gameObject.name != wanted)
 			gameObject.name = wanted;
+		slot.actionObject.name = wanted;
 	}
 }

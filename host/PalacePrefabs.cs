@@ -102,7 +102,9 @@ public static class PalacePrefabs
 	public static GameObject[] PooledObjects()
 	{
 		System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
-		list.Add(Engine.CreateAsset(() => { GameObject go = Build.Obj("CBT"); Build.Add<Text>(go); return go; }));
+		// The floating text (saved inactive, as the pooler hands it out): its rising clip ends by turning it off, as in
+		// battle, which frees it for the next text.
+		list.Add(Engine.CreateAsset(() => { GameObject go = Build.Obj("CBT", null, false); Build.Add<Text>(go); SharedPrefabs.OnEnableClip(go, 1f, Build.Add<TurnOff>(go), "turnOff"); return go; }));
 		list.Add(Engine.CreateAsset(() =>
 		{
 			GameObject go = Build.Obj("textBubble");

@@ -207,7 +207,8 @@ public static class PalaceScene
 
 		// The inventory ("Inventory": Inventory + ItemDatabase), its bag and equipment in the gladiator menu.
 		// One item description (MenuFinder) over every menu: the bag's and the shops' items open it, and buying
-		// or selling closes it through the inventory.
+		// or selling closes it through the inventory. As the full-screen panel in Unity keeps the menu beneath from
+		// being left while it shows, each button that leaves the bag or a shop closes it.
 		Inventory inv = SharedPrefabs.Inventory(stats, gs, canvas);
 		inv.player = player;
 		inv.warningScreen = warning;
@@ -237,8 +238,11 @@ public static class PalaceScene
 			Button abilities = Nav("Abilities", holder, abilityMenu, "player");
 			Call(abilities, abilityPanel, "refreshSlots");
 			Call(abilities, abilityPanel, "hideButtonArrow");
+			Call(abilities, inv.menuFinder, "closeItemDescription");
 		}
-		Call(Back(stats), inv.menuFinder, "setInventory");
+		Button statsBack = Back(stats);
+		Call(statsBack, inv.menuFinder, "setInventory");
+		Call(statsBack, inv.menuFinder, "closeItemDescription");
 		Back(abilityMenu.transform);
 		Nav("Trophies", main, trophyMenu, null);
 		Nav("Gem shop", main, gemMenu, null);
@@ -393,8 +397,10 @@ public static class PalaceScene
 		Button sell = global::Build.Button("Sell items", parent, inv.menuFinder, isMagic ? "setMagicShopSelling" : "setShopSelling");
 		Call(sell, menus, "ShowMenu", inv.inventoryPanel.transform.parent.GetComponent<Menu>());
 		Call(sell, cam, "moveTo", "player");
+		Call(sell, inv.menuFinder, "closeItemDescription");
 		Button back = Back(parent);
 		Call(back, inv.menuFinder, "setInventory");
+		Call(back, inv.menuFinder, "closeItemDescription");
 		return shop;
 	}
 

@@ -171,19 +171,19 @@ public static class SharedPrefabs
 		return warning;
 	}
 
-	/// <summary>One ability slot (library, learned or book slot): its Button shows the description.</summary>
+	/// <summary>One ability slot (library, learned or book slot): its icon's Button shows the description.</summary>
 	public static ActionSlot ActionSlot(string name, Transform parent, AbilityPanel abilityPanel)
 	{
 		GameObject go = Build.Obj(name, parent);
 		Build.Add<Image>(go);
 		ActionSlot slot = Build.Add<ActionSlot>(go);
-		Button button = Build.Add<Button>(go);
-		button.onClick.AddCall(slot, "showActionDescription");
 		slot.abilityPanel = abilityPanel;
 		slot.backgroundImage = Build.Image("Background", go.transform);
 		slot.emptyBackground = Build.Obj("Empty", go.transform);
 		slot.actionObject = Build.Obj("Action", go.transform, false);
 		slot.actionImage = Build.Add<Image>(slot.actionObject);
+		// The click goes to the action's icon, which the game shows only while the slot holds an action.
+		Build.Add<Button>(slot.actionObject).onClick.AddCall(slot, "showActionDescription");
 		slot.levelText = Build.Text("Level", go.transform);
 		Build.Add<ActionSlotName>(go).slot = slot;
 		return slot;

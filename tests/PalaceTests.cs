@@ -559,7 +559,7 @@ public class PalaceTests
 		SavedAction[] saved = gs.getSavedActionList();
 		Assert.True(saved[4].isLearned);
 		Assert.False(saved[5].isLearned);
-		Assert.Contains("Learned: locked", Run("screen"));
+		Assert.NotNull(GameObject.Find("Learned: locked"));   // shown locked, and (empty) it takes no click
 	}
 
 	[Fact]
