@@ -313,14 +313,7 @@ public static class BattlePrefabs
 			Build.Add<SpriteRenderer>(Build.Obj("Item", Build.Obj("Float", o.transform).transform));
 			return o;
 		}));
-		// The floating text's rising clip ends by turning it off, which frees it for the next text.
-		pooled.Add(Asset("pool:CBT", () =>
-		{
-			GameObject o = Build.Obj("CBT");
-			Build.Add<Text>(o);
-			SharedPrefabs.OnEnableClip(o, 1f, Build.Add<TurnOff>(o), "turnOff");
-			return o;
-		}));
+		pooled.Add(Asset("pool:CBT", SharedPrefabs.FloatingText));
 		pooled.Add(Asset("pool:textBubble", () =>
 		{
 			GameObject o = Build.Obj("textBubble");

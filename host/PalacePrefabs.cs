@@ -102,9 +102,7 @@ public static class PalacePrefabs
 	public static GameObject[] PooledObjects()
 	{
 		System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
-		// The floating text (saved inactive, as the pooler hands it out): its rising clip ends by turning it off, as in
-		// battle, which frees it for the next text.
-		list.Add(Engine.CreateAsset(() => { GameObject go = Build.Obj("CBT", null, false); Build.Add<Text>(go); SharedPrefabs.OnEnableClip(go, 1f, Build.Add<TurnOff>(go), "turnOff"); return go; }));
+		list.Add(Engine.CreateAsset(SharedPrefabs.FloatingText));
 		list.Add(Engine.CreateAsset(() =>
 		{
 			GameObject go = Build.Obj("textBubble");

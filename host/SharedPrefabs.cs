@@ -116,6 +116,16 @@ public static class SharedPrefabs
 
 	// ---- shared scene parts ----
 
+	/// <summary>The floating combat text that Player shows (pooled as "CBT", saved inactive as the pooler hands it
+	/// out): its rising clip ends by turning it off, which frees it for the next text.</summary>
+	public static GameObject FloatingText()
+	{
+		GameObject go = Build.Obj("CBT", null, false);
+		Build.Add<Text>(go);
+		OnEnableClip(go, 1f, Build.Add<TurnOff>(go), "turnOff");
+		return go;
+	}
+
 	/// <summary>Registers a clip that plays when the object is enabled (the Animator's default state) and calls
 	/// target.method after delay seconds.</summary>
 	public static void OnEnableClip(GameObject go, float delay, UnityEngine.Object target, string method, params object[] args)
