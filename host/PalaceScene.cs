@@ -243,7 +243,7 @@ public static class PalaceScene
 		Button statsBack = Back(stats);
 		Call(statsBack, inv.menuFinder, "setInventory");
 		Call(statsBack, inv.menuFinder, "closeItemDescription");
-		Back(abilityMenu.transform);
+		Call(Back(abilityMenu.transform), abilityPanel, "hideDescription");
 		Nav("Trophies", main, trophyMenu, null);
 		Nav("Gem shop", main, gemMenu, null);
 		cam.playerButtonTransform = gladiatorButton.GetComponent<RectTransform>();
