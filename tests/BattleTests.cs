@@ -4,23 +4,11 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 public class BattleTests
 {
 	// ---- helpers ----
-
-	static string Run(params string[] commands)
-	{
-		string output = "";
-		foreach (string c in commands)
-			output += Host.Execute(c) + "\n";
-		return output;
-	}
-
-	static GameStatus Gs()
-	{
-		return GameObject.Find("GameStatus").GetComponent<GameStatus>();
-	}
 
 	/// <summary>A first start with no saved game: a new Warrior (or class) in Gladiators, into the Palace.</summary>
 	static void NewRunInPalace(string gladiatorClass = "Warrior", int seed = 1)

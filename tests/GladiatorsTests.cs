@@ -4,18 +4,11 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 public class GladiatorsTests
 {
 	// ---- helpers: a first start with no saved game, a second start of the program ----
-
-	static string Run(params string[] commands)
-	{
-		string output = "";
-		foreach (string c in commands)
-			output += Host.Execute(c) + "\n";
-		return output;
-	}
 
 	/// <summary>A new program: the last test's scene is torn down (it saves), the saved game wiped, Boot loaded.</summary>
 	static void FirstStart()
@@ -38,11 +31,6 @@ public class GladiatorsTests
 	static void ForgetSessionName()
 	{
 		typeof(GladiatorNamer).GetField("myName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
-	}
-
-	static GameStatus Gs()
-	{
-		return GameObject.Find("GameStatus").GetComponent<GameStatus>();
 	}
 
 	static void NewWarriorNamedMaximus()

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,5 +17,20 @@ internal static class TestSetup {
 			Directory.Delete(dir, true);
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir);
+	}
+}
+
+/// <summary>Drives the game through the host as a user types, for the scene tests.</summary>
+internal static class Play {
+
+	internal static string Run(params string[] commands) {
+		string output = "";
+		foreach (string c in commands)
+			output += Host.Execute(c) + "\n";
+		return output;
+	}
+
+	internal static GameStatus Gs() {
+		return GameObject.Find("GameStatus").GetComponent<GameStatus>();
 	}
 }
