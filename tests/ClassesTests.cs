@@ -6,7 +6,6 @@ using System.Reflection;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class ClassesTests {
@@ -64,21 +63,10 @@ public class ClassesTests {
 		SavedAction[] saved = gs.getSavedActionList();
 		saved[4].initiate(4, 0, 16); // fireball in the library, as a book adds it
 
-		GameObject slotPrefab = Engine.CreateAsset(() => {
-			GameObject go = Build.Obj("ActionSlot");
-			Build.Add<Image>(go);
-			ActionSlot s = Build.Add<ActionSlot>(go);
-			s.actionObject = Build.Obj("Action", go.transform);
-			s.actionImage = Build.Image("Icon", go.transform);
-			s.levelText = Build.Text("Level", go.transform);
-			s.emptyBackground = Build.Obj("Empty", go.transform);
-			s.backgroundImage = Build.Image("Background", go.transform);
-			return go;
-		});
 		GameObject panelObj = Build.Obj("AbilityPanel", null, false);
 		AbilityPanel panel = Build.Add<AbilityPanel>(panelObj);
 		panel.gameStatus = gs;
-		panel.actionSlotPrefab = slotPrefab;
+		panel.actionSlotPrefab = PalacePrefabs.ActionSlotPrefab();
 		panel.learnedSlotPanel = Build.Obj("Learned").transform;
 		panel.actionDescriptionObject = Build.Obj("Description", null, false);
 		Build.Add<ActionDescription>(panel.actionDescriptionObject).actionTitle = Build.Text("Title", panel.actionDescriptionObject.transform);
