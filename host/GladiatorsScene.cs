@@ -180,6 +180,7 @@ public static class GladiatorsScene
 		indicator.PurchaseScreen = purchaseScreen;
 		GameObject errorScreen = Build.Obj("ErrorScreen", indicatorObj.transform);
 		indicator.ErrorScreenAnimator = Build.Add<Animator>(errorScreen);
+		Build.Add<Cover>(errorScreen);
 		Build.Text("ErrorText", errorScreen.transform, "The purchase could not be completed.");
 		Button ok = Build.Button("OK", errorScreen.transform, indicator, "hideErrorScreen");
 		ok.onClick.AddCall(Build.Add<TurnOff>(errorScreen), "turnOff");
@@ -189,6 +190,7 @@ public static class GladiatorsScene
 		// ---- the reset screen after a game over (shown by CheckIfGameOver when the reset flag is set) ----
 		GameObject resetScreen = Build.Obj("ResetScreen", canvas);
 		Build.Add<CheckIfGameOver>(resetScreen);
+		Build.Add<Cover>(resetScreen);
 		Label("Your gladiator has fallen", resetScreen.transform);
 		Build.Button("Start afresh", resetScreen.transform, load, "gameOverButtonClicked");
 

@@ -101,7 +101,7 @@ public static class Host {
 	}
 
 	/// <summary>The text of every active, enabled Text (`name: text`), every active InputField (`input NAME: text`,
-	/// the NAME for `type`), then every active, interactable Button numbered (`[N] name`).</summary>
+	/// the NAME for `type`), then every active, interactable Button not beneath an active Cover numbered (`[N] name`).</summary>
 	private static string Screen() {
 		StringBuilder sb = new StringBuilder();
 		List<GameObject> order = HierarchyOrder();
@@ -139,7 +139,11 @@ public static class Host {
 
 	private static List<Button> Buttons(List<GameObject> order) {
 		List<Button> list = new List<Button>();
-		foreach (GameObject go in order) {
+		int top = 0;
+		for (int i = 0; i < order.Count; i++)
+			if (order[i].activeInHierarchy && order[i].GetComponent<Cover>() != null)
+				top = i;
+		foreach (GameObject go in order.GetRange(top, order.Count - top)) {
 			Button b = go.GetComponent<Button>();
 			if (Usable(b))
 				list.Add(b);

@@ -38,20 +38,21 @@ public static class PalacePrefabs
 		return go;
 	}
 
-	/// <summary>A gem shop slot: GlobalItem and CanvasGroup; its Button opens the description, and the owned
-	/// panel's button switches the item on or off for the next run.</summary>
+	/// <summary>A gem shop slot: GlobalItem and CanvasGroup; the not-owned panel's Button opens the description, and
+	/// the owned panel's button switches the item on or off for the next run.</summary>
 	static GameObject makeGlobalItem()
 	{
 		GameObject go = Build.Obj("GemItem");
 		Build.Add<Image>(go);
 		Build.Add<CanvasGroup>(go);
 		GlobalItem item = Build.Add<GlobalItem>(go);
-		Build.Add<Button>(go).onClick.AddCall(item, "onClick");
 		GameObject owned = Build.Obj("Owned", go.transform);
 		Button toggle = Build.Button("Use next run", owned.transform, item, "toggleGlobalItem");
 		Build.Set(item, "toggleItem", toggle);
 		Build.Set(item, "ownedPanel", owned);
-		Build.Set(item, "notOwnedPanel", Build.Obj("NotOwned", go.transform));
+		GameObject notOwned = Build.Obj("NotOwned", go.transform);
+		Build.Add<Button>(notOwned).onClick.AddCall(item, "onClick");
+		Build.Set(item, "notOwnedPanel", notOwned);
 		GameObject price = Build.Obj("Price", go.transform);
 		Build.Set(item, "priceObject", price);
 		Build.Set(item, "priceText", Build.Text("GemPrice", price.transform));
@@ -60,7 +61,7 @@ public static class PalacePrefabs
 		Text title = Build.Text("GemItemName", go.transform);
 		Build.Set(item, "titleText", title);
 		Build.Set(item, "qtyText", Build.Text("GemItemCount", go.transform));
-		ButtonName label = Build.Add<ButtonName>(go);
+		ButtonName label = Build.Add<ButtonName>(notOwned);
 		label.source = title;
 		label.prefix = "Gem item: ";
 		return go;

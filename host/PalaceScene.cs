@@ -186,6 +186,8 @@ public static class PalaceScene
 		abilityPanel.lockedSprite = new Sprite();
 		abilityPanel.abilityButtonArrow = global::Build.Obj("AbilityArrow", mainMenu.transform, false);
 		gs.abilityPanelObj = abilityObj;
+		// The book screen covers the palace; the description and its buttons draw over it.
+		BookScreen book = SharedPrefabs.BookScreen(canvas, gs, abilityPanel);
 		GameObject descObj = global::Build.Obj("ActionDescription", canvas, false);
 		ActionDescription desc = global::Build.Add<ActionDescription>(descObj);
 		desc.actionTitle = global::Build.Text("ActionTitle", descObj.transform);
@@ -203,7 +205,6 @@ public static class PalaceScene
 		global::Build.Button("Close book", bookButtons.transform, abilityPanel, "cancelBook");
 		global::Build.Button("Back to book", bookButtons.transform, abilityPanel, "hideDescriptionBook");
 		abilityPanel.bookButtonPanel = bookButtons;
-		BookScreen book = SharedPrefabs.BookScreen(canvas, gs, abilityPanel);
 
 		// The inventory ("Inventory": Inventory + ItemDatabase), its bag and equipment in the gladiator menu.
 		// One item description (MenuFinder) over every menu: the bag's and the shops' items open it, and buying

@@ -204,6 +204,7 @@ public static class SharedPrefabs
 	{
 		GameObject go = Build.Obj("BookScreen", parent);
 		BookScreen book = Build.Add<BookScreen>(go);
+		Build.Add<Cover>(go);
 		book.gameStatus = gameStatus;
 		book.bookImage = Build.Image("BookImage", go.transform);
 		book.actionSlots = new ActionSlot[3];

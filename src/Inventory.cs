@@ -622,9 +622,7 @@ public class Inventory : MonoBehaviour {
 
 
 	public int getEmptyInventoryIndex(){
-		// Only bag slots are searched, not the last 6 equipment slots. Slot 23 is included here,
-		// even though addItemToInventory never fills it.
-		for(int i = 0; i < savedItemList.Length -6; i++){
+		for(int i = 0; i < inventorySlotCount - 1; i++){
 			if(savedItemList[i].ID == -1){
 				return i;
 			}

@@ -856,7 +856,7 @@ public class OpponentController : MonoBehaviour
         // (about 85%) pick the top one, and 0 to 50 (about 5%) pick the lowest-ranked one.
         int randomValue = Random.Range(0, 1000);
         int coolDown = 0;
-        if (randomValue > 900)
+        if (randomValue > 900 && size > 1)
         {
             coolDown = 1;
         }

@@ -1642,8 +1642,6 @@ public class Player : MonoBehaviour
                 return;
             }
             updateHistoryText(string.Format(getString("opponent_shout"), gameStatus.currentEnemy.enemyName), "white");
-
-            gameStatus.currentEnemy.updateStamina(-stamina);
         }
         playSound("shout");
 

@@ -85,7 +85,7 @@ public class Shop : MonoBehaviour {
             for (int i = 0; i < shopGenerated.Length; i++) {
                 // Each shop keeps its own five-entry chapter flag, keyed by shop index and chapter
                 // slot, and the flag defaults to 0 so chapters not yet stocked are generated once.
-                shopGenerated [i] = PlayerPrefs.GetInt ("shopGenerated" + shopType + "-" + i, 0);   //One time only!
+                shopGenerated [i] = PlayerPrefs.GetInt ("shopGenerated-" + shopIndex + "-" + i, 0);   //One time only!
             }
 
             checkShopExclamation ();

@@ -11,7 +11,7 @@ public class BattleTests
 	// ---- helpers ----
 
 	/// <summary>A first start with no saved game: a new Warrior (or class) in Gladiators, into the Palace.</summary>
-	static void NewRunInPalace(string gladiatorClass = "Warrior", int seed = 1)
+	static void NewRunInPalace(string gladiatorClass = "Warrior", int seed = 1, bool keepBook = false)
 	{
 		Engine.Reset();
 		System.Array.Clear(Option.savedItems); // a fresh program owns no gem items
@@ -22,6 +22,8 @@ public class BattleTests
 		Random.InitState(seed);
 		Run("click Load", "wait 1", "click New game", "click " + gladiatorClass, "click Add strength", "click Add strength",
 			"click Add luck", "click Apply points", "click Start game", "wait 1", "click Continue", "wait 1", "click Begin", "wait 1");
+		if (!keepBook)
+			Run("click 1", "click Close book");               // the starting book covers the palace until closed
 		Assert.Equal("Palace", SceneManager.GetActiveScene().name);
 	}
 
@@ -188,7 +190,7 @@ public class BattleTests
 	[Fact]
 	public void ALearnedSpellFliesAtTheOpponentAsAMissile()
 	{
-		NewRunInPalace("Mage");
+		NewRunInPalace("Mage", keepBook: true);
 		// The first book (seed 1) holds Slash: into the library, learned, then a fight.
 		Run("click Book: Slash", "click Add to library", "wait 1", "click Abilities", "wait 0.5", "click Library: Slash",
 			"click Learn", "click Back", "wait 0.5");
@@ -209,7 +211,7 @@ public class BattleTests
 	[Fact]
 	public void AChargedSpellChargesForATurnAndLandsAtTheStartOfTheNext()
 	{
-		NewRunInPalace("Mage", 2);
+		NewRunInPalace("Mage", 2, true);
 		// The first book (seed 2) holds Thunder Ball, whose charging time is one turn.
 		Run("click Book: Thunder Ball", "click Add to library", "wait 1", "click Abilities", "wait 0.5",
 			"click Library: Thunder Ball", "click Learn", "click Back", "wait 0.5");
@@ -523,6 +525,21 @@ public class BattleTests
 		Assert.Same(block, list[0]); // 200 at or below half health, above the attack's 150
 		block.cast();
 		Assert.False(block.initialize()); // used this turn
+	}
+
+	[Fact]
+	public void TheOpponentTakesItsTurnsWithOnlyOneActionUsable()
+	{
+		// At full health only its attack is usable; a roll for the second-ranked action must still pick it.
+		GameStatus gs = NewFight();
+		string output = "";
+		for (int turn = 0; turn < 12; turn++)
+		{
+			for (int i = 0; i < 60 && !gs.getPlayer().isTurn(); i++)
+				output += Run("wait 0.5");
+			output += Run(turn % 2 == 0 ? "click Block" : "click Rest");
+		}
+		Assert.DoesNotContain("exception", output);
 	}
 
 	[Fact]

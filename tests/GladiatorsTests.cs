@@ -142,7 +142,9 @@ public class GladiatorsTests
 		PlayerPrefs.Save();
 		ForgetSessionName();
 		Host.Start();
-		Assert.Contains("Your gladiator has fallen", Run("click Load", "wait 1", "screen"));
+		string covered = Run("click Load", "wait 1", "screen");
+		Assert.Contains("Your gladiator has fallen", covered);
+		Assert.DoesNotContain("] New game", covered);          // the reset screen covers the main menu
 		Run("click Start afresh", "wait 1");
 		Assert.Equal("Gladiators", SceneManager.lastRequested);
 		Assert.Equal(0, PlayerPrefs.GetInt(GameStatus.GAME_TO_RESET));
@@ -159,7 +161,9 @@ public class GladiatorsTests
 	{
 		FirstStart();
 		Run("click Load", "wait 1", "click Options");
-		Assert.Contains("The purchase could not be completed.", Run("click Donate 1", "screen"));
+		string error = Run("click Donate 1", "screen");
+		Assert.Contains("The purchase could not be completed.", error);
+		Assert.DoesNotContain("] Donate 1", error);            // the error screen covers the options
 		Assert.DoesNotContain("could not be completed", Run("click OK", "screen"));
 		Run("click Google Play", "click Achievements", "click Leaderboard", "click Invite a friend", "wait 0.5");
 		Assert.Equal(0, Option.getGemCount());

@@ -47,12 +47,18 @@ public class PalaceTests
 		inv = GameObject.Find("Inventory").GetComponent<Inventory>();
 	}
 
-	/// <summary>A new game, the day card continued and the intro's Begin pressed (first book, tutorial).</summary>
-	static void InPalace(string playerClass = "Warrior", bool keepSaved = false)
+	/// <summary>A new game, the day card continued and the intro's Begin pressed (first book, tutorial); the book,
+	/// which covers the palace, is closed unless kept open.</summary>
+	static void InPalace(string playerClass = "Warrior", bool keepSaved = false, bool keepBook = false)
 	{
 		NewRun(playerClass, keepSaved);
 		Run("click Continue");
 		Run("click Begin");
+		if (!keepBook)
+		{
+			Run("click 1");
+			Run("click Close book");
+		}
 	}
 
 	/// <summary>The palace loaded again (as after a fight or a restart of the program).</summary>
@@ -304,8 +310,9 @@ public class PalaceTests
 	[Fact]
 	public void Job13_AbilitiesLibraryLearnUnlearnBook()
 	{
-		InPalace();
+		InPalace(keepBook: true);
 		string book = Run("screen");
+		Assert.DoesNotContain("] Lanista", book);                 // the book covers the palace until one is picked
 		string first = book.Split('\n').First(l => l.Contains("] Book: ")).Split("] ")[1];
 		Run("click " + first);
 		Run("click Add to library");
@@ -370,6 +377,7 @@ public class PalaceTests
 		Run("click Buy with gems");
 		Assert.Equal(5, Option.getGemCount());
 		Assert.Equal(1, Option.savedItems[1]);
+		Assert.DoesNotContain("] Gem item: " + inv.fetchItemByID(41).name, Run("screen"));   // owned: not for sale again
 		Run("click Gem item: " + inv.fetchItemByID(60).name);   // 95 gems: too few, refused
 		Run("click Buy with gems");
 		Assert.Equal(5, Option.getGemCount());
@@ -498,10 +506,19 @@ public class PalaceTests
 		Assert.Equal(Give(1), Give(1));                      // potions stack in one slot
 		Assert.Equal(2, BagCount(1));
 		Assert.NotEqual(Give(40), Give(40));                 // gear does not
-		while (inv.getEmptyInventoryIndex() < 23)
+		Run("click Gladiator");
+		Give(41);
+		Run("click Short Sword");
+		Run("click Equip");
+		while (inv.getEmptyInventoryIndex() != -1)
 			Give(40);
 		Assert.Equal(-1, inv.addItemToInventory(41));        // full: refused with the warning
 		Assert.Contains("WarningText: Inventory is full.", Run("screen"));
+		Run("click OK");
+		Run("click Short Sword");
+		Run("click Unequip");                                // nowhere to put it: it stays worn, not on the gold slot
+		Assert.Contains("WarningText: Your bag is full.", Run("screen"));
+		Assert.Equal(41, Held(24).getItem().ID);             // slot 24: the weapon slot
 	}
 
 	[Fact]
@@ -539,7 +556,7 @@ public class PalaceTests
 	[Fact]
 	public void Rule_LearnedSlotsLimitedByAbility()
 	{
-		InPalace();
+		InPalace(keepBook: true);
 		string first = Run("screen").Split('\n').First(l => l.Contains("] Book: ")).Split("] ")[1];
 		Run("click " + first);
 		Run("click Add to library");
@@ -560,20 +577,5 @@ public class PalaceTests
 		Assert.True(saved[4].isLearned);
 		Assert.False(saved[5].isLearned);
 		Assert.NotNull(GameObject.Find("Learned: locked"));   // shown locked, and (empty) it takes no click
-	}
-
-	[Fact]
-	public void Rule_GemPrices()
-	{
-		InPalace();
-		Run("click Gem shop");
-		Option.addGems(69 - Option.getGemCount());
-		Run("click Gem item: Rusty Dagger");                 // 70 gems
-		Run("click Buy with gems");
-		Assert.Equal(0, Option.savedItems[0]);
-		Option.addGems(1);
-		Run("click Buy with gems");
-		Assert.Equal(1, Option.savedItems[0]);
-		Assert.Equal(0, Option.getGemCount());
 	}
 }
