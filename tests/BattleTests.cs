@@ -166,7 +166,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ShoutCostsStaminaAndHitsTheOpponentsNerve()
+	public void ShoutIsUsedOncePerFightAndChargeTurnsStaminaIntoMana()
 	{
 		GameStatus gs = NewFight();
 		UntilPlayersTurn(gs);
@@ -174,17 +174,16 @@ public class BattleTests
 		Run("click Shout", "wait 1");
 		Assert.Equal(stamina - Cost(gs, "shout"), gs.currentStamina);
 		Assert.Contains("You shout", Host.Execute("screen"));
-	}
-
-	[Fact]
-	public void MagesChargeTurnsStaminaIntoMana()
-	{
-		GameStatus gs = NewFight("Mage");
 		UntilPlayersTurn(gs);
-		float stamina = gs.currentStamina;
+		Assert.DoesNotContain("] Shout", Host.Execute("screen"));    // its button stays locked
+
+		gs = NewFight("Mage");
+		UntilPlayersTurn(gs);
+		stamina = gs.currentStamina;
+		gs.updateMana(-gs.currentMana);
 		Run("click Charge", "wait 2");
 		Assert.Equal(stamina - Cost(gs, "charge"), gs.currentStamina);
-		Assert.Contains("You use Charge", Host.Execute("screen"));
+		Assert.Equal((int)(Cost(gs, "charge") * (1f + gs.getIntellect() / 100f)), gs.currentMana);
 	}
 
 	[Fact]
@@ -303,7 +302,11 @@ public class BattleTests
 		int score = Trophy.getGameScore();
 		Assert.True(score >= 125);
 		Assert.Equal(gems + score / 125, Option.getGemCount());
-		Run("wait 8");
+		// With ads on, after a first game, the game-over screen asks for an ad (job 29): none is ready, so it goes on
+		// to New game and gives nothing beyond the soul gems.
+		Assert.True(Option.adsOn && Trophy.getGameCount() >= 1);
+		Assert.DoesNotContain("exception", Run("wait 8"));
+		Assert.Equal(gems + score / 125, Option.getGemCount());
 		string screen = Host.Execute("screen");
 		Assert.Contains("Score: " + score, screen);
 		Assert.Contains("Best: Best score!", screen);
@@ -392,18 +395,6 @@ public class BattleTests
 		}
 		Assert.Equal(3, gs.getBossFace());
 		Assert.StartsWith("BossTankB", gs.getOpp().spriteTransform.name); // the second form's prefab (bossPrefab3)
-	}
-
-	[Fact]
-	public void SleepingLeadsToACritterFightThePlayerStarts()
-	{
-		NewRunInPalace();
-		Run("click Sleep", "wait 4");
-		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
-		GameStatus gs = Gs();
-		Assert.True(gs.getOpp().isCritter);
-		Assert.True(gs.getPlayer().isTurn());
-		Assert.Contains("You start the fight.", Host.Execute("screen"));
 	}
 
 	[Fact]

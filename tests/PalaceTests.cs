@@ -345,6 +345,8 @@ public class PalaceTests
 		Assert.InRange(gs.getCurrentOpponentIndex(), GameStatus.critterID[0], GameStatus.critterID[7]);
 		Assert.Equal(day + 1, gs.getDayCount());
 		Assert.Equal(1, PlayerPrefs.GetInt("isrecovering"));
+		Run("wait 0.5");
+		Assert.Contains("You start the fight.", Run("screen"));   // against a critter the player starts
 	}
 
 	[Fact]
