@@ -8,19 +8,6 @@ using UnityEngine.UI;
 
 public static class BattleSceneSetup
 {
-	// Stand-in for the dim block's raycast blocking: while the dim block covers the battle buttons (an action
-	// is running), a click cannot reach them, so their CanvasGroup is not interactable.
-	public class DimCover : MonoBehaviour
-	{
-		public GameObject dimBlock;
-		public CanvasGroup group;
-
-		void LateUpdate()
-		{
-			group.interactable = !dimBlock.activeSelf;
-		}
-	}
-
 	public static void Register()
 	{
 		SharedPrefabs.Register();
@@ -106,10 +93,8 @@ public static class BattleSceneSetup
 		player.buttonsToHidePanel = buttons;
 		GameObject dim = Build.Obj("DimBlock", hud.transform, false);
 		Build.Add<Image>(dim);
+		Build.Add<Cover>(dim);      // while an action runs, the dim block covers the battle buttons
 		player.dimBlock = dim;
-		DimCover cover = Build.Add<DimCover>(buttons);
-		cover.dimBlock = dim;
-		cover.group = Build.Add<CanvasGroup>(buttons);
 
 		GameObject historyObj = Build.Obj("HistoryText", canvas);
 		Build.Add<Animator>(historyObj);
