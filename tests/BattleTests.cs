@@ -499,6 +499,27 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ALandedStunOrFreezeCostsTheOpponentItsNextTurn()
+	{
+		foreach (string spell in new[] { "bash", "frostball" })
+		{
+			GameStatus gs = NewFight("Mage");
+			UntilPlayersTurn(gs);
+			gs.getAction(spell).chance = 100; // the roll lands and is not resisted
+			gs.currentEnemy.chanceToResist = 0;
+			gs.currentEnemy.luck = 0;
+			gs.getPlayer().cast(1f, spell, gs.getActionId(spell), false);
+			Run("wait 1.5", "click Block");
+			UntilPlayersTurn(gs);
+			// The opponent's turn went by without a strike: a stunned one adds nothing after the block, a frozen one rests.
+			string screen = Host.Execute("screen");
+			string lastLine = screen.Substring(screen.IndexOf("History: ")).Split('\n')[0];
+			Assert.Equal(gs.health, gs.currentHealth);
+			Assert.Contains(spell == "bash" ? "You rest." : gs.currentEnemy.enemyName + " rests.", lastLine);
+		}
+	}
+
+	[Fact]
 	public void TheOpponentRanksItsActionsByPriority()
 	{
 		GameStatus gs = NewFight();
