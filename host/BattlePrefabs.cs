@@ -307,21 +307,9 @@ public static class BattlePrefabs
 			string n = name;
 			pooled.Add(Asset("pool:" + n, () => { GameObject o = Build.Obj(n); Build.Add<SplashEffect>(o); return o; }));
 		}
-		pooled.Add(Asset("pool:consumePrefab", () =>
-		{
-			GameObject o = Build.Obj("consumePrefab");
-			Build.Add<SpriteRenderer>(Build.Obj("Item", Build.Obj("Float", o.transform).transform));
-			return o;
-		}));
+		pooled.Add(Asset("pool:consumePrefab", SharedPrefabs.ConsumedItem));
 		pooled.Add(Asset("pool:CBT", SharedPrefabs.FloatingText));
-		pooled.Add(Asset("pool:textBubble", () =>
-		{
-			GameObject o = Build.Obj("textBubble");
-			GameObject bubble = Build.Obj("Bubble", o.transform);
-			Build.Add<Image>(bubble);
-			Build.Text("Text", bubble.transform);
-			return o;
-		}));
+		pooled.Add(Asset("pool:textBubble", SharedPrefabs.SpeechBubble));
 		pooled.Add(Asset("pool:throwablePrefab", () => MissileObj("throwablePrefab")));
 		foreach (string spell in missileSpells)
 		{

@@ -104,20 +104,8 @@ public static class PalacePrefabs
 	{
 		System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
 		list.Add(Engine.CreateAsset(SharedPrefabs.FloatingText));
-		list.Add(Engine.CreateAsset(() =>
-		{
-			GameObject go = Build.Obj("textBubble");
-			GameObject bubble = Build.Obj("Bubble", go.transform);
-			Build.Text("Said", bubble.transform);
-			return go;
-		}));
-		list.Add(Engine.CreateAsset(() =>
-		{
-			GameObject go = Build.Obj("consumePrefab");
-			GameObject holder = Build.Obj("Float", go.transform);
-			Build.Add<SpriteRenderer>(Build.Obj("ItemSprite", holder.transform));
-			return go;
-		}));
+		list.Add(Engine.CreateAsset(SharedPrefabs.SpeechBubble));
+		list.Add(Engine.CreateAsset(SharedPrefabs.ConsumedItem));
 		list.Add(Engine.CreateAsset(() =>
 		{
 			GameObject go = Build.Obj("throwablePrefab");

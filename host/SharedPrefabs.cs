@@ -126,6 +126,24 @@ public static class SharedPrefabs
 		return go;
 	}
 
+	/// <summary>The Player's speech bubble (pooled as "textBubble"): child 0 the bubble, its child 0 the text.</summary>
+	public static GameObject SpeechBubble()
+	{
+		GameObject go = Build.Obj("textBubble");
+		GameObject bubble = Build.Obj("Bubble", go.transform);
+		Build.Add<Image>(bubble);
+		Build.Text("Text", bubble.transform);
+		return go;
+	}
+
+	/// <summary>An eaten or read item floating up (pooled as "consumePrefab"): child 0's child 0 shows its sprite.</summary>
+	public static GameObject ConsumedItem()
+	{
+		GameObject go = Build.Obj("consumePrefab");
+		Build.Add<SpriteRenderer>(Build.Obj("Item", Build.Obj("Float", go.transform).transform));
+		return go;
+	}
+
 	/// <summary>Registers a clip that plays when the object is enabled (the Animator's default state) and calls
 	/// target.method after delay seconds.</summary>
 	public static void OnEnableClip(GameObject go, float delay, UnityEngine.Object target, string method, params object[] args)
