@@ -47,6 +47,7 @@ public class Cinematic : MonoBehaviour
 
     public bool hasCinematic(string cinematicCODE)
     {
+        createCinematicDatabase();
         return fetchCinematicByCode(cinematicCODE) != -1;
     }
 
@@ -217,7 +218,6 @@ public class Cinematic : MonoBehaviour
     {
         string[] dialogArr = null;
 
-        // "pol" has no case here, so dialog_pol is never chosen and Polish falls back to dialog.
         switch (Translator.getLanguage())
         {
             case "ru":
@@ -235,12 +235,15 @@ public class Cinematic : MonoBehaviour
             case "ko":
                 dialogArr = currentCinematic.speakers[currentSpeakerID].dialog_ko;
                 break;
+            case "pol":
+                dialogArr = currentCinematic.speakers[currentSpeakerID].dialog_pol;
+                break;
             default:
                 dialogArr = currentCinematic.speakers[currentSpeakerID].dialog;
                 break;
         }
 
-        if (dialogArr != null)
+        if (dialogArr != null && dialogArr.Length > 0)
         {
             return dialogArr;
         }

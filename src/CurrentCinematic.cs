@@ -27,7 +27,7 @@ public class Speaker
     public string[] dialog;
 
     /// <summary>
-    /// Per-language lines; a missing array falls back to dialog.
+    /// Per-language lines; a missing or empty array falls back to dialog.
     /// </summary>
     public string[] dialog_sp;
     public string[] dialog_br;

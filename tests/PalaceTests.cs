@@ -424,6 +424,7 @@ public class PalaceTests
 		// After a win over the first enemy the next day opens with the Lanista's cinematic.
 		PlayerPrefs.SetInt("lastOpp", 0);
 		Reload();
+		Assert.True(gs.hasCinematic("palace_chapter_1_1"));     // asked before any cinematic has played
 		Run("click Continue");
 		Run("wait 1");
 		string first = Run("screen");
