@@ -240,8 +240,8 @@ public class Translator : MonoBehaviour
                 localized = entry.pol;
                 break;
         }
-        // A language with no array, or "en", falls back to the English lines.
-        return localized != null ? localized : entry.en;
+        // A language with no lines, or "en", falls back to the English lines.
+        return localized != null && localized.Length > 0 ? localized : entry.en;
     }
 
     public string[] getGladiatorStringArray(string code)
@@ -265,7 +265,7 @@ public class Translator : MonoBehaviour
                 strings = this.selectGladiatorStrings(this.gladiatorStringArray[i]);
         }
 
-        // Picks one line at random; an unknown code gives "!", and an empty array would make the
+        // Picks one line at random; an unknown code gives "!", and an empty English array would make the
         // index out of range.
         if (strings != null)
             return strings[Random.Range(0, strings.Length)];

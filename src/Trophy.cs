@@ -285,7 +285,7 @@ public class Trophy
         } catch (UnityException) { }
 
         // A missing or empty localized field falls back to the English "name".
-        if (language == null || trophy[language].ToString() == string.Empty)
+        if (language == null || !trophy.ContainsKey(language) || trophy[language].ToString() == string.Empty)
         {
             language = "name";
         }
@@ -313,7 +313,7 @@ public class Trophy
         } catch (UnityException) { }
 
         // Keys are "description_" plus the language code, e.g. "description_ja".
-        if (language == null || trophy[language].ToString() == string.Empty)
+        if (language == null || !trophy.ContainsKey(language) || trophy[language].ToString() == string.Empty)
         {
             //if there is no data under description_language, then it 'defaults' to english instead
             language = "description";
