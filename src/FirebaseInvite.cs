@@ -72,7 +72,7 @@ public class FirebaseInvite : MonoBehaviour {
 					hideButton();
 				}
 			}
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 		return null;
 	}
 	

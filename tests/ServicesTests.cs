@@ -3,7 +3,6 @@
 // fight in BattleTests).
 // Each test builds only the few objects it needs; an Option on an inactive object stands for the options screen (its
 // Start, which wants every toggle of the screen, does not run).
-using System.Threading;
 using Firebase.Invites;
 using UnityEngine;
 using Xunit;
@@ -22,20 +21,23 @@ public class ServicesTests {
 		Option.isFriendInvited = false;
 		FirebaseInvite invite = Build.Add<FirebaseInvite>(Build.Obj("Invite", null, false));
 		Build.Set(invite, "option", option);
-		Build.Set(invite, "buttonToHide", Build.Obj("InviteButton"));
-		Build.Set(invite, "buttonToUnhide", Build.Obj("InvitedButton", null, false));
+		GameObject inviteButton = Build.Obj("InviteButton"), invitedButton = Build.Obj("InvitedButton", null, false);
+		Build.Set(invite, "buttonToHide", inviteButton);
+		Build.Set(invite, "buttonToUnhide", invitedButton);
 		int gems = Option.getGemCount();
 
-		// The game reads the answer in a ContinueWith, which .NET runs on a pool thread: give it time.
+		// The game reads the answer on the main thread, in the next frame.
 		invite.sendInvite();
-		Thread.Sleep(300);
+		Engine.Frame();
 		Assert.Equal(gems, Option.getGemCount());
 		Assert.False(Option.isFriendInvited);
 
 		FirebaseInvitesStandIn.LetNextSendSucceed();
 		invite.sendInvite();
-		Assert.True(SpinWait.SpinUntil(() => Option.getGemCount() != gems, 5000));
+		Engine.Frame();
 		Assert.Equal(gems + 20, Option.getGemCount());
 		Assert.True(Option.isFriendInvited);
+		Assert.False(inviteButton.activeSelf);                 // the button swaps for the "invited" note
+		Assert.True(invitedButton.activeSelf);
 	}
 }

@@ -8,8 +8,8 @@ namespace Firebase.Invites
 		internal static bool nextSendSucceeds;
 
 		/// <summary>Test-only: the next FirebaseInvites.SendInviteAsync completes successfully (one invitation,
-		/// PlaceholderInvitationId) instead of ending cancelled. Note the game reads the result in a ContinueWith
-		/// continuation, which .NET runs on a thread-pool thread, so the effect shows shortly after the call.</summary>
+		/// PlaceholderInvitationId) instead of ending cancelled. Note the game reads the result in a continuation
+		/// that runs on the main thread in the next frame, so the effect shows once a frame has run.</summary>
 		public static void LetNextSendSucceed()
 		{
 			nextSendSucceeds = true;

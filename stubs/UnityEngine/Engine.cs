@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
@@ -17,6 +18,8 @@ namespace UnityEngine {
 		private static readonly List<DueCall> dueCalls = new List<DueCall>();
 		private static readonly HashSet<(BoxCollider2D, BoxCollider2D)> overlaps = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		internal static readonly List<string> notices = new List<string>();
+		private static readonly UnitySynchronizationContext mainThreadContext = new UnitySynchronizationContext();
+		internal static Thread mainThread;
 		private static int counter;
 		private static bool assetMode;
 		internal static bool buildMode;
@@ -33,8 +36,8 @@ namespace UnityEngine {
 
 		// ---- the non-Unity API ----
 
-		/// <summary>One frame: pending scene load, Start, Update, coroutines, LateUpdate, 2D triggers, animation
-		/// events due, end-of-frame Destroy; then Time advances by Time.deltaTime.</summary>
+		/// <summary>One frame: pending scene load, Start, Update, coroutines, work posted to the main thread, LateUpdate,
+		/// 2D triggers, animation events due, end-of-frame Destroy; then Time advances by Time.deltaTime.</summary>
 		public static void Frame() {
 			Input.BeginFrame();
 			SceneManager.LoadPending();
@@ -48,6 +51,7 @@ namespace UnityEngine {
 				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled)
 					CallMessage(mb, "Update");
 			StepCoroutines();
+			mainThreadContext.ExecuteTasks();
 			foreach (MonoBehaviour mb in Sorted())
 				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled)
 					CallMessage(mb, "LateUpdate");
@@ -67,8 +71,12 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Destroys everything (scene objects and assets), clears pending loads, resets Time and Input and
-		/// re-reads PlayerPrefs from its file: a restart of the program.</summary>
+		/// re-reads PlayerPrefs from its file: a restart of the program. The calling thread becomes the main thread,
+		/// with the engine's synchronization context.</summary>
 		public static void Reset() {
+			mainThread = Thread.CurrentThread;
+			SynchronizationContext.SetSynchronizationContext(mainThreadContext);
+			mainThreadContext.Clear();
 			buildMode = false;
 			assetMode = false;
 			quiet = 0;

@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's GameObject: name, tag, active state, components (the first is its Transform),
-// and the scene-wide Find/FindWithTag/FindGameObjectWithTag over active objects.
+// Stand-in for the Unity engine's GameObject: name, tag, active state (set on the main thread only, as in Unity),
+// components (the first is its Transform), and the scene-wide Find/FindWithTag/FindGameObjectWithTag over active objects.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine {
 	public sealed class GameObject : Object {
@@ -39,6 +40,8 @@ namespace UnityEngine {
 		}
 
 		public void SetActive(bool value) {
+			if (Engine.mainThread != null && Thread.CurrentThread != Engine.mainThread)
+				throw new UnityException("SetActive can only be called from the main thread.");
 			if (active == value)
 				return;
 			bool was = activeInHierarchy;
