@@ -95,8 +95,8 @@ public class CameraController : MonoBehaviour
     {
         Vector2 ViewportPosition = camera.WorldToViewportPoint(gameObjectTransform.position);
         Vector2 ScreenPosition = new Vector2(
-            ((ViewportPosition.x * canvasSizeDeltaX) - (canvasSizeDeltaX * 0.5f)) / canvas.scaleFactor,
-            ((ViewportPosition.y * canvasSizeDeltaY) - (canvasSizeDeltaY * 0.5f)) / canvas.scaleFactor);
+            (ViewportPosition.x * canvasSizeDeltaX) - (canvasSizeDeltaX * 0.5f),
+            (ViewportPosition.y * canvasSizeDeltaY) - (canvasSizeDeltaY * 0.5f));
         
         UI_button.anchoredPosition = ScreenPosition;
     }

@@ -146,6 +146,11 @@ public class PalaceTests
 		Run("click Overview");
 		Run("wait 3");
 		Assert.True(Vector2.Distance(cam.transform.position, GameObject.Find("PlayerView").transform.position) < 0.05f);
+		// The canvas size is in canvas units, so a button stays over its bubble whatever the canvas's scale factor.
+		Vector2 over = cam.playerButtonTransform.anchoredPosition;
+		cam.getCanvas().scaleFactor = 2f;
+		Run("wait 0.1");
+		Assert.Equal(over, cam.playerButtonTransform.anchoredPosition);
 	}
 
 	[Fact]
