@@ -9,7 +9,7 @@ public class PlatformHide : MonoBehaviour {
 	void Awake () {
         bool isActive = false;
 
-        if (isAndroidOnly)
+        if (isAndroidOnly == (Application.platform == RuntimePlatform.Android))
             isActive = true;
 
         gameObject.SetActive(isActive);
