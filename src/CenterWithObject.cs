@@ -13,12 +13,12 @@ public class CenterWithObject : MonoBehaviour
     {
         if (targetTransform == null) return;
         
-        Vector2 newPosition = targetTransform.TransformPoint(targetTransform.position);
+        Vector2 newPosition = targetTransform.position;
 
         if (horizontalCenter) {
-            transform.position = new Vector2(transform.InverseTransformPoint(newPosition).x, transform.position.y);
+            transform.position = new Vector2(newPosition.x, transform.position.y);
         } else {
-            transform.position = new Vector2(transform.position.x, transform.InverseTransformPoint(newPosition).y);
+            transform.position = new Vector2(transform.position.x, newPosition.y);
         }        
     }
 }

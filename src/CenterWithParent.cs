@@ -24,9 +24,9 @@ public class CenterWithParent : MonoBehaviour
         float y = this.transform.localPosition.y;
 
         if (Veritical) {
-            y = this.parentTransform.position.y - (parentHeight /2f) + (PositionInParent * parentHeight);
+            y = - (parentHeight /2f) + (PositionInParent * parentHeight);
         } else {
-            x = this.parentTransform.position.x - (parentWidth /2f) + (PositionInParent * parentWidth);
+            x = - (parentWidth /2f) + (PositionInParent * parentWidth);
         }
         this.transform.localPosition = new Vector2(x, y);
         
