@@ -30,6 +30,12 @@ public class TextWriter : MonoBehaviour {
         this.isAnimating = true;
         Debug.Log("TEXT TO WRITE:" + textString);
     }
+
+    void OnDisable() {
+        // Disabled mid-animation, the full text goes back so that the next enable types all of it.
+        if (this.isAnimating)
+            text.text = textString;
+    }
 	
 	// Update is called once per frame
 	void Update () {
