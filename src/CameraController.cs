@@ -166,10 +166,9 @@ public class CameraController : MonoBehaviour
         position();
     }
     /// <summary>
-    /// The closest ratio index is found among four ratios, before the wider list is built. Outside
-    /// the palace, the wide ratio and its zoom (index 4) can therefore never be chosen. Example: a
-    /// 1920x1080 screen gives 1.777, closest to 16/9 at index 1, so the orthographic size becomes
-    /// 0.9.
+    /// The closest ratio index is found among four ratios; outside the palace it is found again
+    /// among five, so a very wide screen gets the wide zoom (index 4). Example: a 1920x1080 screen
+    /// gives 1.777, closest to 16/9 at index 1, so the orthographic size becomes 0.9.
     /// </summary>
     private void setScreenMultiplier()
     {
@@ -184,6 +183,7 @@ public class CameraController : MonoBehaviour
         if(!isPalace)
         {
             ratios = new float[] { high_ratio, idealRatio, 1.6f, 1.5f, wide_ratio };
+            index = getClosestValueFromArrayIndex(screenRatio, ratios);
             zoomValues = new float[] { 1.1f, 0.9f, 0.9f, 1.1f, wide_zoom };
             multiplier = zoomValues[index];
             Debug.Log("CAMERA SIZE :" + camera.orthographicSize);
@@ -444,6 +444,7 @@ public class CameraController : MonoBehaviour
         if (newGame)
         {
             currentView = "intro";
+            currentPosition = introTransform.position;
             newGame = false;
             save();
         }
@@ -451,9 +452,10 @@ public class CameraController : MonoBehaviour
         {
            
             currentView = "initial";
+            currentPosition = playerTransform.position;
         }
 
-        camera.orthographicSize = zoomSize/screenMultiplier;
+        camera.orthographicSize = zoomSize*screenMultiplier;
         transform.position = currentPosition;
     }
 
@@ -535,7 +537,7 @@ public class CameraController : MonoBehaviour
                 moving = true;
                 zoom = true;
                 zoomSize = 1f;
-                if (speed == 0.05)
+                if (speed == 0.05f)
                 {
                     playSound("miss", 0.1f, currentPosition);
                 }
