@@ -113,6 +113,7 @@ public class EndGameText : MonoBehaviour {
 						currentText+= textToUse[textID].ToCharArray()[currentText.Length];
 					} else {
 						isWriting = false;
+						time2 = 0;
 						textID++;
 						// After the last line the text stays on screen and only the button
 						// appears.

@@ -129,7 +129,7 @@ public class EnemySlot : MonoBehaviour {
 			flag.SetActive (true);
 		}
 		if (classText!=null) {
-			classText.text = string.Format ("{0}", enemy.enemyClass);
+			classText.text = string.Format ("{0}", gameStatus.translator.translate(enemy.enemyClass));
 		}
 		if (levelText!=null) {
 			levelText.text = string.Format ("Lv: {0}", enemy.level);

@@ -14,7 +14,7 @@ public class QuickHideShow : MonoBehaviour {
         }
         for(int i = 0; i < objectsToHideOrShow.Length; i ++)
         {
-            objectsToHideOrShow[i].SetActive(false);
+            objectsToHideOrShow[i].SetActive(!hideOnEnable);
         }
     }
 
@@ -26,7 +26,7 @@ public class QuickHideShow : MonoBehaviour {
         }
         for (int i = 0; i < objectsToHideOrShow.Length; i++)
         {
-            objectsToHideOrShow[i].SetActive(true);
+            objectsToHideOrShow[i].SetActive(hideOnEnable);
         }
     }
 }

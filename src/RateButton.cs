@@ -22,6 +22,8 @@ public class RateButton : MonoBehaviour {
 
 	public void press() {
 		menuManager.goRate ();
+		if (isPressed)
+			return;
 		isPressed = true;
 		PlayerPrefs.SetInt ("gameRated", 1);
 		Option.addGems (25);

@@ -30,7 +30,7 @@ public class ScaleGrid : MonoBehaviour
 		GridLayoutGroup g = GetComponent<GridLayoutGroup> ();
 		float w = g.cellSize.x;
 		float h = g.cellSize.y;
-		int col = (int)(tw / w);
+		int col = Mathf.Max(1, (int)(tw / w));
 		// Rows round up so a partial last row still gets space, e.g. 7 items in 3 columns gives 3
 		// rows.
 		int row = Mathf.CeilToInt(actcnt*1f / col);
@@ -48,8 +48,8 @@ public class ScaleGrid : MonoBehaviour
 			col = actcnt;
 		}
 		// Spacing only sits between cells, hence count minus one; padding adds on both sides.
-		gw = col * w + s.x * (col - 1) + p.left + p.right;
-		gh = row * h + s.y * (row - 1) + p.top + p.bottom;
+		gw = col * w + s.x * Mathf.Max(0, col - 1) + p.left + p.right;
+		gh = row * h + s.y * Mathf.Max(0, row - 1) + p.top + p.bottom;
 		rect.sizeDelta = new Vector2 (gw, gh);
         Debug.Log("W: " + gw + "H: " + gh);
 	}

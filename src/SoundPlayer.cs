@@ -31,13 +31,15 @@ public class SoundPlayer : MonoBehaviour
         }
         AudioClip sound = null;
         // Only a UnityException is caught here; a name with no matching asset leaves sound null
-        // rather than throwing.
+        // rather than throwing, and then nothing plays.
         try {
             sound = (AudioClip)Resources.Load("Audio/" + SoundToPlayOnEnable);
         }catch(UnityException)
         {
             return;
         }
+        if (sound == null)
+            return;
         AudioSource.PlayClipAtPoint(sound, new Vector3(0, 0, 0),0.4f);
     }
 
@@ -64,6 +66,8 @@ public class SoundPlayer : MonoBehaviour
         {
             return;
         }
+        if (sound == null)
+            return;
         AudioSource.PlayClipAtPoint(sound, new Vector3(0, 0, 0),0.4f);
     }
 }
