@@ -31,9 +31,9 @@ public class Dummy : MonoBehaviour {
 		isStarted = false;
 		lifeTime = 0;
 		hitCount = 0;
-		// Each call adds level/8 seconds to the current value. For example, level 16 adds 2 s, and
-		// level 4 adds 0.5 s because of the float divisor.
-		timeToLive +=    GameObject.FindGameObjectWithTag("GameStatus").GetComponent<Transform>().GetComponent<GameStatus>().getLevel()/8f;
+		// Each session lasts 5 s plus level/8 seconds. For example, level 16 adds 2 s, and level 4
+		// adds 0.5 s because of the float divisor.
+		timeToLive = 5 + GameObject.FindGameObjectWithTag("GameStatus").GetComponent<Transform>().GetComponent<GameStatus>().getLevel()/8f;
 		timeText.text =  string.Format("{0:0.00}",timeToLive-lifeTime);
 		hitCountText.text = string.Format("Tap");
 	}

@@ -364,6 +364,10 @@ public class PalaceTests
 		Run("wait 6");
 		Assert.Equal((int)(5 * 3 * (1 + gs.getLuck() / 50f)), gs.getExpRatio() * 25, 3);   // level 1 spans 0..25
 		Assert.Equal(0, BagCount(141));
+		Give(141);                                     // a second session lasts as long as the first: 5 s + level/8
+		Run("click Trainer");
+		Run("click Train");
+		Assert.Contains("TimeLeft: 5.13", Run("screen"));
 	}
 
 	[Fact]
