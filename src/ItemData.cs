@@ -26,6 +26,7 @@ public class ItemData : MonoBehaviour {
 	private Shop shop;
 	private int shopPosition = 0;
 	public float sellMultiplier = 0.5f;
+	private float enchantmentMultiplier = 0;
 	public Text qtyText, lvlText;
 	public GameObject itemGlow, itemBar;
 	public Image itemGreenBarImg;
@@ -137,10 +138,9 @@ public class ItemData : MonoBehaviour {
 
 			}
 		}
-		// Adds to the current multiplier rather than setting it, so each call stacks another 0.15
-		// per enchantment. checkForPenality resets it to 0.3 for wearable types, e.g. two
-		// enchantments then give 0.3 + 0.3 = 0.6.
-		sellMultiplier = sellMultiplier + (0.15f * z);
+		// Each enchantment adds 0.15 to the sell price's multiplier, on top of sellMultiplier (0.3
+		// for wearable types, set by checkForPenality), e.g. two enchantments then give 0.3 + 0.3.
+		enchantmentMultiplier = 0.15f * z;
 		descriptionEnchantment = desc.ToString ();
 	}
 
@@ -415,7 +415,7 @@ public class ItemData : MonoBehaviour {
 		string name = string.Empty;
 		int characterStat = 0;
 		if (type == "weapon" ) {
-			// Overwrites any enchantment bonus that getEnchantmentString added to sellMultiplier.
+			// The enchantment bonus is kept apart, in enchantmentMultiplier.
 			sellMultiplier = 0.3f;
 			switch (item.subType) {
 			case "Dagger":
@@ -741,7 +741,7 @@ public class ItemData : MonoBehaviour {
 	/// E.g. cost 140 at 0.3 gives 42, which rounds down to 40.
 	/// </summary>
 	public int getSellPrice () {
-		int sell = (int)(getCost () * sellMultiplier);
+		int sell = (int)(getCost () * (sellMultiplier + enchantmentMultiplier));
 		return sell - sell % 5;
 	}
 

@@ -557,6 +557,13 @@ public class PalaceTests
 		Run("click Back");                                    // leaving cancels the armed repair: it fails
 		Assert.Contains("That cannot be enchanted.", Run("screen"));
 		Assert.Equal(0, BagCount(132));
+		Held(sword).setLevel(Held(sword).getItem().itemLevel);   // cost 30
+		int gold = gs.getGold();
+		Run("click Shop");
+		Run("click Sell items");
+		Run("click Short Sword");
+		Run("click Sell");
+		Assert.Equal(gold + 10, gs.getGold());                // cost 30 at 0.3 + 0.15 for its enchantment
 	}
 
 	[Fact]
