@@ -969,6 +969,9 @@ public class Inventory : MonoBehaviour {
 			}
 		}else{
 			showEquipmentImage(id);
+			// Taken out of the slot first: Destroy waits for the end of the frame, and getItemAdders
+			// below counts the slot's children.
+			itemHeld.SetParent(null);
 			Destroy(itemHeld.gameObject);
 			savedItemList[id] = new SavedItem(id);
 		}

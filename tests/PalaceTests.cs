@@ -275,6 +275,17 @@ public class PalaceTests
 		Run("click Short Sword");
 		Run("click Unequip");
 		Assert.Equal(attack, gs.attack);
+		// Worn and sold: its attack goes with it.
+		Run("click Short Sword");
+		Run("click Equip");
+		Run("click Back");
+		Run("click Shop");
+		Run("click Sell items");
+		Run("click Short Sword");
+		Run("click Sell");
+		Assert.Equal(attack, gs.attack);
+		Run("click Back");
+		Run("click Gladiator");
 		// A potion: drunk (a missile at oneself), used up and known from now on.
 		Give(1, false);
 		Run("click Red Potion");
