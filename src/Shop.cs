@@ -50,11 +50,10 @@ public class Shop : MonoBehaviour {
     void Awake() {
 
         // Entry i is the first enemy level of a tier, so tier lookups scan from 4 down and take
-        // the first entry the level reaches. Entry 1 is the chapter 2 count alone, while entries 2
-        // to 4 are running sums starting from chapter 1. The sums must not decrease for the
-        // downward scan to pick the right tier.
+        // the first entry the level reaches. Entries 1 to 4 are running sums starting from chapter
+        // 1. The sums must not decrease for the downward scan to pick the right tier.
         enemyCategory = new int[] {0,
-            GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_2],
+            GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_1],
             GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_1] + GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_2],
             GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_1] + GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_2] +
                 GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_3],

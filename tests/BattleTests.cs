@@ -287,6 +287,25 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void LootOfALevelNineEnemyComesFromTheSecondTier()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(11);                          // chapter II's third enemy (as its slot starts it)
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		Assert.Equal(9, gs.currentEnemy.level);           // chapter I has 9 enemies: level 9 is the second tier's first
+		UntilPlayersTurn(gs);
+		Random.InitState(2);                              // a loot with a staff
+		gs.getPlayer().killOpponent();
+		Run("wait 4");
+		Transform loot = gs.lootShop.transform;
+		int[] ids = new int[loot.childCount];
+		for (int i = 0; i < ids.Length; i++)
+			ids[i] = loot.GetChild(i).childCount > 0 ? loot.GetChild(i).GetChild(0).GetComponent<ItemData>().getItem().ID : -1;
+		Assert.Contains(ids, id => System.Array.IndexOf(Inventory.staffID[1], id) >= 0);
+	}
+
+	[Fact]
 	public void LoseShowsScoreBestAndGemsThenANewGame()
 	{
 		GameStatus gs = NewFight();
