@@ -69,15 +69,15 @@ public class AbilityPanel : MonoBehaviour {
 
         Debug.Log("EMPTY SLOT at: " + emptySlot);
 
-        // -100 means the library is full. Any other negative value is the negated index of the
-        // slot already holding this action.
+        // -100 means the library is full. Any other negative value is the negated index, less
+        // one, of the slot already holding this action.
         if (emptySlot == -100) {
             // NO KNOWLEDGE SLOT IS EMPTY!
             Debug.Log("NO EMPTY ACTION SLOTS");
             return -1;
         } else if (emptySlot < 0) {
             // KNOWLEDGE ALREADY LEARNED
-            emptySlot *= -1;
+            emptySlot = -emptySlot - 1;
             gameStatus.getSavedActionList()[emptySlot].addLevel();
             this.updateText(string.Format("Your knowledge of {0} has improved.", gameStatus.getAction(savedAction.getActionID()).getTitle()), "lime");
             return -1;
@@ -227,9 +227,9 @@ public class AbilityPanel : MonoBehaviour {
         for (int i = 0; i < actionSlotList.Length; i++) {
             if (!actionSlotList[i].isEmptySlot() && actionSlot != null && actionSlot.savedAction != null) {
                 if (actionSlotList[i].savedAction.getActionID() == actionSlot.savedAction.getActionID()) {
-                    // Returns the negated index so the caller can tell a duplicate from a free
-                    // slot.
-                    return -i;
+                    // Returns the negated index less one (slot 0 gives -1) so the caller can tell
+                    // a duplicate from a free slot.
+                    return -i - 1;
                 }
             }
         }
