@@ -27,7 +27,7 @@ public class GlobalItemData {
 		int set=FetchItemByID (itemID);
 		name = itemData [set] [getString("name")].ToString ();
 		// "spriteid" is optional and defaults to 0 when missing.
-		if (itemData [set] ["spriteid"] != null) {
+		if (itemData [set].ContainsKey ("spriteid")) {
 			spriteID = (int)itemData [set] ["spriteid"];
 		} else {
 			spriteID = 0;
