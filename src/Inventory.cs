@@ -1154,6 +1154,9 @@ public class Inventory : MonoBehaviour {
 
 	public void deleteInv(){
 		savedItemList = new SavedItem[30];
+		for(int i = 0; i < savedItemList.Length; i++){
+			savedItemList[i] = new SavedItem(i);
+		}
 	}
 
 #endregion
