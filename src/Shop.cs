@@ -1068,7 +1068,7 @@ public class Shop : MonoBehaviour {
             itemsToGenerate = UnityEngine.Random.Range(1, 3);
         }
         // A "Boss" class enemy always gets exactly 3 here, but then no class switch case below
-        // matches it.
+        // matches it, and its loot ends with the food or book above.
         if (category == "Boss") {
             itemsToGenerate = 3;
         }
@@ -1381,6 +1381,9 @@ public class Shop : MonoBehaviour {
                     }
                     break;
 
+                default:
+                    // No other class has a loot table, and nothing here would count up.
+                    return;
             }
         }
 
