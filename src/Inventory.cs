@@ -420,6 +420,7 @@ public class Inventory : MonoBehaviour {
 	public void equipIfEmpty(){
 		onlyIfEmpty = true;
 		equipItem();
+		onlyIfEmpty = false;
 
 	}
 	public void equipItem(){	//called when ItemSlot has item.
@@ -1220,10 +1221,9 @@ public class Inventory : MonoBehaviour {
 				Transform slotTransform = inventorySlots[i];
 				Item item = database.FetchItemByID(itemID);
 
-				// A saved ID that is missing from the database stops the whole load at this point,
-				// so every later slot stays without a game object even though its SavedItem is
-				// still in the list.
-				if(item == null){return;}
+				// A saved ID that is missing from the database leaves only its own slot without a
+				// game object, even though its SavedItem is still in the list.
+				if(item == null){continue;}
 
 				GameObject newInventoryItem = Instantiate(inventoryItem) as GameObject;
 
