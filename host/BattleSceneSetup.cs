@@ -257,7 +257,7 @@ public static class BattleSceneSetup
 		return text;
 	}
 
-	// The loot Shop (isLoot): its children are the loot slots (the last one is never filled), the bag's
+	// The loot Shop (isLoot): its children are the loot slots, the bag's
 	// MenuFinder whose "buy" panel takes the item, and the Take all button.
 	static Shop LootShop(Transform parent, Inventory inv)
 	{

@@ -1567,7 +1567,7 @@ public class Shop : MonoBehaviour {
 		}
 	
 		//Not in Inventory yet
-		for (int i = 0; i < itemSlots.Length - 1; i++) {
+		for (int i = 0; i < itemSlots.Length; i++) {
 
 			Transform itemSlot = itemSlots[i];
 			if (itemSlots[i].childCount == 0) {
@@ -1728,9 +1728,9 @@ public class Shop : MonoBehaviour {
 				Item item = database.FetchItemByID(id);
 				if(item == null){
 					UnityEngine.Debug.Log("Item with id: " + id + " could NOT be fetched...");
-					// An ID that cannot be fetched stops the whole load here, so items saved after
-					// it are not rebuilt this session.
-					return;
+					// An ID that cannot be fetched leaves only its own slot empty; the items saved
+					// after it are still rebuilt.
+					continue;
 				}
 
 				itemObject = Instantiate(inventoryItem) as GameObject;
