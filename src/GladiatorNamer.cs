@@ -40,7 +40,7 @@ public class GladiatorNamer : MonoBehaviour {
 
 	public void apply(){
 		for (int i=0; i<nameText.Length; i++) {
-			nameText[i].text=textField.text;
+			nameText[i].text=textField.text + (hasTitle[i]?" "+titleString:string.Empty);
 		}
 		myName=textField.text;
 		saveName ();
@@ -52,7 +52,7 @@ public class GladiatorNamer : MonoBehaviour {
 	public void revert(){
 		for (int i=0; i<nameText.Length; i++) {
 			// An empty name falls back to "Gladiator", the same default that saveName stores.
-			nameText[i].text=myName==string.Empty?"Gladiator":myName;
+			nameText[i].text=(myName==string.Empty?"Gladiator":myName) + (hasTitle[i]?" "+titleString:string.Empty);
 		}
 		GameStatus.playClick ();
 	}
