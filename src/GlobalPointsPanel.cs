@@ -64,6 +64,7 @@ public class GlobalPointsPanel : MonoBehaviour {
 		pointsShown+= pointsJump;
 		if (pointsShown > points) {
 			pointsShown = points;
+			score.text = ""+pointsShown;
 			globalPanelAnimator.SetTrigger ("destroy");
 			gameOver.showBackButton ();
 		} else {
