@@ -420,6 +420,7 @@ public class Inventory : MonoBehaviour {
 	public void equipIfEmpty(){
 		onlyIfEmpty = true;
 		equipItem();
+		onlyIfEmpty = false;
 
 	}
 	public void equipItem(){	//called when ItemSlot has item.
@@ -969,6 +970,9 @@ public class Inventory : MonoBehaviour {
 			}
 		}else{
 			showEquipmentImage(id);
+			// Taken out of the slot first: Destroy waits for the end of the frame, and getItemAdders
+			// below counts the slot's children.
+			itemHeld.SetParent(null);
 			Destroy(itemHeld.gameObject);
 			savedItemList[id] = new SavedItem(id);
 		}
@@ -1151,6 +1155,9 @@ public class Inventory : MonoBehaviour {
 
 	public void deleteInv(){
 		savedItemList = new SavedItem[30];
+		for(int i = 0; i < savedItemList.Length; i++){
+			savedItemList[i] = new SavedItem(i);
+		}
 	}
 
 #endregion
@@ -1214,10 +1221,9 @@ public class Inventory : MonoBehaviour {
 				Transform slotTransform = inventorySlots[i];
 				Item item = database.FetchItemByID(itemID);
 
-				// A saved ID that is missing from the database stops the whole load at this point,
-				// so every later slot stays without a game object even though its SavedItem is
-				// still in the list.
-				if(item == null){return;}
+				// A saved ID that is missing from the database leaves only its own slot without a
+				// game object, even though its SavedItem is still in the list.
+				if(item == null){continue;}
 
 				GameObject newInventoryItem = Instantiate(inventoryItem) as GameObject;
 

@@ -50,11 +50,10 @@ public class Shop : MonoBehaviour {
     void Awake() {
 
         // Entry i is the first enemy level of a tier, so tier lookups scan from 4 down and take
-        // the first entry the level reaches. Entry 1 is the chapter 2 count alone, while entries 2
-        // to 4 are running sums starting from chapter 1. The sums must not decrease for the
-        // downward scan to pick the right tier.
+        // the first entry the level reaches. Entries 1 to 4 are running sums starting from chapter
+        // 1. The sums must not decrease for the downward scan to pick the right tier.
         enemyCategory = new int[] {0,
-            GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_2],
+            GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_1],
             GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_1] + GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_2],
             GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_1] + GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_2] +
                 GameStatus.chapterCount[(int)ENEMY_TYPE.CHAPTER_3],
@@ -1069,7 +1068,7 @@ public class Shop : MonoBehaviour {
             itemsToGenerate = UnityEngine.Random.Range(1, 3);
         }
         // A "Boss" class enemy always gets exactly 3 here, but then no class switch case below
-        // matches it.
+        // matches it, and its loot ends with the food or book above.
         if (category == "Boss") {
             itemsToGenerate = 3;
         }
@@ -1382,6 +1381,9 @@ public class Shop : MonoBehaviour {
                     }
                     break;
 
+                default:
+                    // No other class has a loot table, and nothing here would count up.
+                    return;
             }
         }
 
@@ -1565,7 +1567,7 @@ public class Shop : MonoBehaviour {
 		}
 	
 		//Not in Inventory yet
-		for (int i = 0; i < itemSlots.Length - 1; i++) {
+		for (int i = 0; i < itemSlots.Length; i++) {
 
 			Transform itemSlot = itemSlots[i];
 			if (itemSlots[i].childCount == 0) {
@@ -1726,9 +1728,9 @@ public class Shop : MonoBehaviour {
 				Item item = database.FetchItemByID(id);
 				if(item == null){
 					UnityEngine.Debug.Log("Item with id: " + id + " could NOT be fetched...");
-					// An ID that cannot be fetched stops the whole load here, so items saved after
-					// it are not rebuilt this session.
-					return;
+					// An ID that cannot be fetched leaves only its own slot empty; the items saved
+					// after it are still rebuilt.
+					continue;
 				}
 
 				itemObject = Instantiate(inventoryItem) as GameObject;

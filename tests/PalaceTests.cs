@@ -280,6 +280,17 @@ public class PalaceTests
 		Run("click Short Sword");
 		Run("click Unequip");
 		Assert.Equal(attack, gs.attack);
+		// Worn and sold: its attack goes with it.
+		Run("click Short Sword");
+		Run("click Equip");
+		Run("click Back");
+		Run("click Shop");
+		Run("click Sell items");
+		Run("click Short Sword");
+		Run("click Sell");
+		Assert.Equal(attack, gs.attack);
+		Run("click Back");
+		Run("click Gladiator");
 		// A potion: drunk (a missile at oneself), used up and known from now on.
 		Give(1, false);
 		Run("click Red Potion");
@@ -369,6 +380,10 @@ public class PalaceTests
 		Run("wait 6");
 		Assert.Equal((int)(5 * 3 * (1 + gs.getLuck() / 50f)), gs.getExpRatio() * 25, 3);   // level 1 spans 0..25
 		Assert.Equal(0, BagCount(141));
+		Give(141);                                     // a second session lasts as long as the first: 5 s + level/8
+		Run("click Trainer");
+		Run("click Train");
+		Assert.Contains("TimeLeft: 5.13", Run("screen"));
 	}
 
 	[Fact]
@@ -559,6 +574,13 @@ public class PalaceTests
 		Run("click Back");                                    // leaving cancels the armed repair: it fails
 		Assert.Contains("That cannot be enchanted.", Run("screen"));
 		Assert.Equal(0, BagCount(132));
+		Held(sword).setLevel(Held(sword).getItem().itemLevel);   // cost 30
+		int gold = gs.getGold();
+		Run("click Shop");
+		Run("click Sell items");
+		Run("click Short Sword");
+		Run("click Sell");
+		Assert.Equal(gold + 10, gs.getGold());                // cost 30 at 0.3 + 0.15 for its enchantment
 	}
 
 	[Fact]
