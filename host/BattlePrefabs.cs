@@ -98,7 +98,8 @@ public static class BattlePrefabs
 		return root;
 	}
 
-	// ---- Bosses and critters: Boss and Animator at the root, a SpriteRenderer on child 0.
+	// ---- Bosses and critters: Boss and Animator at the root; each child of the root is a sprite part (Boss.initiate
+	// keeps one renderer a child), so the effect locations sit under the body.
 	public enum BossKind { Critter, Gladiator, Platformer, TankA, TankB, Healer, ExorcistA, ExorcistB }
 
 	public static GameObject Boss(BossKind kind)
@@ -111,9 +112,10 @@ public static class BattlePrefabs
 		GameObject root = Build.Obj(name);
 		Animator animator = Build.Add<Animator>(root);
 		Boss boss = Build.Add<Boss>(root);
-		Build.Add<SpriteRenderer>(Build.Obj("Body", root.transform));
-		GameObject fx0 = Build.Obj("Effect0", root.transform);
-		GameObject fx1 = Build.Obj("Effect1", root.transform);
+		GameObject body = Build.Obj("Body", root.transform);
+		Build.Add<SpriteRenderer>(body);
+		GameObject fx0 = Build.Obj("Effect0", body.transform);
+		GameObject fx1 = Build.Obj("Effect1", body.transform);
 		boss.effectLocation = new Transform[] { fx0.transform, fx1.transform };
 		AddBossEvents(animator, boss, kind);
 		return root;

@@ -45,10 +45,9 @@ public class Boss : MonoBehaviour
 		//Save sprites to show that something important is happening
 		sprites = new SpriteRenderer[GetComponent<Transform> ().childCount];
 		for (int i = 0; i < sprites.Length; i++) {
-			// Every slot gets GetChild(0), so all entries hold the same renderer whatever the
-			// child count; with no children the array is empty and the sorting-layer loops do
-			// nothing.
-			sprites [i] = GetComponent<Transform> ().GetChild (0).GetComponent<SpriteRenderer> ();
+			// One entry per child, each child's own renderer; with no children the array is empty
+			// and the sorting-layer loops do nothing.
+			sprites [i] = GetComponent<Transform> ().GetChild (i).GetComponent<SpriteRenderer> ();
 		}
 	}
 

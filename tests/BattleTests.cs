@@ -377,6 +377,25 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void EachSpriteOfABossComesToTheFrontOnItsTurn()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[0]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		// A boss of two sprite parts, as its prefab would hold them.
+		Boss boss = GameObject.Find("BossGladiator(Clone)").GetComponent<Boss>();
+		SpriteRenderer body = boss.transform.GetChild(0).GetComponent<SpriteRenderer>();
+		SpriteRenderer arm = Build.Add<SpriteRenderer>(Build.Obj("Arm", boss.transform));
+		boss.initiate(gs.getCurrentOpponentIndex());
+		gs.bringToFront(false);
+		Assert.Equal("GladiatorFront", body.sortingLayerName);
+		Assert.Equal("GladiatorFront", arm.sortingLayerName);
+		gs.bringToFront(true);
+		Assert.Equal("Gladiator", arm.sortingLayerName);
+	}
+
+	[Fact]
 	public void TheThirdBossChargesAndTransformsIntoItsSecondForm()
 	{
 		NewRunInPalace();
