@@ -34,7 +34,8 @@ public class GameOver : MonoBehaviour {
 		}
 		// Gems are granted before the count-up runs, and again every time this object is enabled.
 		Option.addGems (soulGemsCount);
-		// The count-up aims at about 2 s. At 60 fps a score of 1000 rises by about 8 per frame.
+		// The count-up aims at about 2 s. At 60 fps a score of 1000 rises by about 8 per frame,
+		// and a small score by at least 1.
 		speed = endScore/2;
 		isAnimating = true;
 		if (gameStatus != null) {
@@ -47,7 +48,7 @@ public class GameOver : MonoBehaviour {
 			float delta = Time.deltaTime;
 			// The first second after enabling is a pause before counting starts.
 			if (time>1) {
-				currentScore += (int)(delta*speed);
+				currentScore += Mathf.Max(1, (int)(delta*speed));
 				if (currentScore >= endScore) {
 					currentScore = endScore;
 					if(Trophy.getIsBest()){

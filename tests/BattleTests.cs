@@ -317,6 +317,24 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void LoseWithASmallScoreCountsItUpToTheEnd()
+	{
+		// A sold hammer's 20 gold make the whole score; the count-up must still reach it.
+		NewRunInPalace();
+		Run("click Shop", "wait 1", "click Hammer", "click Buy", "click Sell items", "click Hammer", "click Sell",
+			"click Back", "wait 1");
+		ToPalaceMainMenu();
+		int score = Trophy.getGameScore();
+		Assert.InRange(score, 1, 99);
+		GameStatus gs = FightFirstEnemy();
+		gs.getOpp().killOpponent();
+		Run("wait 4");
+		string screen = Host.Execute("screen");
+		Assert.Contains("Score: " + score, screen);
+		Assert.Contains("] New game", screen);
+	}
+
+	[Fact]
 	public void ThrowEatAndEquipInBattle()
 	{
 		NewRunInPalace();

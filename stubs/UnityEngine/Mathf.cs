@@ -13,6 +13,7 @@ namespace UnityEngine {
 		public static float Cos(float v) { return (float)Math.Cos(v); }
 		public static float Sin(float v) { return (float)Math.Sin(v); }
 		public static float Floor(float v) { return (float)Math.Floor(v); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Round(float v) { return (float)Math.Round(v, MidpointRounding.ToEven); }
 		public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
