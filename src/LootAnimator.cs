@@ -32,12 +32,14 @@ public class LootAnimator : MonoBehaviour {
         this.goldBonus = goldBonus;
         this.crowdBonus = crowdBonus;
         this.exp = exp;
-        // Steps of 0.02s make this 25 × goldBonus per step; gold 200 gives 5000, so it fills in
-        // one step. Experience reuses the gold increment.
-        increment = (int)(goldBonus / (2 * timeToChange));
-        // Keeps the step at least 10 so small or zero bonuses still finish.
+        // Steps of 0.02s: the count-up aims at about 2 s, 1% of goldBonus per step; gold 2000
+        // gives 20. Experience reuses the gold increment.
+        increment = (int)(goldBonus * timeToChange / 2);
+        // Keeps the step at least 10 so small or zero bonuses still finish, and at most 50.
         if (increment < min)
             increment = min;
+        else if (increment > max)
+            increment = max;
         nameText.text = string.Format("{1} {0}!", gladiatorName, gameStatus.translator.translate("You defeated"));
         nameText.gameObject.SetActive(true);
         GameStatus.playMiss();

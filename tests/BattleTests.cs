@@ -266,10 +266,18 @@ public class BattleTests
 		int gold = gs.getGold();
 		Assert.Equal(1, PlayerPrefs.GetInt("locked2"));
 		gs.getPlayer().killOpponent();
-		Run("wait 4");
-		string screen = Host.Execute("screen");
+		// The gold counts up step by step (10 or more a frame) until the loot shows.
+		System.Collections.Generic.List<int> counted = new System.Collections.Generic.List<int>();
+		string screen = "";
+		for (int i = 0; i < 200 && !screen.Contains("] Take all"); i++)
+		{
+			screen = Run("wait 0.02", "screen");
+			if (screen.Contains("GoldBonus: Gold: +"))
+				counted.Add(Shown(screen, "GoldBonus: Gold: +"));
+		}
 		Assert.Contains("Defeated: You defeated " + gs.getEnemyName() + "!", screen);
 		int goldBonus = Shown(screen, "GoldBonus: Gold: +");
+		Assert.Contains(counted, g => g > 0 && g < goldBonus);
 		int crowdBonus = Shown(screen, "CrowdBonus: Crowd Bonus: +");
 		int experience = Shown(screen, "Experience: Experience: +");
 		Assert.Equal(gold + goldBonus + crowdBonus, gs.getGold());
