@@ -323,7 +323,7 @@ public class OpponentController : MonoBehaviour
                     val = getRandomValueFromArray(new int[] { 0 });
                 }
 
-                switch (Random.Range(0, 2))
+                switch (val)
                 {
                     case 0:
                         opponent.opponentDoAction(new Player.actionInQueue(opponent.bossUlt));
@@ -1187,6 +1187,7 @@ public class AvailableAction : System.IComparable<AvailableAction>
                     if (opponent.getIsFrozen())
                     {
                         priority = 9000;
+                        val = true;
                     }
                     break;
                 case 6:                             //SELF FIXED

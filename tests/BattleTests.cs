@@ -422,6 +422,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheSecondBossAtLowHealthAlwaysUsesItsUltimate()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[1]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		SkipCinematics();
+		Animator sprite = gs.getOpp().spriteTransform.GetComponent<Animator>();
+		for (int turn = 0; turn < 8; turn++)
+		{
+			UntilPlayersTurn(gs);
+			Assert.False(sprite.GetBool("Charging"));
+			gs.currentEnemy.currentHP = gs.currentEnemy.HP * 0.3f;
+			gs.health = 100000; // the player outlasts the ultimates
+			gs.updateHealth(100000);
+			Run("click Block");
+		}
+	}
+
+	[Fact]
 	public void TheThirdBossChargesAndTransformsIntoItsSecondForm()
 	{
 		NewRunInPalace();
