@@ -3189,7 +3189,10 @@ public class Player : MonoBehaviour
     }
     public void kill()
     {
-        checkIfAlive(false);
+        // A fighter already dead (a damage tick that killed it ran the death through applyDamage)
+        // is not killed a second time.
+        if (alive)
+            checkIfAlive(false);
     }
 
     private void removeHunger()

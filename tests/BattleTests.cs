@@ -564,6 +564,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AnOpponentKilledByItsBleedingDiesOnce()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		int turns = gs.getPlayer().getTurnCount();
+		gs.currentEnemy.chanceToResist = 0;
+		gs.currentEnemy.luck = 0;
+		gs.getOpp().setEffect("pierce", 2);
+		gs.currentEnemy.currentHP = 1; // the bleeding at the start of its turn kills it
+		Run("click Block", "wait 1");
+		Assert.False(gs.getOpp().isPlayerAlive());
+		// Its death ended its turn once: the player's turn began once.
+		Assert.Equal(turns + 1, gs.getPlayer().getTurnCount());
+	}
+
+	[Fact]
 	public void ALandedStunOrFreezeCostsTheOpponentItsNextTurn()
 	{
 		foreach (string spell in new[] { "bash", "frostball" })
