@@ -115,8 +115,10 @@ public class SplashEffect : MonoBehaviour {
     }
 
     void OnDisable() {
-        // Restores the inspector's liveOnce, undoing any setLiveOnce call made while active.
+        // Restores the inspector's liveOnce and particle cap (Awake built one particle per unit of
+        // it), undoing any setLiveOnce call made while active.
         isLiveOnce = liveOnce;
+        maxParticles = particleList.Count;
         hasParent = false;
         parentTransform = null;
         foreach (Particle particle in particleList) {
@@ -180,29 +182,32 @@ public class SplashEffect : MonoBehaviour {
     void addNewParticle() {
         if (stop)
             return;
-        makeParticle();
-        particleCreatedCount++;
+        if (makeParticle())
+            particleCreatedCount++;
 
     }
 
     /// <summary>
-    /// Called by a particle as it dies: keeps the created count at the live count and, once enough
-    /// have died in live-once mode, stops emitting.
+    /// Called by a particle as it dies: keeps the created count at the live count (a particle shown
+    /// again at once, outside live-once mode, stays counted) and, once enough have died in
+    /// live-once mode, stops emitting.
     /// </summary>
     public void addParticle() {
         particleDestroyedCount++;
-        particleCreatedCount--;
+        if (isLiveOnce)
+            particleCreatedCount--;
         if (isLiveOnce && particleDestroyedCount >= maxParticles)
             stop = true;
     }
 
-    void makeParticle() {
+    bool makeParticle() {
         // Activates only the first idle particle; once all are busy, the request emits nothing.
         for (int i=0;i<particleList.Count;i++) {
             Particle P = particleList[i];
             if (P.activate()) 
-                break;            
+                return true;            
         }
+        return false;
     }
 
     /// <summary>
@@ -358,7 +363,9 @@ public class Particle{
     }
 
     public void updatePosition(float deltaTime) {
-        if (!isActive)
+        // A particle left dead in live-once mode stays active (so it is not reused) but no longer
+        // moves or dies again.
+        if (!isActive || dead)
             return;
         timePassed +=deltaTime;
         alphaTimePassed += deltaTime;
@@ -379,11 +386,11 @@ public class Particle{
         particleTransform.Rotate(0,0, angularSpeed * timePassed);
         if (bounce) {
             if (particleTransform.position.y <= bottomPosition) {
-                timePassed = 0;
-                // timePassed is already 0 here, so the new X velocity is 0 and the particle only
-                // bounces straight up at a quarter of its speed.
+                // The bounce reverses the speed at the floor at a quarter of it, then the time
+                // restarts from there.
                 velocity = new Vector2(velocity.x * timePassed*(1/Mathf.Pow(2,timeSquare)) - acceleration.x * timePassed,
                              -(velocity.y - acceleration.y * timePassed)/4);
+                timePassed = 0;
                 initialPosition.x = particleTransform.position.x;
                 initialPosition.y = bottomPosition+0.001f;
                 particleTransform.position = new Vector2(initialPosition.x, initialPosition.y);
