@@ -61,7 +61,7 @@ public class EnemyEffectsPanel : MonoBehaviour {
 
 	private void activate(){
 		for (int j = 0; j < imageCount; j++) {
-			if (enemyActions [j] != -1) {
+			if (actionImages [j].sprite != null) {
 				actionImages [j].enabled = true;
 				actionImages [j].gameObject.SetActive (true);
 			}
