@@ -1054,11 +1054,9 @@ public class Enemy
 					{
 						case 0:
 							weapon = new int[1] {-1};
-							helmet = getArray(50, Inventory.lightArmorID[0]);
+							helmet = getArray(50, Inventory.lightHelmetID[0]);
 							shield = new int[1] {-1};
-							// Both helmet and armor are replaced by the 20% light-armor pool,
-							// overriding the helmet roll just above.
-							armor = helmet = getArray(20, Inventory.lightArmorID[0]);
+							armor = getArray(20, Inventory.lightArmorID[0]);
 							break;
 						case 1:
 							weapon = getArray(100, Inventory.daggerID[0]);

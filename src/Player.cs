@@ -1292,8 +1292,8 @@ public class Player : MonoBehaviour
                 }
                 else
                 {
-                    oppenetStrength = gameStatus.getIntellect();
-                    manaStealAmount = (int)currentAction.getDamage() + strength;
+                    oppenetStrength = enemy.intellect;
+                    manaStealAmount = (int)currentAction.getDamage() + oppenetStrength;
                     opponentMana = (int)gameStatus.currentMana;
                     if (opponentMana < manaStealAmount)
                     {
@@ -1572,11 +1572,11 @@ public class Player : MonoBehaviour
         float playerStamina = 0f;
         if (isPlayer)
         {
-            playerStamina = gameStatus.currentEnemy.SP;
+            playerStamina = gameStatus.currentStamina;
         }
         else
         {
-            playerStamina = gameStatus.stamina;
+            playerStamina = gameStatus.currentEnemy.currentSP;
         }
         // At most 10 stamina moves per shout, and never more than the giver has. For example, a
         // gap of 15 against 6 stamina moves 6.
@@ -1953,7 +1953,7 @@ public class Player : MonoBehaviour
         float manaBurn = 0;
         if (isPlayer)
         {
-            currentMana = gameStatus.currentMana;
+            currentMana = gameStatus.currentEnemy.currentMP;
             manaBurn = gameStatus.getLevel();
             // Mana burn drains mana equal to the attacker's level, capped at the victim's current
             // mana, and deals the same amount as damage.
@@ -1965,7 +1965,7 @@ public class Player : MonoBehaviour
         }
         else
         {
-            currentMana = gameStatus.currentEnemy.currentMP;
+            currentMana = gameStatus.currentMana;
             manaBurn = gameStatus.currentEnemy.level;
             if (manaBurn > currentMana)
             {
@@ -2366,9 +2366,8 @@ public class Player : MonoBehaviour
         dust.transform.position = transform.position;
         if (forward == -1)
         {
-            // Each call rotates the dust another 180 degrees, so on the right side it alternates
-            // direction from one use to the next.
-            dust.transform.Rotate(Vector3.up, 180);
+            // The right side's dust faces the other way, the same on every use.
+            dust.transform.localEulerAngles = new Vector3(0, 180, 0);
         }
         // Toggling the pooled dust off and on restarts its animation when it is still playing from
         // the last step.
@@ -2392,7 +2391,7 @@ public class Player : MonoBehaviour
         dust.transform.position = positionTransform.position;
         if (forward == -1)
         {
-            dust.transform.Rotate(Vector3.up, 180);
+            dust.transform.localEulerAngles = new Vector3(0, 180, 0);
         }
         if (DUSTprefab.activeSelf)
         {
@@ -2687,7 +2686,7 @@ public class Player : MonoBehaviour
     /// </summary>
     private void showCrowdBubbles(bool isGood)
     {
-        if (isPlayer)
+        if (isGood)
         {
             gameStatus.makeBubbles();
         }
