@@ -266,10 +266,18 @@ public class BattleTests
 		int gold = gs.getGold();
 		Assert.Equal(1, PlayerPrefs.GetInt("locked2"));
 		gs.getPlayer().killOpponent();
-		Run("wait 4");
-		string screen = Host.Execute("screen");
+		// The gold counts up step by step (10 or more a frame) until the loot shows.
+		System.Collections.Generic.List<int> counted = new System.Collections.Generic.List<int>();
+		string screen = "";
+		for (int i = 0; i < 200 && !screen.Contains("] Take all"); i++)
+		{
+			screen = Run("wait 0.02", "screen");
+			if (screen.Contains("GoldBonus: Gold: +"))
+				counted.Add(Shown(screen, "GoldBonus: Gold: +"));
+		}
 		Assert.Contains("Defeated: You defeated " + gs.getEnemyName() + "!", screen);
 		int goldBonus = Shown(screen, "GoldBonus: Gold: +");
+		Assert.Contains(counted, g => g > 0 && g < goldBonus);
 		int crowdBonus = Shown(screen, "CrowdBonus: Crowd Bonus: +");
 		int experience = Shown(screen, "Experience: Experience: +");
 		Assert.Equal(gold + goldBonus + crowdBonus, gs.getGold());
@@ -336,6 +344,24 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void LoseWithASmallScoreCountsItUpToTheEnd()
+	{
+		// A sold hammer's 20 gold make the whole score; the count-up must still reach it.
+		NewRunInPalace();
+		Run("click Shop", "wait 1", "click Hammer", "click Buy", "click Sell items", "click Hammer", "click Sell",
+			"click Back", "wait 1");
+		ToPalaceMainMenu();
+		int score = Trophy.getGameScore();
+		Assert.InRange(score, 1, 99);
+		GameStatus gs = FightFirstEnemy();
+		gs.getOpp().killOpponent();
+		Run("wait 4");
+		string screen = Host.Execute("screen");
+		Assert.Contains("Score: " + score, screen);
+		Assert.Contains("] New game", screen);
+	}
+
+	[Fact]
 	public void ThrowEatAndEquipInBattle()
 	{
 		NewRunInPalace();
@@ -393,6 +419,45 @@ public class BattleTests
 		Run("wait 3", "click Back to the Palace", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("unlockedChap1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("locked" + (GameStatus.chapterCount[0] + 1), 1)); // chapter 2's first enemy
+	}
+
+	[Fact]
+	public void EachSpriteOfABossComesToTheFrontOnItsTurn()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[0]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		// A boss of two sprite parts, as its prefab would hold them.
+		Boss boss = GameObject.Find("BossGladiator(Clone)").GetComponent<Boss>();
+		SpriteRenderer body = boss.transform.GetChild(0).GetComponent<SpriteRenderer>();
+		SpriteRenderer arm = Build.Add<SpriteRenderer>(Build.Obj("Arm", boss.transform));
+		boss.initiate(gs.getCurrentOpponentIndex());
+		gs.bringToFront(false);
+		Assert.Equal("GladiatorFront", body.sortingLayerName);
+		Assert.Equal("GladiatorFront", arm.sortingLayerName);
+		gs.bringToFront(true);
+		Assert.Equal("Gladiator", arm.sortingLayerName);
+	}
+
+	[Fact]
+	public void TheSecondBossAtLowHealthAlwaysUsesItsUltimate()
+	{
+		NewRunInPalace();
+		Gs().startFightWith(GameStatus.bossID[1]);
+		Run("wait 1.5");
+		GameStatus gs = Gs();
+		SkipCinematics();
+		Animator sprite = gs.getOpp().spriteTransform.GetComponent<Animator>();
+		for (int turn = 0; turn < 8; turn++)
+		{
+			UntilPlayersTurn(gs);
+			Assert.False(sprite.GetBool("Charging"));
+			gs.currentEnemy.currentHP = gs.currentEnemy.HP * 0.3f;
+			gs.health = 100000; // the player outlasts the ultimates
+			gs.updateHealth(100000);
+			Run("click Block");
+		}
 	}
 
 	[Fact]
@@ -515,6 +580,22 @@ public class BattleTests
 		// Bleeding took 5% of the maximum health at the turn's start, then its one turn was over.
 		Assert.Contains("You take " + (int)(gs.health * 0.05f) + " damage.", Host.Execute("screen"));
 		Assert.False(player.hasEffect("pierce"));
+	}
+
+	[Fact]
+	public void AnOpponentKilledByItsBleedingDiesOnce()
+	{
+		GameStatus gs = NewFight();
+		UntilPlayersTurn(gs);
+		int turns = gs.getPlayer().getTurnCount();
+		gs.currentEnemy.chanceToResist = 0;
+		gs.currentEnemy.luck = 0;
+		gs.getOpp().setEffect("pierce", 2);
+		gs.currentEnemy.currentHP = 1; // the bleeding at the start of its turn kills it
+		Run("click Block", "wait 1");
+		Assert.False(gs.getOpp().isPlayerAlive());
+		// Its death ended its turn once: the player's turn began once.
+		Assert.Equal(turns + 1, gs.getPlayer().getTurnCount());
 	}
 
 	[Fact]
