@@ -280,6 +280,7 @@ public static class BattleSceneSetup
 		finder.buttonPanelBuy = take.transform;
 		shop.shopMenuFinder = finder;
 		shop.takeAllButton = Build.Button("Take all", parent, shop, "grabAllLoot").gameObject;
+		shop.takeAllButton.SetActive(false);  // saved hidden: the Shop's Start shows it once the loot is there
 		return shop;
 	}
 

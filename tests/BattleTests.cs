@@ -284,7 +284,7 @@ public class BattleTests
 		Assert.Equal(2, gs.getLevel());
 		// Take one item (its description, Take), then the rest.
 		Run("click 1");
-		Assert.Contains("] Take", Host.Execute("screen"));
+		Assert.Contains("] Take\n", Host.Execute("screen") + "\n");
 		Run("click Take", "click Take all");
 		Assert.DoesNotContain("] Take all", Host.Execute("screen"));
 		Run("click Back to the Palace", "wait 1");
