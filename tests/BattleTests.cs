@@ -43,6 +43,15 @@ public class BattleTests
 		return FightFirstEnemy(seed);
 	}
 
+	/// <summary>A new run, then a fight with enemy i as the Lanista's slot starts it.</summary>
+	static GameStatus NewFightWith(int enemy)
+	{
+		NewRunInPalace();
+		Gs().startFightWith(enemy);
+		Run("wait 1.5");
+		return Gs();
+	}
+
 	/// <summary>Back in the Palace: the day card, trophy pop-ups and cinematics are closed until the main menu shows.</summary>
 	static void ToPalaceMainMenu()
 	{
@@ -297,10 +306,7 @@ public class BattleTests
 	[Fact]
 	public void LootOfALevelNineEnemyComesFromTheSecondTier()
 	{
-		NewRunInPalace();
-		Gs().startFightWith(11);                          // chapter II's third enemy (as its slot starts it)
-		Run("wait 1.5");
-		GameStatus gs = Gs();
+		GameStatus gs = NewFightWith(11);         // chapter II's third enemy (as its slot starts it)
 		Assert.Equal(9, gs.currentEnemy.level);           // chapter I has 9 enemies: level 9 is the second tier's first
 		UntilPlayersTurn(gs);
 		Random.InitState(2);                              // a loot with a staff
@@ -401,10 +407,7 @@ public class BattleTests
 	[Fact]
 	public void BossFightOpensWithItsDialogAndEndsWithItsMovieAndTheNextChapter()
 	{
-		NewRunInPalace();
-		Gs().startFightWith(GameStatus.bossID[0]); // what the Lanista's boss slot calls once the chapter is done
-		Run("wait 1.5");
-		GameStatus gs = Gs();
+		GameStatus gs = NewFightWith(GameStatus.bossID[0]); // what the Lanista's boss slot calls once the chapter is done
 		Assert.True(gs.getOpp().isBoss);
 		Run("wait 3");
 		Assert.Contains("BubbleRightText: ", Host.Execute("screen"));
@@ -424,10 +427,7 @@ public class BattleTests
 	[Fact]
 	public void EachSpriteOfABossComesToTheFrontOnItsTurn()
 	{
-		NewRunInPalace();
-		Gs().startFightWith(GameStatus.bossID[0]);
-		Run("wait 1.5");
-		GameStatus gs = Gs();
+		GameStatus gs = NewFightWith(GameStatus.bossID[0]);
 		// A boss of two sprite parts, as its prefab would hold them.
 		Boss boss = GameObject.Find("BossGladiator(Clone)").GetComponent<Boss>();
 		SpriteRenderer body = boss.transform.GetChild(0).GetComponent<SpriteRenderer>();
@@ -443,10 +443,7 @@ public class BattleTests
 	[Fact]
 	public void TheSecondBossAtLowHealthAlwaysUsesItsUltimate()
 	{
-		NewRunInPalace();
-		Gs().startFightWith(GameStatus.bossID[1]);
-		Run("wait 1.5");
-		GameStatus gs = Gs();
+		GameStatus gs = NewFightWith(GameStatus.bossID[1]);
 		SkipCinematics();
 		Animator sprite = gs.getOpp().spriteTransform.GetComponent<Animator>();
 		for (int turn = 0; turn < 8; turn++)
@@ -463,10 +460,7 @@ public class BattleTests
 	[Fact]
 	public void TheThirdBossChargesAndTransformsIntoItsSecondForm()
 	{
-		NewRunInPalace();
-		Gs().startFightWith(GameStatus.bossID[2]);
-		Run("wait 1.5");
-		GameStatus gs = Gs();
+		GameStatus gs = NewFightWith(GameStatus.bossID[2]);
 		Assert.Equal(2, gs.getBossFace());
 		for (int i = 0; i < 40 && gs.getBossFace() != 3; i++)
 		{
@@ -484,10 +478,7 @@ public class BattleTests
 	[Fact]
 	public void TheFinalBossTransformsAndItsDefeatShowsTheGameFinishedScreen()
 	{
-		NewRunInPalace();
-		Gs().startFightWith(GameStatus.bossID[4]);
-		Run("wait 1.5");
-		GameStatus gs = Gs();
+		GameStatus gs = NewFightWith(GameStatus.bossID[4]);
 		SkipCinematics();
 		Assert.Equal("EnemyName: Demonus the Game Master", Host.Execute("screen").Split('\n')[4]);
 		gs.getPlayer().killOpponent();
@@ -660,9 +651,7 @@ public class BattleTests
 		NewRunInPalace();
 		GameStatus gs = FightFirstEnemy();
 		Assert.Equal("MusicGladiators", gs.currentMusicSource.clip.name);
-		NewRunInPalace();
-		Gs().startFightWith(GameStatus.chapterCount[0] + GameStatus.chapterCount[1] + GameStatus.chapterCount[2]);
-		Run("wait 1.5");
-		Assert.Equal("MusicBoss0", Gs().currentMusicSource.clip.name); // from the fourth chapter on
+		gs = NewFightWith(GameStatus.chapterCount[0] + GameStatus.chapterCount[1] + GameStatus.chapterCount[2]);
+		Assert.Equal("MusicBoss0", gs.currentMusicSource.clip.name); // from the fourth chapter on
 	}
 }
