@@ -175,7 +175,7 @@ public class CameraController : MonoBehaviour
         float idealRatio = (float)16 / 9;
         float[] ratios = { high_ratio, idealRatio, 1.6f, 1.5f };
 
-        screenRatio = (float)camera.pixelWidth / (float)camera.pixelHeight;
+        screenRatio = (float)camera.pixelWidth / camera.pixelHeight;
         float[] zoomValues;
         float multiplier = high_zoom;
         int index = getClosestValueFromArrayIndex(screenRatio, ratios);

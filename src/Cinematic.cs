@@ -365,7 +365,7 @@ public class Cinematic : MonoBehaviour
             return;
         }
 
-        TextAsset textAsset = (TextAsset)Resources.Load<TextAsset>("Setup/" + "Cinematics");
+        TextAsset textAsset = Resources.Load<TextAsset>("Setup/" + "Cinematics");
         cinematicData = JsonMapper.ToObject(textAsset.text);
 
         loadSeenCinematic();

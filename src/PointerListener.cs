@@ -38,9 +38,9 @@ public class PointerListener : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 	}
 
 	public void showDescription() {
-		tempObject = (GameObject)Object.Instantiate(descriptionPrefab);
+		tempObject = Object.Instantiate(descriptionPrefab);
 		Transform tempTransform = tempObject.GetComponent<Transform>();
-		((Transform)tempTransform).GetComponent<ActionDescription>().initiateDescription (gameStatus.getActionByID(id));
+		tempTransform.GetComponent<ActionDescription>().initiateDescription (gameStatus.getActionByID(id));
 		tempTransform.SetParent (this.transform);
 		tempTransform.position = this.transform.position;
 		tempTransform.localScale = new Vector3 (1, 1, 1);

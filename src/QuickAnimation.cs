@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class QuickAnimation : MonoBehaviour {
 	public void destroyObject() {
 		try {
-			((Text) ((Transform)base.gameObject.GetComponent<Transform>()).GetComponent<Text> ()).text = string.Empty;        
+			base.gameObject.GetComponent<Transform>().GetComponent<Text> ().text = string.Empty;        
 		} catch(System.Exception) {
 
 		} finally {
