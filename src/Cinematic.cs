@@ -201,9 +201,7 @@ public class Cinematic : MonoBehaviour
 
         if (currentDialogID < dialogArr.Length)
         {
-            string str = checkString(dialogArr[currentDialogID]);
-
-            currentText.text = str;
+            currentText.text = checkString(dialogArr[currentDialogID]);
             currentTextObject.SetActive(true);
             GameStatus.playBubbleSound();
             currentDialogID++;
@@ -489,8 +487,7 @@ public class Cinematic : MonoBehaviour
 
         for (int i = 0; i < cinematicData.Count; i++)
         {
-            CurrentCinematic curr = CurrentCinematic.createFromJSON(cinematicData[i]);
-            cinematicList.Add(curr);
+            cinematicList.Add(CurrentCinematic.createFromJSON(cinematicData[i]));
         }
     }
 

@@ -77,8 +77,7 @@ public class LoadScreen : MonoBehaviour {
     public void gameOverButtonClicked(){
         Transform mainCanvas = GameObject.FindWithTag("MainCanvas").GetComponent<Transform>();
         MenuManager menuManager = mainCanvas.GetComponent<MenuManager>();
-        Transform transfor = GetComponent<Transform>();
-        Menu menu = transfor.GetComponent<Menu>();
+        Menu menu = GetComponent<Transform>().GetComponent<Menu>();
         menuManager.ShowMenu(menu);
         // Shows the menu, then starts the load into "Gladiators" and swaps the specs panel for the
         // quote.
