@@ -51,9 +51,9 @@ public class EndGameText : MonoBehaviour {
 	private float speedTic = .2f;
 	private float speedLetter = .1f;
 	private float displayTime = 3f;
-	private float time0; 
-	private float time1; 
-	private float time2; 
+	private float ticTime; 
+	private float letterTime; 
+	private float displayedTime; 
 	private int ticCount; 
 	private bool isWriting;
 	private bool isFinished;
@@ -65,10 +65,10 @@ public class EndGameText : MonoBehaviour {
 	}
 
 	private void Start () {
-		int chapter = Trophy.getGamesWon ();
-		Debug.Log ("##$%^&*()_Game Count:"+chapter);
+		int gamesWon = Trophy.getGamesWon ();
+		Debug.Log ("##$%^&*()_Game Count:"+gamesWon);
 		// The alternate view needs more than one win and English as the language.
-		if (chapter > 1 && Translator.getLanguage()=="en") {
+		if (gamesWon > 1 && Translator.getLanguage()=="en") {
 			org.SetActive (false);
 			sec.SetActive (true);
 		} else {
@@ -94,26 +94,26 @@ public class EndGameText : MonoBehaviour {
 	
 	private void Update () {
 		float frameTime = Time.deltaTime;
-		time0 += frameTime;
-		time1 += frameTime;
-		time2 += frameTime;
-		if (time0>=speedTic) {
+		ticTime += frameTime;
+		letterTime += frameTime;
+		displayedTime += frameTime;
+		if (ticTime>=speedTic) {
 			ticCount++;
 			// Subtracting instead of zeroing keeps the leftover time, so the cursor toggles every
 			// 0.2 s on average.
-			time0-=speedTic;
+			ticTime-=speedTic;
 		}
 
 		if (!isFinished) {
 			if (isWriting) {
-				if (time1>=speedLetter) {
-					time1-=speedLetter;
+				if (letterTime>=speedLetter) {
+					letterTime-=speedLetter;
 					int textLength = textToUse[textID].ToCharArray().Length;
 					if (currentText.Length!=textLength) {
 						currentText+= textToUse[textID].ToCharArray()[currentText.Length];
 					} else {
 						isWriting = false;
-						time2 = 0;
+						displayedTime = 0;
 						textID++;
 						// After the last line the text stays on screen and only the button
 						// appears.
@@ -124,9 +124,9 @@ public class EndGameText : MonoBehaviour {
 					}
 				}
 			} else {
-				if (time2 >= displayTime) {
+				if (displayedTime >= displayTime) {
 					currentText = string.Empty;
-					time2-=displayTime;
+					displayedTime-=displayTime;
 					isWriting = true;
 					cicadaObj.SetActive(true);
 				}
@@ -139,9 +139,9 @@ public class EndGameText : MonoBehaviour {
 		}
 
 		string temp = currentText;
-		int test = checkMatch(currentText);
-		if (test!=-1) {
-			temp = secret[test];
+		int secretIndex = checkMatch(currentText);
+		if (secretIndex!=-1) {
+			temp = secret[secretIndex];
 		}
 		endText.text=temp+cursor;
 	}
