@@ -342,8 +342,8 @@ public class Trophy
     {
         // Formats seconds as hh:mm:ss, e.g. 3725 s gives " 01:02:05"; the passed format takes time
         // as {0}, games as {1} and kills as {2}.
-        string gamePlayed = string.Format(" {0:00}:{1:00}:{2:00}", (int)(Trophy.timePlayed / 3600), (int)(Trophy.timePlayed % 3600 / 60), (int)(Trophy.timePlayed % 3600 % 60));
-        return string.Format(str, gamePlayed, Trophy.gamesPlayed, Trophy.gladiatorsDefeated);
+        string timePlayedText = string.Format(" {0:00}:{1:00}:{2:00}", (int)(Trophy.timePlayed / 3600), (int)(Trophy.timePlayed % 3600 / 60), (int)(Trophy.timePlayed % 3600 % 60));
+        return string.Format(str, timePlayedText, Trophy.gamesPlayed, Trophy.gladiatorsDefeated);
     }
 
     public static void addTimePlayed(float deltaTime) {
