@@ -33,7 +33,7 @@ public class CameraController : MonoBehaviour
     private float zoomTime = 0.4f;
     private float zoomSize = 1f;
     private Vector2 initialPosition;
-    private Vector2 savedPositionPosition;
+    private Vector2 savedPosition;
     private Vector3 _min, _max;
     private Vector3 currentPosition;
     private bool moving, zoom, isFollowing = true;
@@ -214,14 +214,14 @@ public class CameraController : MonoBehaviour
     {
         if(screenRatio == wide_ratio)
         {
-            UnityEngine.UI.CanvasScaler t = GameObject.FindWithTag("MainCanvas").GetComponent<UnityEngine.UI.CanvasScaler>();
+            UnityEngine.UI.CanvasScaler canvasScaler = GameObject.FindWithTag("MainCanvas").GetComponent<UnityEngine.UI.CanvasScaler>();
             if (isPalace)
             {
-                t.matchWidthOrHeight = 0.7f;
+                canvasScaler.matchWidthOrHeight = 0.7f;
             }
             else
             {
-                t.matchWidthOrHeight = 0.6f;
+                canvasScaler.matchWidthOrHeight = 0.6f;
             }
             
         }
@@ -315,14 +315,14 @@ public class CameraController : MonoBehaviour
     {
         shakeID = 1;
         shakeTimeStarted = 0;
-        savedPositionPosition = transform.position;
+        savedPosition = transform.position;
         shakeTime = 0.5f;
     }
     public void verticalShake()
     {
         shakeID = 2;
         shakeTimeStarted = 0;
-        savedPositionPosition = transform.position;
+        savedPosition = transform.position;
         shakeTime = 0.5f;
     }
     /// <summary>
@@ -346,14 +346,14 @@ public class CameraController : MonoBehaviour
                 // Cosine oscillation at 20 rad/s with amplitude 0.1, fading linearly to zero at
                 // shakeTime. Example: at 0.25 s of a 0.5 s shake the amplitude is 0.05.
                 case 1:
-                    transform.position = new Vector2(savedPositionPosition.x + (0.1f*Mathf.Cos(diffTime*20)*(1-diffTime/shakeTime)),
-                        savedPositionPosition.y);
+                    transform.position = new Vector2(savedPosition.x + (0.1f*Mathf.Cos(diffTime*20)*(1-diffTime/shakeTime)),
+                        savedPosition.y);
                     updateParallax();
                     return;
     
                 case 2:
-                    transform.position = new Vector2(savedPositionPosition.x, 
-                        savedPositionPosition.y + (0.1f*Mathf.Cos(diffTime*20) * (1-diffTime/shakeTime)));
+                    transform.position = new Vector2(savedPosition.x, 
+                        savedPosition.y + (0.1f*Mathf.Cos(diffTime*20) * (1-diffTime/shakeTime)));
                     updateParallax();
                     return;
             }
