@@ -1271,7 +1271,7 @@ public class GameStatus : MonoBehaviour
 
         int attack = (int)enemyList[currentOpponentIndex].attack;
         // Here the 2/3 is integer arithmetic on an int. Attack 10 gives Range(6, 11), i.e. 6..10.
-        return UnityEngine.Random.Range((int)(attack * 2 / 3), attack + 1);
+        return UnityEngine.Random.Range(attack * 2 / 3, attack + 1);
     }
 
     public int getOpponentArmor()
@@ -1524,7 +1524,7 @@ public class GameStatus : MonoBehaviour
         trophySprites = Resources.LoadAll<Sprite>("Sprites/trophies");
         if (inventory != null)
         {
-            inv = inventory.GetComponent<Transform>().GetComponent<Inventory>() as Inventory;
+            inv = inventory.GetComponent<Transform>().GetComponent<Inventory>();
         }
 
         clickSound = (AudioClip)Resources.Load("Audio/click");
@@ -1979,21 +1979,21 @@ public class GameStatus : MonoBehaviour
         enemyTransform.gameObject.SetActive(false);
         if (currentOpponentIndex == bossID[0])
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab1);
+            basePrefab = Instantiate(bossPrefab1);
             faceID = 0;
             setBossMusic(true,0);
             enableCrowdSound();
         }
         else if ((currentOpponentIndex) == (bossID[1]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab2);
+            basePrefab = Instantiate(bossPrefab2);
             faceID = 1;
             setBossMusic(true, 0);
             enableCrowdSound();
         }
         else if ((currentOpponentIndex) == (bossID[2]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab3A);
+            basePrefab = Instantiate(bossPrefab3A);
             faceID = 2;
             setBossMusic(true, 0);
             enableCrowdSound();
@@ -2001,13 +2001,13 @@ public class GameStatus : MonoBehaviour
 
         else if ((currentOpponentIndex) == (bossID[2]*10+1))
         {
-           basePrefab = (GameObject)Instantiate(bossPrefab3);
+           basePrefab = Instantiate(bossPrefab3);
             faceID = 3;
         }
 
         else if ((currentOpponentIndex) == (bossID[3]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab4);
+            basePrefab = Instantiate(bossPrefab4);
             faceID = 10;
             setBossMusic(true, 0);
             enableCrowdSound();
@@ -2015,7 +2015,7 @@ public class GameStatus : MonoBehaviour
 
         else if ((currentOpponentIndex) == (bossID[4]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab5A);
+            basePrefab = Instantiate(bossPrefab5A);
             faceID = 11;
             setBossMusic(true, 1);
             enableCrowdSound();
@@ -2026,7 +2026,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (bossID[4] * 10 + 1))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab5);
+            basePrefab = Instantiate(bossPrefab5);
             faceID = 14;
             currentEnemy.transformDemonus();
             currentEnemy.updateHealth(1000);
@@ -2036,7 +2036,7 @@ public class GameStatus : MonoBehaviour
         else if ((currentOpponentIndex) == (critterID[0]))
         {
             // Critter prefabs are not in id order. Critters 1 and 2 use prefabs 2 and 1.
-            basePrefab = (GameObject)Instantiate(critterPrefab[0]);
+            basePrefab = Instantiate(critterPrefab[0]);
             faceID = 7;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2046,7 +2046,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[1]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[2]);
+            basePrefab = Instantiate(critterPrefab[2]);
             faceID = 6;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2056,7 +2056,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[2]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[1]);
+            basePrefab = Instantiate(critterPrefab[1]);
             faceID = 5;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2066,7 +2066,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[3]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[3]);
+            basePrefab = Instantiate(critterPrefab[3]);
             faceID = 8;
             cameraController.makeNight();
             currentEnemy.refresh();
@@ -2075,7 +2075,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[4]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[4]);
+            basePrefab = Instantiate(critterPrefab[4]);
             faceID = 9;
             cameraController.makeNight();
             currentEnemy.refresh();
@@ -2084,7 +2084,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[5]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[5]);
+            basePrefab = Instantiate(critterPrefab[5]);
             faceID = 15;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2094,7 +2094,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[6]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[6]);
+            basePrefab = Instantiate(critterPrefab[6]);
             faceID = 16;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2104,7 +2104,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[7]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[7]);
+            basePrefab = Instantiate(critterPrefab[7]);
             faceID = 17;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2116,7 +2116,7 @@ public class GameStatus : MonoBehaviour
         // Every index that reaches this point must match one of the branches above. Otherwise
         // basePrefab is still null here.
         Transform bossTransform = basePrefab.GetComponent<Transform>();
-        this.boss = bossTransform.GetComponent<Boss>() as Boss;
+        this.boss = bossTransform.GetComponent<Boss>();
         boss.initiate(currentOpponentIndex);
 
         #region Configure New Opponent
@@ -2165,7 +2165,7 @@ public class GameStatus : MonoBehaviour
         GameObject basePrefab = null;
         // The arena scene is chosen by chapter, e.g. chapter 3 loads SceneCamera3.
         ScenePrefab = Resources.Load<GameObject>("Sprites/Arena/Scenes/SceneCamera" + currentChapterId);
-        basePrefab = (GameObject)Instantiate(ScenePrefab);
+        basePrefab = Instantiate(ScenePrefab);
         Transform parent = basePrefab.GetComponent<Transform>().GetChild(0);
         cameraController = parent.GetComponent<CameraController>();
 
@@ -3476,7 +3476,7 @@ public class GameStatus : MonoBehaviour
     {
 
         currentOpponentIndex = enemyId;
-        LoadScreen ls = loadScreen.transform.GetComponent<LoadScreen>() as LoadScreen;
+        LoadScreen ls = loadScreen.transform.GetComponent<LoadScreen>();
         ls.setScene("BattleScene");
         ls.loadScene();
 
@@ -3635,7 +3635,7 @@ public class GameStatus : MonoBehaviour
 
     private void readFile()
     {
-        TextAsset wordsText = (TextAsset)Resources.Load<TextAsset>("Setup/names");
+        TextAsset wordsText = Resources.Load<TextAsset>("Setup/names");
         this.text = wordsText.text;
         string[] lines;
         int lineLength;
@@ -3770,7 +3770,7 @@ public class GameStatus : MonoBehaviour
             txtHP.text = "" + (int)currentHealth + "/" + (int)health;
             float RATIO = currentHealth / health;
 
-            TrailingBar trailingBar2 = barHP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
+            TrailingBar trailingBar2 = barHP.GetComponent<Transform>().GetComponent<TrailingBar>();
             TrailingBar tb = trailingBar2.initiate(RATIO);
 
             if (tb != null)
@@ -3784,7 +3784,7 @@ public class GameStatus : MonoBehaviour
             opponentTxtHP.text = "" + (int)currentEnemy.currentHP + "/" + (int)currentEnemy.HP;
             float RATIO = currentEnemy.currentHP / currentEnemy.HP;
 
-            TrailingBar trailingBar2 = opponentBarHP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
+            TrailingBar trailingBar2 = opponentBarHP.GetComponent<Transform>().GetComponent<TrailingBar>();
             TrailingBar tb = trailingBar2.initiate(RATIO);
 
             if (tb != null)
@@ -3806,7 +3806,7 @@ public class GameStatus : MonoBehaviour
             txtMana.text = "" + (int)currentMana + "/" + (int)mana;
             float RATIO = currentMana / mana;
 
-            TrailingBar trailingBar2 = barMP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
+            TrailingBar trailingBar2 = barMP.GetComponent<Transform>().GetComponent<TrailingBar>();
             TrailingBar tb = trailingBar2.initiate(RATIO);
 
             if (tb != null)
@@ -3833,7 +3833,7 @@ public class GameStatus : MonoBehaviour
             txtStamina.text = "" + (int)currentStamina + "/" + (int)stamina;
             float RATIO = currentStamina / stamina;
 
-            TrailingBar trailingBar2 = barSP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
+            TrailingBar trailingBar2 = barSP.GetComponent<Transform>().GetComponent<TrailingBar>();
             TrailingBar tb = trailingBar2.initiate(RATIO);
 
             if (tb != null)
@@ -4088,8 +4088,8 @@ public class GameStatus : MonoBehaviour
     private void generateActionsAndTrophies()
     {
 
-        TextAsset textFile = (TextAsset)Resources.Load<TextAsset>("Setup/Actions");
-        TextAsset trophyFile = (TextAsset)Resources.Load<TextAsset>("Setup/Trophies");
+        TextAsset textFile = Resources.Load<TextAsset>("Setup/Actions");
+        TextAsset trophyFile = Resources.Load<TextAsset>("Setup/Trophies");
 
         actionData = JsonMapper.ToObject(textFile.text);
         trophyData = JsonMapper.ToObject(trophyFile.text);
@@ -4306,7 +4306,7 @@ public class GameStatus : MonoBehaviour
 
     public GameObject instantiate(GameObject somePrefab)
     {
-        return (GameObject)Instantiate(somePrefab);
+        return Instantiate(somePrefab);
     }
 
     public void doAction(int id, PointerListener currentActionButton)
@@ -4558,7 +4558,7 @@ public class GameStatus : MonoBehaviour
         for (int i = 0; i < savedActionList.Length; i++)
         {
             if (savedActionList[i] == null) continue;
-            GameObject newAction = Instantiate(actionButtonPrefab) as GameObject;
+            GameObject newAction = Instantiate(actionButtonPrefab);
 
             Transform newActionTransform = newAction.GetComponent<Transform>();
             newActionTransform.SetParent(actionButtonPanel);

@@ -90,7 +90,7 @@ public class ObjectPooler : MonoBehaviour {
     }
 
     private GameObject create(string key) {
-        GameObject newObject = (GameObject)Instantiate(prefabs[key], transform);
+        GameObject newObject = Instantiate(prefabs[key], transform);
         newObject.SetActive(false);
         newObject.name = key;
         return newObject;

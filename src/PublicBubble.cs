@@ -24,19 +24,19 @@ public class PublicBubble : MonoBehaviour {
 		if(distance == 2) {
 			base.GetComponent<Transform> ().localPosition = new Vector3 (0,0,0);
 		}
-		((Transform)base.GetComponent<Transform> ()).GetComponent<Canvas> ().sortingLayerName = "BehindGladiator";
-		this.gameStatus = (GameStatus) ((Transform)GameObject.Find("GameStatus").GetComponent<Transform>()).GetComponent<GameStatus>();
+		base.GetComponent<Transform> ().GetComponent<Canvas> ().sortingLayerName = "BehindGladiator";
+		this.gameStatus = GameObject.Find("GameStatus").GetComponent<Transform>().GetComponent<GameStatus>();
 		this.gameStatus.addPublicBubble (this);
-		GameObject textBubblePrefab = (GameObject) Resources.Load<GameObject>("Prefabs/textBubblePrefab");
+		GameObject textBubblePrefab = Resources.Load<GameObject>("Prefabs/textBubblePrefab");
 		this.textBubble = new TextBubble[childCount];
 		for(int i = 0; i < childCount; i++) {
-			GameObject temp = (GameObject)Instantiate(textBubblePrefab);
+			GameObject temp = Instantiate(textBubblePrefab);
 			temp.SetActive (false);
 			Transform tempTransform = temp.GetComponent<Transform>();
 			tempTransform.SetParent (this.transform);
 			tempTransform.localScale = this.transform.localScale;
-			tempTransform.localPosition = (Vector3) (new Vector2 (150, 0.05f));
-			TextBubble bubble = ((Transform)tempTransform).GetComponent<TextBubble> ();
+			tempTransform.localPosition = new Vector2 (150, 0.05f);
+			TextBubble bubble = tempTransform.GetComponent<TextBubble> ();
 			bubble.isBattle = true;
 			bubble.setDistance (this.distance);
 			this.textBubble [i] = bubble;
