@@ -1848,9 +1848,9 @@ public class GameStatus : MonoBehaviour
 
             // After a restart the attributes were already reset. The name file is only read here
             // when there was no restart.
-            bool isTrue = checkGameRest();
+            bool wasReset = checkGameReset();
 
-            if (!isTrue)
+            if (!wasReset)
             {
                 if(characterBuilderPlayer != null)
                     characterBuilderPlayer.isInitiated = false;
@@ -2242,12 +2242,12 @@ public class GameStatus : MonoBehaviour
     {
         for (int i = 0; i < savedActionList.Length; i++)
         {
-            SavedAction ad = savedActionList[i];
-            PlayerPrefs.SetInt("savedActionactionId" + i, ad.getActionID());
-            PlayerPrefs.SetInt("savedActionactionLevel" + i, ad.getLevel());
-            PlayerPrefs.SetInt("savedActionslotID" + i, ad.slotID);
-            PlayerPrefs.SetInt("savedActionlearnedSlotId" + i, ad.learnedSlotID);
-            PlayerPrefs.SetInt("savedActionisLearned" + i, ad.isLearned ? 1 : 0);
+            SavedAction savedAction = savedActionList[i];
+            PlayerPrefs.SetInt("savedActionactionId" + i, savedAction.getActionID());
+            PlayerPrefs.SetInt("savedActionactionLevel" + i, savedAction.getLevel());
+            PlayerPrefs.SetInt("savedActionslotID" + i, savedAction.slotID);
+            PlayerPrefs.SetInt("savedActionlearnedSlotId" + i, savedAction.learnedSlotID);
+            PlayerPrefs.SetInt("savedActionisLearned" + i, savedAction.isLearned ? 1 : 0);
 
 
         }
@@ -2264,20 +2264,20 @@ public class GameStatus : MonoBehaviour
     {
         for (int i = 0; i < savedActionList.Length; i++)
         {
-            SavedAction ad = savedActionList[i];
-            ad.setActionID(PlayerPrefs.GetInt("savedActionactionId" + i));
-            ad.setLevel(PlayerPrefs.GetInt("savedActionactionLevel" + i));
-            ad.slotID = PlayerPrefs.GetInt("savedActionslotID" + i);
-            ad.learnedSlotID = PlayerPrefs.GetInt("savedActionlearnedSlotId" + i);
-            ad.isLearned = (PlayerPrefs.GetInt("savedActionisLearned" + i) == 0) ? false : true;
+            SavedAction savedAction = savedActionList[i];
+            savedAction.setActionID(PlayerPrefs.GetInt("savedActionactionId" + i));
+            savedAction.setLevel(PlayerPrefs.GetInt("savedActionactionLevel" + i));
+            savedAction.slotID = PlayerPrefs.GetInt("savedActionslotID" + i);
+            savedAction.learnedSlotID = PlayerPrefs.GetInt("savedActionlearnedSlotId" + i);
+            savedAction.isLearned = (PlayerPrefs.GetInt("savedActionisLearned" + i) == 0) ? false : true;
 
             // Whatever the save holds, the first four slots are always the learned base actions
             // 0..3 in slots 0..3.
             if (i < 4)
             {
-                ad.setActionID(i);
-                ad.learnAction(i);
-                ad.slotID = i;
+                savedAction.setActionID(i);
+                savedAction.learnAction(i);
+                savedAction.slotID = i;
             }
         }
 
@@ -2395,7 +2395,7 @@ public class GameStatus : MonoBehaviour
         PlayerPrefs.SetInt("restartGame", restartGame ? 1 : 0);
     }
 
-    bool checkGameRest()
+    bool checkGameReset()
     {
         if (restartGame)
         {
@@ -3029,22 +3029,22 @@ public class GameStatus : MonoBehaviour
     {
         if (!Option.soundOn) return;
 
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/heal");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 0.5f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/heal");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 0.5f);
     }
 
     public static void playMiss()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/miss");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/miss");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
     public static void playPoint()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/point");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/point");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
 
@@ -3058,15 +3058,15 @@ public class GameStatus : MonoBehaviour
     public static void playError()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/error_sound");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/error_sound");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
     public static void playSoundByName(String str)
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/"+str);
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/"+str);
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
     public static void playClick()
@@ -3087,8 +3087,8 @@ public class GameStatus : MonoBehaviour
     public static void playCoin()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/coin");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 0.5f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/coin");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 0.5f);
     }
 
 
@@ -3096,16 +3096,16 @@ public class GameStatus : MonoBehaviour
     {
         if(CameraController.getCamera() ==null) return;
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/bubble_sound");
-        AudioSource.PlayClipAtPoint(clickSound,CameraController.getCamera().GetComponent<Transform>().position, 0.1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/bubble_sound");
+        AudioSource.PlayClipAtPoint(clip,CameraController.getCamera().GetComponent<Transform>().position, 0.1f);
     }
 
     public static void playPublicBubbleSound()
     {
         if (CameraController.getCamera() == null) return;
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/bubble_sound");
-        AudioSource.PlayClipAtPoint(clickSound, CameraController.getCamera().GetComponent<Transform>().position, 0.04f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/bubble_sound");
+        AudioSource.PlayClipAtPoint(clip, CameraController.getCamera().GetComponent<Transform>().position, 0.04f);
     }
 
     public void playSound(string soundName)
@@ -3122,16 +3122,16 @@ public class GameStatus : MonoBehaviour
         }
         else
         {
-            AudioClip cs = null;
+            AudioClip clip = null;
             try
             {
-                 cs = (AudioClip)Resources.Load("Audio/" + soundName);
+                 clip = (AudioClip)Resources.Load("Audio/" + soundName);
             }
             catch (Exception)
             {
                 return;
             }
-            AudioSource.PlayClipAtPoint(cs, new Vector3(0, 0, 0), 0.4f);
+            AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 0.4f);
         }
 
     }
@@ -3139,8 +3139,8 @@ public class GameStatus : MonoBehaviour
     void playSound(string soundName, float vol)
     {
         if (!Option.soundOn) return;
-        AudioClip cs = (AudioClip)Resources.Load("Audio/" + soundName);
-        AudioSource.PlayClipAtPoint(cs, new Vector3(0, 0, 0), vol);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/" + soundName);
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), vol);
     }
 
 
@@ -3227,10 +3227,10 @@ public class GameStatus : MonoBehaviour
     {
         #region Create Point Animation
         GameObject pointAnimation = Instantiate(Resources.Load("Misc/PointAddedAnimation")) as GameObject;
-        Transform pA = pointAnimation.GetComponent<Transform>();
-        pA.SetParent(parentTransform);
-        pA.localScale = parentTransform.localScale;
-        pA.position = parentTransform.position;
+        Transform pointTransform = pointAnimation.GetComponent<Transform>();
+        pointTransform.SetParent(parentTransform);
+        pointTransform.localScale = parentTransform.localScale;
+        pointTransform.position = parentTransform.position;
         parentTransform.parent.GetComponent<Animator>().SetTrigger("glow");
         Destroy(pointAnimation, 1f);
 
@@ -3373,10 +3373,10 @@ public class GameStatus : MonoBehaviour
         return gold;
     }
 
-    public void AddGold(int s)
+    public void AddGold(int amount)
     {
-        gold += s;
-        Trophy.addToScore(s);
+        gold += amount;
+        Trophy.addToScore(amount);
         
         // Gold is clamped at zero, so spending more than owned leaves 0 rather than a debt. The
         // amount is still added to the score before clamping.
@@ -3390,9 +3390,9 @@ public class GameStatus : MonoBehaviour
     /// <summary>
     /// Same as AddGold but without adding to the score, so starting gold does not count toward it.
     /// </summary>
-    private void AddInitialGold(int s)
+    private void AddInitialGold(int amount)
     {
-        gold += s;
+        gold += amount;
 
         if (gold < 0)
         {
@@ -3768,10 +3768,10 @@ public class GameStatus : MonoBehaviour
         if (playerOrOpponent == 0)
         {
             txtHP.text = "" + (int)currentHealth + "/" + (int)health;
-            float RATIO = currentHealth / health;
+            float ratio = currentHealth / health;
 
-            TrailingBar trailingBar2 = barHP.GetComponent<Transform>().GetComponent<TrailingBar>();
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = barHP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -3782,10 +3782,10 @@ public class GameStatus : MonoBehaviour
         else
         {
             opponentTxtHP.text = "" + (int)currentEnemy.currentHP + "/" + (int)currentEnemy.HP;
-            float RATIO = currentEnemy.currentHP / currentEnemy.HP;
+            float ratio = currentEnemy.currentHP / currentEnemy.HP;
 
-            TrailingBar trailingBar2 = opponentBarHP.GetComponent<Transform>().GetComponent<TrailingBar>();
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = opponentBarHP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -3804,10 +3804,10 @@ public class GameStatus : MonoBehaviour
         if (playerOrOpponent == 0)
         {
             txtMana.text = "" + (int)currentMana + "/" + (int)mana;
-            float RATIO = currentMana / mana;
+            float ratio = currentMana / mana;
 
-            TrailingBar trailingBar2 = barMP.GetComponent<Transform>().GetComponent<TrailingBar>();
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = barMP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -3831,10 +3831,10 @@ public class GameStatus : MonoBehaviour
         if (playerOrOpponent == 0)
         {
             txtStamina.text = "" + (int)currentStamina + "/" + (int)stamina;
-            float RATIO = currentStamina / stamina;
+            float ratio = currentStamina / stamina;
 
-            TrailingBar trailingBar2 = barSP.GetComponent<Transform>().GetComponent<TrailingBar>();
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = barSP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -4507,11 +4507,11 @@ public class GameStatus : MonoBehaviour
                 pointerListenerList.RemoveAt(i);
                 for (int j = 0; j < savedActionList.Length; j++)
                 {
-                    SavedAction ad = savedActionList[j];
-                    if (ad.getActionID() == pointerListener.id)
+                    SavedAction savedAction = savedActionList[j];
+                    if (savedAction.getActionID() == pointerListener.id)
                     {
-                        ad.unlearnAction();
-                        ad.setActionID(-1);
+                        savedAction.unlearnAction();
+                        savedAction.setActionID(-1);
 
                         break;
                     }
@@ -4565,15 +4565,15 @@ public class GameStatus : MonoBehaviour
             newActionTransform.position = this.transform.position;
             newActionTransform.localScale = new Vector3(1, 1, 1);
             newActionTransform.GetChild(0).GetComponent<Image>().sprite = savedActionList[i].getSprite();
-            PointerListener pointerList = newActionTransform.GetComponent<PointerListener>();
-            pointerList.initiate(savedActionList[i].getActionID(), this, i + 1);
+            PointerListener pointerListener = newActionTransform.GetComponent<PointerListener>();
+            pointerListener.initiate(savedActionList[i].getActionID(), this, i + 1);
             // Actions with category -1 are passive. Their buttons are marked passive rather than
             // clickable.
             if(actionList[savedActionList[i].getActionID()].category == -1)
             {
-                pointerList.setPassive();
+                pointerListener.setPassive();
             }
-            this.pointerListenerList.Add(pointerList);
+            this.pointerListenerList.Add(pointerListener);
         }
         // Flags a change so every button refreshes on the next Update.
         this.changeOccured = true;
