@@ -30,13 +30,13 @@ public class PublicBubble : MonoBehaviour {
 		GameObject textBubblePrefab = Resources.Load<GameObject>("Prefabs/textBubblePrefab");
 		this.textBubble = new TextBubble[childCount];
 		for(int i = 0; i < childCount; i++) {
-			GameObject temp = Instantiate(textBubblePrefab);
-			temp.SetActive (false);
-			Transform tempTransform = temp.GetComponent<Transform>();
-			tempTransform.SetParent (this.transform);
-			tempTransform.localScale = this.transform.localScale;
-			tempTransform.localPosition = new Vector2 (150, 0.05f);
-			TextBubble bubble = tempTransform.GetComponent<TextBubble> ();
+			GameObject bubbleObject = Instantiate(textBubblePrefab);
+			bubbleObject.SetActive (false);
+			Transform bubbleTransform = bubbleObject.GetComponent<Transform>();
+			bubbleTransform.SetParent (this.transform);
+			bubbleTransform.localScale = this.transform.localScale;
+			bubbleTransform.localPosition = new Vector2 (150, 0.05f);
+			TextBubble bubble = bubbleTransform.GetComponent<TextBubble> ();
 			bubble.isBattle = true;
 			bubble.setDistance (this.distance);
 			this.textBubble [i] = bubble;

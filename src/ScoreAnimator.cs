@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class ScoreAnimator : MonoBehaviour {
 
-    private GlobalPointsPanel gpp;
+    private GlobalPointsPanel globalPointsPanel;
     public ScoreAnimator()    {    }
     
 	public void animateNextPoint()	{
-        gpp.startAnimation();
+        globalPointsPanel.startAnimation();
     }
 
     /// <summary>
     /// Must be called before animateNextPoint, which uses the panel without checking it.
     /// </summary>
     public void setGlobalPointsPanel(GlobalPointsPanel globalPointsPanel) {
-        this.gpp = globalPointsPanel;
+        this.globalPointsPanel = globalPointsPanel;
     }
 }

@@ -8,9 +8,9 @@ using UnityEngine.UI;
 
 public class ScorePanelUpdater : MonoBehaviour 
 {
-    GameObject go;
+    GameObject gameStatusObject;
     void Start() {
-        go = GameObject.Find ("GameStatus");
+        gameStatusObject = GameObject.Find ("GameStatus");
     }
 
     void Update() 
@@ -18,12 +18,12 @@ public class ScorePanelUpdater : MonoBehaviour
 
 		// Checked here because Start may find nothing; disabling stops the error repeating every
 		// frame.
-		if (go == null) {
+		if (gameStatusObject == null) {
 			Debug.LogError ("Failed to find an object named 'GameStatus'");
 			this.enabled = false;
 			return;
 		}
-		GameStatus status = go.GetComponent<GameStatus> ();
+		GameStatus status = gameStatusObject.GetComponent<GameStatus> ();
 
 		// Polled each frame so gold changes show without any event hookup.
 		this.GetComponent<Text> ().text = "Gold: " + status.getGold ();

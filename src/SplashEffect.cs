@@ -203,8 +203,8 @@ public class SplashEffect : MonoBehaviour {
     bool makeParticle() {
         // Activates only the first idle particle; once all are busy, the request emits nothing.
         for (int i=0;i<particleList.Count;i++) {
-            Particle P = particleList[i];
-            if (P.activate()) 
+            Particle particle = particleList[i];
+            if (particle.activate()) 
                 return true;            
         }
         return false;

@@ -22,7 +22,7 @@ public class TextBubble : MonoBehaviour
     private const int possibleBubbleCount = 11;
     private string[] crowdStrings;
     private string[] crowdBooStrings;
-    private string[] publicDiaglogStrings;
+    private string[] publicDialogStrings;
     private string[] bossStrings;
 
     void Awake()
@@ -60,15 +60,15 @@ public class TextBubble : MonoBehaviour
             possibleXPosition = new float[possibleBubbleCount];
 
             // Eleven slots 57.5 apart, from -367.5 to 207.5.
-            float constant = 57.5f;            
-            possibleXPosition[0] = -310 - constant;
+            float slotSpacing = 57.5f;            
+            possibleXPosition[0] = -310 - slotSpacing;
             for (int i = 1; i < possibleBubbleCount; i++) {
-                possibleXPosition[i] = possibleXPosition[i - 1] + constant;
+                possibleXPosition[i] = possibleXPosition[i - 1] + slotSpacing;
             }
             crowdStrings = gameStatus.translator.getGladiatorStringArray("crowd_dialog");            
             crowdBooStrings = gameStatus.translator.getGladiatorStringArray("crowd_boo");
             bossStrings = gameStatus.translator.getGladiatorStringArray("boss_dialog");
-            publicDiaglogStrings = gameStatus.translator.getGladiatorStringArray("public_dialog");
+            publicDialogStrings = gameStatus.translator.getGladiatorStringArray("public_dialog");
 
         }
     }
@@ -161,7 +161,7 @@ public class TextBubble : MonoBehaviour
         }      
         string[] strings;
         if (isBattle) {
-            strings = publicDiaglogStrings;
+            strings = publicDialogStrings;
         } else if (isTrainer) {
             strings=gameStatus.translator.getGladiatorStringArray("trainer_dialog");
         } else if (isMagic) {
