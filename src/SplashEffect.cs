@@ -131,7 +131,7 @@ public class SplashEffect : MonoBehaviour {
     public void update(float deltaTime) {        
         // A stopped live-once emitter is handed back to ObjectPooler here, before its particles
         // move again.
-        isFinished();
+        releaseIfFinished();
         if (hasParent) {
             // Follows the parent set by setParent on each update rather than being reparented.
             currentTransform.position=parentTransform.position;
@@ -192,7 +192,7 @@ public class SplashEffect : MonoBehaviour {
     /// again at once, outside live-once mode, stays counted) and, once enough have died in
     /// live-once mode, stops emitting.
     /// </summary>
-    public void addParticle() {
+    public void countDeadParticle() {
         particleDestroyedCount++;
         if (isLiveOnce)
             particleCreatedCount--;
@@ -237,7 +237,7 @@ public class SplashEffect : MonoBehaviour {
         return false;
     }
     
-    public void isFinished() {
+    public void releaseIfFinished() {
         if (stop) {
             if(isLiveOnce) {
                 ObjectPooler.Destroy(gameObject);
@@ -426,7 +426,7 @@ public class Particle{
         particleObject.SetActive(false);
         dead = true;
         reset();
-        splashEffect.addParticle();
+        splashEffect.countDeadParticle();
     }
 
     public void setAnimator(Animator animator) {
