@@ -3330,8 +3330,7 @@ public class GameStatus : MonoBehaviour
         // 2 spans 25..100, so 60 experience gives a ratio of (60-25)/75 = 0.47.
         float currentExperienceRequired = (float)(((level - 1) / EXPERIENCEREQUIRED) * ((level - 1) / EXPERIENCEREQUIRED));
         float nextLevelExperienceRequired = (float)((level / EXPERIENCEREQUIRED) * (level / EXPERIENCEREQUIRED));
-        float ratio = (experience - currentExperienceRequired) / (nextLevelExperienceRequired - currentExperienceRequired);
-        return ratio;
+        return (experience - currentExperienceRequired) / (nextLevelExperienceRequired - currentExperienceRequired);
     }
 
 
@@ -5018,9 +5017,7 @@ public class GameStatus : MonoBehaviour
         int Bvalue = System.Convert.ToInt32("" + colorStr[4] + colorStr[5], 16);
         int Avalue = System.Convert.ToInt32("" + colorStr[6] + colorStr[7], 16);
 
-        Color newColor = new Color((float)Rvalue / 255, (float)Gvalue / 255, (float)Bvalue / 255, (float)Avalue / 255);
-
-        return newColor;
+        return new Color((float)Rvalue / 255, (float)Gvalue / 255, (float)Bvalue / 255, (float)Avalue / 255);
     }
 
     string getColorString(Color color)
