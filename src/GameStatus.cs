@@ -1181,8 +1181,8 @@ public class GameStatus : MonoBehaviour
         health = baseHealth + getStrength() * perLevelHealth + perLevelHealth * level + adderHealth;
 
         // Mana and stamina ignore level. A Mage with intellect 5 has 20 + 5*3 = 35 mana.
-        mana = baseMana + getIntellect() * perLevelMana + +adderMana;
-        stamina = baseStamina + getAgility() * perLevelStamina + +adderStamina;
+        mana = baseMana + getIntellect() * perLevelMana + adderMana;
+        stamina = baseStamina + getAgility() * perLevelStamina + adderStamina;
 
         // Stamina is clamped to maxStamina (60) whatever agility and gear add.
         if (stamina > maxStamina)
@@ -1190,14 +1190,14 @@ public class GameStatus : MonoBehaviour
 
         // perLevelAttack and perLevelArmor are the static float fields, not the int locals above.
         // So 5 strength adds 5*0.34 = 1.7 attack.
-        attack = baseAttack + getStrength() * perLevelAttack + +adderAttack;
+        attack = baseAttack + getStrength() * perLevelAttack + adderAttack;
         armor = baseArmor + getAgility() * perLevelArmor + adderArmor;
         magicArmor = getIntellect() + magicArmorAdder;
 
         // Ability is a tier from intellect plus gear. 0-3 gives 1, 4-9 gives 2, 10-18 gives 3,
         // 19-24 gives 4, and 25 or more gives 5. Each tier unlocks one more action button (see
         // refreshActionButtons).
-        int tempAbility = (int)(getIntellect() + +adderAbility);
+        int tempAbility = (int)(getIntellect() + adderAbility);
         if (tempAbility > 24)
             ability = 5;
         else if (tempAbility > 18)

@@ -38,7 +38,7 @@ public class ImageLoader : MonoBehaviour {
 		if (spr != null) {
 			Sprite s = spr.sprite;
 			Destroy (spr);
-			obj.AddComponent<Image> ().sprite = s;;
+			obj.AddComponent<Image> ().sprite = s;
 			obj.GetComponent<Image> ().preserveAspect = true;
 		}
 

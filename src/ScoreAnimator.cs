@@ -3,7 +3,6 @@ using UnityEngine;
 public class ScoreAnimator : MonoBehaviour {
 
     private GlobalPointsPanel globalPointsPanel;
-    public ScoreAnimator()    {    }
     
 	public void animateNextPoint()	{
         globalPointsPanel.startAnimation();
