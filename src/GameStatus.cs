@@ -1181,8 +1181,8 @@ public class GameStatus : MonoBehaviour
         health = baseHealth + getStrength() * perLevelHealth + perLevelHealth * level + adderHealth;
 
         // Mana and stamina ignore level. A Mage with intellect 5 has 20 + 5*3 = 35 mana.
-        mana = baseMana + getIntellect() * perLevelMana + +adderMana;
-        stamina = baseStamina + getAgility() * perLevelStamina + +adderStamina;
+        mana = baseMana + getIntellect() * perLevelMana + adderMana;
+        stamina = baseStamina + getAgility() * perLevelStamina + adderStamina;
 
         // Stamina is clamped to maxStamina (60) whatever agility and gear add.
         if (stamina > maxStamina)
@@ -1190,14 +1190,14 @@ public class GameStatus : MonoBehaviour
 
         // perLevelAttack and perLevelArmor are the static float fields, not the int locals above.
         // So 5 strength adds 5*0.34 = 1.7 attack.
-        attack = baseAttack + getStrength() * perLevelAttack + +adderAttack;
+        attack = baseAttack + getStrength() * perLevelAttack + adderAttack;
         armor = baseArmor + getAgility() * perLevelArmor + adderArmor;
         magicArmor = getIntellect() + magicArmorAdder;
 
         // Ability is a tier from intellect plus gear. 0-3 gives 1, 4-9 gives 2, 10-18 gives 3,
         // 19-24 gives 4, and 25 or more gives 5. Each tier unlocks one more action button (see
         // refreshActionButtons).
-        int tempAbility = (int)(getIntellect() + +adderAbility);
+        int tempAbility = (int)(getIntellect() + adderAbility);
         if (tempAbility > 24)
             ability = 5;
         else if (tempAbility > 18)
@@ -1271,7 +1271,7 @@ public class GameStatus : MonoBehaviour
 
         int attack = (int)enemyList[currentOpponentIndex].attack;
         // Here the 2/3 is integer arithmetic on an int. Attack 10 gives Range(6, 11), i.e. 6..10.
-        return UnityEngine.Random.Range((int)(attack * 2 / 3), attack + 1);
+        return UnityEngine.Random.Range(attack * 2 / 3, attack + 1);
     }
 
     public int getOpponentArmor()
@@ -1524,7 +1524,7 @@ public class GameStatus : MonoBehaviour
         trophySprites = Resources.LoadAll<Sprite>("Sprites/trophies");
         if (inventory != null)
         {
-            inv = inventory.GetComponent<Transform>().GetComponent<Inventory>() as Inventory;
+            inv = inventory.GetComponent<Transform>().GetComponent<Inventory>();
         }
 
         clickSound = (AudioClip)Resources.Load("Audio/click");
@@ -1848,9 +1848,9 @@ public class GameStatus : MonoBehaviour
 
             // After a restart the attributes were already reset. The name file is only read here
             // when there was no restart.
-            bool isTrue = checkGameRest();
+            bool wasReset = checkGameReset();
 
-            if (!isTrue)
+            if (!wasReset)
             {
                 if(characterBuilderPlayer != null)
                     characterBuilderPlayer.isInitiated = false;
@@ -1979,21 +1979,21 @@ public class GameStatus : MonoBehaviour
         enemyTransform.gameObject.SetActive(false);
         if (currentOpponentIndex == bossID[0])
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab1);
+            basePrefab = Instantiate(bossPrefab1);
             faceID = 0;
             setBossMusic(true,0);
             enableCrowdSound();
         }
         else if ((currentOpponentIndex) == (bossID[1]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab2);
+            basePrefab = Instantiate(bossPrefab2);
             faceID = 1;
             setBossMusic(true, 0);
             enableCrowdSound();
         }
         else if ((currentOpponentIndex) == (bossID[2]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab3A);
+            basePrefab = Instantiate(bossPrefab3A);
             faceID = 2;
             setBossMusic(true, 0);
             enableCrowdSound();
@@ -2001,13 +2001,13 @@ public class GameStatus : MonoBehaviour
 
         else if ((currentOpponentIndex) == (bossID[2]*10+1))
         {
-           basePrefab = (GameObject)Instantiate(bossPrefab3);
+           basePrefab = Instantiate(bossPrefab3);
             faceID = 3;
         }
 
         else if ((currentOpponentIndex) == (bossID[3]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab4);
+            basePrefab = Instantiate(bossPrefab4);
             faceID = 10;
             setBossMusic(true, 0);
             enableCrowdSound();
@@ -2015,7 +2015,7 @@ public class GameStatus : MonoBehaviour
 
         else if ((currentOpponentIndex) == (bossID[4]))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab5A);
+            basePrefab = Instantiate(bossPrefab5A);
             faceID = 11;
             setBossMusic(true, 1);
             enableCrowdSound();
@@ -2026,7 +2026,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (bossID[4] * 10 + 1))
         {
-            basePrefab = (GameObject)Instantiate(bossPrefab5);
+            basePrefab = Instantiate(bossPrefab5);
             faceID = 14;
             currentEnemy.transformDemonus();
             currentEnemy.updateHealth(1000);
@@ -2036,7 +2036,7 @@ public class GameStatus : MonoBehaviour
         else if ((currentOpponentIndex) == (critterID[0]))
         {
             // Critter prefabs are not in id order. Critters 1 and 2 use prefabs 2 and 1.
-            basePrefab = (GameObject)Instantiate(critterPrefab[0]);
+            basePrefab = Instantiate(critterPrefab[0]);
             faceID = 7;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2046,7 +2046,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[1]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[2]);
+            basePrefab = Instantiate(critterPrefab[2]);
             faceID = 6;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2056,7 +2056,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[2]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[1]);
+            basePrefab = Instantiate(critterPrefab[1]);
             faceID = 5;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2066,7 +2066,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[3]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[3]);
+            basePrefab = Instantiate(critterPrefab[3]);
             faceID = 8;
             cameraController.makeNight();
             currentEnemy.refresh();
@@ -2075,7 +2075,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[4]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[4]);
+            basePrefab = Instantiate(critterPrefab[4]);
             faceID = 9;
             cameraController.makeNight();
             currentEnemy.refresh();
@@ -2084,7 +2084,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[5]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[5]);
+            basePrefab = Instantiate(critterPrefab[5]);
             faceID = 15;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2094,7 +2094,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[6]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[6]);
+            basePrefab = Instantiate(critterPrefab[6]);
             faceID = 16;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2104,7 +2104,7 @@ public class GameStatus : MonoBehaviour
         }
         else if ((currentOpponentIndex) == (critterID[7]))
         {
-            basePrefab = (GameObject)Instantiate(critterPrefab[7]);
+            basePrefab = Instantiate(critterPrefab[7]);
             faceID = 17;
             cameraController.makeNight();
             crowdAudioSource.enabled = false;
@@ -2116,7 +2116,7 @@ public class GameStatus : MonoBehaviour
         // Every index that reaches this point must match one of the branches above. Otherwise
         // basePrefab is still null here.
         Transform bossTransform = basePrefab.GetComponent<Transform>();
-        this.boss = bossTransform.GetComponent<Boss>() as Boss;
+        this.boss = bossTransform.GetComponent<Boss>();
         boss.initiate(currentOpponentIndex);
 
         #region Configure New Opponent
@@ -2165,7 +2165,7 @@ public class GameStatus : MonoBehaviour
         GameObject basePrefab = null;
         // The arena scene is chosen by chapter, e.g. chapter 3 loads SceneCamera3.
         ScenePrefab = Resources.Load<GameObject>("Sprites/Arena/Scenes/SceneCamera" + currentChapterId);
-        basePrefab = (GameObject)Instantiate(ScenePrefab);
+        basePrefab = Instantiate(ScenePrefab);
         Transform parent = basePrefab.GetComponent<Transform>().GetChild(0);
         cameraController = parent.GetComponent<CameraController>();
 
@@ -2242,12 +2242,12 @@ public class GameStatus : MonoBehaviour
     {
         for (int i = 0; i < savedActionList.Length; i++)
         {
-            SavedAction ad = savedActionList[i];
-            PlayerPrefs.SetInt("savedActionactionId" + i, ad.getActionID());
-            PlayerPrefs.SetInt("savedActionactionLevel" + i, ad.getLevel());
-            PlayerPrefs.SetInt("savedActionslotID" + i, ad.slotID);
-            PlayerPrefs.SetInt("savedActionlearnedSlotId" + i, ad.learnedSlotID);
-            PlayerPrefs.SetInt("savedActionisLearned" + i, ad.isLearned ? 1 : 0);
+            SavedAction savedAction = savedActionList[i];
+            PlayerPrefs.SetInt("savedActionactionId" + i, savedAction.getActionID());
+            PlayerPrefs.SetInt("savedActionactionLevel" + i, savedAction.getLevel());
+            PlayerPrefs.SetInt("savedActionslotID" + i, savedAction.slotID);
+            PlayerPrefs.SetInt("savedActionlearnedSlotId" + i, savedAction.learnedSlotID);
+            PlayerPrefs.SetInt("savedActionisLearned" + i, savedAction.isLearned ? 1 : 0);
 
 
         }
@@ -2264,20 +2264,20 @@ public class GameStatus : MonoBehaviour
     {
         for (int i = 0; i < savedActionList.Length; i++)
         {
-            SavedAction ad = savedActionList[i];
-            ad.setActionID(PlayerPrefs.GetInt("savedActionactionId" + i));
-            ad.setLevel(PlayerPrefs.GetInt("savedActionactionLevel" + i));
-            ad.slotID = PlayerPrefs.GetInt("savedActionslotID" + i);
-            ad.learnedSlotID = PlayerPrefs.GetInt("savedActionlearnedSlotId" + i);
-            ad.isLearned = (PlayerPrefs.GetInt("savedActionisLearned" + i) == 0) ? false : true;
+            SavedAction savedAction = savedActionList[i];
+            savedAction.setActionID(PlayerPrefs.GetInt("savedActionactionId" + i));
+            savedAction.setLevel(PlayerPrefs.GetInt("savedActionactionLevel" + i));
+            savedAction.slotID = PlayerPrefs.GetInt("savedActionslotID" + i);
+            savedAction.learnedSlotID = PlayerPrefs.GetInt("savedActionlearnedSlotId" + i);
+            savedAction.isLearned = (PlayerPrefs.GetInt("savedActionisLearned" + i) == 0) ? false : true;
 
             // Whatever the save holds, the first four slots are always the learned base actions
             // 0..3 in slots 0..3.
             if (i < 4)
             {
-                ad.setActionID(i);
-                ad.learnAction(i);
-                ad.slotID = i;
+                savedAction.setActionID(i);
+                savedAction.learnAction(i);
+                savedAction.slotID = i;
             }
         }
 
@@ -2395,7 +2395,7 @@ public class GameStatus : MonoBehaviour
         PlayerPrefs.SetInt("restartGame", restartGame ? 1 : 0);
     }
 
-    bool checkGameRest()
+    bool checkGameReset()
     {
         if (restartGame)
         {
@@ -3029,22 +3029,22 @@ public class GameStatus : MonoBehaviour
     {
         if (!Option.soundOn) return;
 
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/heal");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 0.5f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/heal");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 0.5f);
     }
 
     public static void playMiss()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/miss");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/miss");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
     public static void playPoint()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/point");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/point");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
 
@@ -3058,15 +3058,15 @@ public class GameStatus : MonoBehaviour
     public static void playError()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/error_sound");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/error_sound");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
     public static void playSoundByName(String str)
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/"+str);
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/"+str);
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 1f);
     }
 
     public static void playClick()
@@ -3087,8 +3087,8 @@ public class GameStatus : MonoBehaviour
     public static void playCoin()
     {
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/coin");
-        AudioSource.PlayClipAtPoint(clickSound, new Vector3(0, 0, 0), 0.5f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/coin");
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 0.5f);
     }
 
 
@@ -3096,16 +3096,16 @@ public class GameStatus : MonoBehaviour
     {
         if(CameraController.getCamera() ==null) return;
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/bubble_sound");
-        AudioSource.PlayClipAtPoint(clickSound,CameraController.getCamera().GetComponent<Transform>().position, 0.1f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/bubble_sound");
+        AudioSource.PlayClipAtPoint(clip,CameraController.getCamera().GetComponent<Transform>().position, 0.1f);
     }
 
     public static void playPublicBubbleSound()
     {
         if (CameraController.getCamera() == null) return;
         if (!Option.soundOn) return;
-        AudioClip clickSound = (AudioClip)Resources.Load("Audio/bubble_sound");
-        AudioSource.PlayClipAtPoint(clickSound, CameraController.getCamera().GetComponent<Transform>().position, 0.04f);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/bubble_sound");
+        AudioSource.PlayClipAtPoint(clip, CameraController.getCamera().GetComponent<Transform>().position, 0.04f);
     }
 
     public void playSound(string soundName)
@@ -3122,16 +3122,16 @@ public class GameStatus : MonoBehaviour
         }
         else
         {
-            AudioClip cs = null;
+            AudioClip clip = null;
             try
             {
-                 cs = (AudioClip)Resources.Load("Audio/" + soundName);
+                 clip = (AudioClip)Resources.Load("Audio/" + soundName);
             }
             catch (Exception)
             {
                 return;
             }
-            AudioSource.PlayClipAtPoint(cs, new Vector3(0, 0, 0), 0.4f);
+            AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), 0.4f);
         }
 
     }
@@ -3139,8 +3139,8 @@ public class GameStatus : MonoBehaviour
     void playSound(string soundName, float vol)
     {
         if (!Option.soundOn) return;
-        AudioClip cs = (AudioClip)Resources.Load("Audio/" + soundName);
-        AudioSource.PlayClipAtPoint(cs, new Vector3(0, 0, 0), vol);
+        AudioClip clip = (AudioClip)Resources.Load("Audio/" + soundName);
+        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), vol);
     }
 
 
@@ -3227,10 +3227,10 @@ public class GameStatus : MonoBehaviour
     {
         #region Create Point Animation
         GameObject pointAnimation = Instantiate(Resources.Load("Misc/PointAddedAnimation")) as GameObject;
-        Transform pA = pointAnimation.GetComponent<Transform>();
-        pA.SetParent(parentTransform);
-        pA.localScale = parentTransform.localScale;
-        pA.position = parentTransform.position;
+        Transform pointTransform = pointAnimation.GetComponent<Transform>();
+        pointTransform.SetParent(parentTransform);
+        pointTransform.localScale = parentTransform.localScale;
+        pointTransform.position = parentTransform.position;
         parentTransform.parent.GetComponent<Animator>().SetTrigger("glow");
         Destroy(pointAnimation, 1f);
 
@@ -3330,8 +3330,7 @@ public class GameStatus : MonoBehaviour
         // 2 spans 25..100, so 60 experience gives a ratio of (60-25)/75 = 0.47.
         float currentExperienceRequired = (float)(((level - 1) / EXPERIENCEREQUIRED) * ((level - 1) / EXPERIENCEREQUIRED));
         float nextLevelExperienceRequired = (float)((level / EXPERIENCEREQUIRED) * (level / EXPERIENCEREQUIRED));
-        float ratio = (experience - currentExperienceRequired) / (nextLevelExperienceRequired - currentExperienceRequired);
-        return ratio;
+        return (experience - currentExperienceRequired) / (nextLevelExperienceRequired - currentExperienceRequired);
     }
 
 
@@ -3373,10 +3372,10 @@ public class GameStatus : MonoBehaviour
         return gold;
     }
 
-    public void AddGold(int s)
+    public void AddGold(int amount)
     {
-        gold += s;
-        Trophy.addToScore(s);
+        gold += amount;
+        Trophy.addToScore(amount);
         
         // Gold is clamped at zero, so spending more than owned leaves 0 rather than a debt. The
         // amount is still added to the score before clamping.
@@ -3390,9 +3389,9 @@ public class GameStatus : MonoBehaviour
     /// <summary>
     /// Same as AddGold but without adding to the score, so starting gold does not count toward it.
     /// </summary>
-    private void AddInitialGold(int s)
+    private void AddInitialGold(int amount)
     {
-        gold += s;
+        gold += amount;
 
         if (gold < 0)
         {
@@ -3476,7 +3475,7 @@ public class GameStatus : MonoBehaviour
     {
 
         currentOpponentIndex = enemyId;
-        LoadScreen ls = loadScreen.transform.GetComponent<LoadScreen>() as LoadScreen;
+        LoadScreen ls = loadScreen.transform.GetComponent<LoadScreen>();
         ls.setScene("BattleScene");
         ls.loadScene();
 
@@ -3635,7 +3634,7 @@ public class GameStatus : MonoBehaviour
 
     private void readFile()
     {
-        TextAsset wordsText = (TextAsset)Resources.Load<TextAsset>("Setup/names");
+        TextAsset wordsText = Resources.Load<TextAsset>("Setup/names");
         this.text = wordsText.text;
         string[] lines;
         int lineLength;
@@ -3768,10 +3767,10 @@ public class GameStatus : MonoBehaviour
         if (playerOrOpponent == 0)
         {
             txtHP.text = "" + (int)currentHealth + "/" + (int)health;
-            float RATIO = currentHealth / health;
+            float ratio = currentHealth / health;
 
-            TrailingBar trailingBar2 = barHP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = barHP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -3782,10 +3781,10 @@ public class GameStatus : MonoBehaviour
         else
         {
             opponentTxtHP.text = "" + (int)currentEnemy.currentHP + "/" + (int)currentEnemy.HP;
-            float RATIO = currentEnemy.currentHP / currentEnemy.HP;
+            float ratio = currentEnemy.currentHP / currentEnemy.HP;
 
-            TrailingBar trailingBar2 = opponentBarHP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = opponentBarHP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -3804,10 +3803,10 @@ public class GameStatus : MonoBehaviour
         if (playerOrOpponent == 0)
         {
             txtMana.text = "" + (int)currentMana + "/" + (int)mana;
-            float RATIO = currentMana / mana;
+            float ratio = currentMana / mana;
 
-            TrailingBar trailingBar2 = barMP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = barMP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -3831,10 +3830,10 @@ public class GameStatus : MonoBehaviour
         if (playerOrOpponent == 0)
         {
             txtStamina.text = "" + (int)currentStamina + "/" + (int)stamina;
-            float RATIO = currentStamina / stamina;
+            float ratio = currentStamina / stamina;
 
-            TrailingBar trailingBar2 = barSP.GetComponent<Transform>().GetComponent<TrailingBar>() as TrailingBar;
-            TrailingBar tb = trailingBar2.initiate(RATIO);
+            TrailingBar bar = barSP.GetComponent<Transform>().GetComponent<TrailingBar>();
+            TrailingBar tb = bar.initiate(ratio);
 
             if (tb != null)
             {
@@ -4088,8 +4087,8 @@ public class GameStatus : MonoBehaviour
     private void generateActionsAndTrophies()
     {
 
-        TextAsset textFile = (TextAsset)Resources.Load<TextAsset>("Setup/Actions");
-        TextAsset trophyFile = (TextAsset)Resources.Load<TextAsset>("Setup/Trophies");
+        TextAsset textFile = Resources.Load<TextAsset>("Setup/Actions");
+        TextAsset trophyFile = Resources.Load<TextAsset>("Setup/Trophies");
 
         actionData = JsonMapper.ToObject(textFile.text);
         trophyData = JsonMapper.ToObject(trophyFile.text);
@@ -4306,7 +4305,7 @@ public class GameStatus : MonoBehaviour
 
     public GameObject instantiate(GameObject somePrefab)
     {
-        return (GameObject)Instantiate(somePrefab);
+        return Instantiate(somePrefab);
     }
 
     public void doAction(int id, PointerListener currentActionButton)
@@ -4507,11 +4506,11 @@ public class GameStatus : MonoBehaviour
                 pointerListenerList.RemoveAt(i);
                 for (int j = 0; j < savedActionList.Length; j++)
                 {
-                    SavedAction ad = savedActionList[j];
-                    if (ad.getActionID() == pointerListener.id)
+                    SavedAction savedAction = savedActionList[j];
+                    if (savedAction.getActionID() == pointerListener.id)
                     {
-                        ad.unlearnAction();
-                        ad.setActionID(-1);
+                        savedAction.unlearnAction();
+                        savedAction.setActionID(-1);
 
                         break;
                     }
@@ -4558,22 +4557,22 @@ public class GameStatus : MonoBehaviour
         for (int i = 0; i < savedActionList.Length; i++)
         {
             if (savedActionList[i] == null) continue;
-            GameObject newAction = Instantiate(actionButtonPrefab) as GameObject;
+            GameObject newAction = Instantiate(actionButtonPrefab);
 
             Transform newActionTransform = newAction.GetComponent<Transform>();
             newActionTransform.SetParent(actionButtonPanel);
             newActionTransform.position = this.transform.position;
             newActionTransform.localScale = new Vector3(1, 1, 1);
             newActionTransform.GetChild(0).GetComponent<Image>().sprite = savedActionList[i].getSprite();
-            PointerListener pointerList = newActionTransform.GetComponent<PointerListener>();
-            pointerList.initiate(savedActionList[i].getActionID(), this, i + 1);
+            PointerListener pointerListener = newActionTransform.GetComponent<PointerListener>();
+            pointerListener.initiate(savedActionList[i].getActionID(), this, i + 1);
             // Actions with category -1 are passive. Their buttons are marked passive rather than
             // clickable.
             if(actionList[savedActionList[i].getActionID()].category == -1)
             {
-                pointerList.setPassive();
+                pointerListener.setPassive();
             }
-            this.pointerListenerList.Add(pointerList);
+            this.pointerListenerList.Add(pointerListener);
         }
         // Flags a change so every button refreshes on the next Update.
         this.changeOccured = true;
@@ -5018,9 +5017,7 @@ public class GameStatus : MonoBehaviour
         int Bvalue = System.Convert.ToInt32("" + colorStr[4] + colorStr[5], 16);
         int Avalue = System.Convert.ToInt32("" + colorStr[6] + colorStr[7], 16);
 
-        Color newColor = new Color((float)Rvalue / 255, (float)Gvalue / 255, (float)Bvalue / 255, (float)Avalue / 255);
-
-        return newColor;
+        return new Color((float)Rvalue / 255, (float)Gvalue / 255, (float)Bvalue / 255, (float)Avalue / 255);
     }
 
     string getColorString(Color color)
