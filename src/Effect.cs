@@ -28,7 +28,7 @@ public class Effect {
 		Transform effectImageTransform = effectImage.GetComponent<Transform> ();
 		effectImageTransform.SetParent (player.effectPanel);
 		effectImageTransform.localScale = new Vector3 (1, 1, 1);
-		((Transform) effectImageTransform).GetComponent<Image> ().sprite = gameStatus.getHungerSprite (hungerID);
+		effectImageTransform.GetComponent<Image> ().sprite = gameStatus.getHungerSprite (hungerID);
 		this.effectImage = effectImage;
 		this.isHunger = true;
 		checkIfNonCurable ();
@@ -44,7 +44,7 @@ public class Effect {
 		Transform effectImageTransform = effectImage.GetComponent<Transform> ();
 		effectImageTransform.SetParent (player.effectPanel);
 		effectImageTransform.localScale = new Vector3 (1, 1, 1);
-		((Transform) effectImageTransform).GetComponent<Image> ().sprite = gameStatus.getActionSprite (effectName);
+		effectImageTransform.GetComponent<Image> ().sprite = gameStatus.getActionSprite (effectName);
 		this.effectImage = effectImage;
 		this.isPassive = true;
 		applyEffectOnPlayer ();
@@ -63,7 +63,7 @@ public class Effect {
 		Transform effectImageTransform = effectImage.GetComponent<Transform> ();
 		effectImageTransform.SetParent (player.effectPanel);
 		effectImageTransform.localScale = new Vector3 (1, 1, 1);
-		((Transform) effectImageTransform).GetComponent<Image> ().sprite = gameStatus.getActionSprite (effectName);
+		effectImageTransform.GetComponent<Image> ().sprite = gameStatus.getActionSprite (effectName);
 		this.effectImage = effectImage;
 		applyEffectOnPlayer ();
 		checkIfNonCurable ();
@@ -178,8 +178,8 @@ public class Effect {
 
 		Transform effectTransform = effect.GetComponent<Transform> ();
 		//PARTICLE EFFECT DOES NOT HAVE TTL, OTHERWIST THE EFFECT LOOP FOREVER BECAUSE PARTICLE WONT BE PHASED OUT
-		if (((Transform)effectTransform).GetComponent<SplashEffect> () != null) {
-			((Transform)effectTransform).GetComponent<SplashEffect> ().setLiveOnce ();
+		if (effectTransform.GetComponent<SplashEffect> () != null) {
+			effectTransform.GetComponent<SplashEffect> ().setLiveOnce ();
 		} else {
 			ObjectPooler.Destroy (this.effect);
 		}

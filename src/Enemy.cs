@@ -1573,7 +1573,7 @@ public class Enemy
 		}
 		else
 		{
-			val = (int)(25+(this.level)*8);
+			val = 25+(this.level)*8;
 		}
 
 		// Truncated after scaling; for example, 185 * 1.5 = 277.

@@ -2440,7 +2440,7 @@ public class Player : MonoBehaviour
         }
         if (opponentPlayer != null && opponentPlayer.getStrengthen())
         {
-            damage = (int)(damage * 2);
+            damage = damage * 2;
         }
         if (isStrong)
         {
@@ -3337,7 +3337,7 @@ public class Player : MonoBehaviour
 
     public float getHealth()
     {
-        return (float)currentHealth / (float)health;
+        return (float)currentHealth / health;
     }
 
     private void consume(string itemEffect)

@@ -13,13 +13,13 @@ public class PlayerController : MonoBehaviour {
 	public PlayerController(GameObject gameObject) {
 		this.playerObj = gameObject;
 		this.playerTransform = playerObj.GetComponent<Transform> ();
-		this.player =  (Player) playerObj.GetComponent<Player> ();
+		this.player =  playerObj.GetComponent<Player> ();
 		facingDirection = -1;
 	}
 
 	void Start () {
 		playerTransform = playerObj.GetComponent<Transform> ();
-		player = (Player) playerObj.GetComponent<Player> ();
+		player = playerObj.GetComponent<Player> ();
 		facingDirection = 1;
 	}
 
