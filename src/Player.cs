@@ -635,10 +635,10 @@ public class Player : MonoBehaviour
             case "fireball":
                 if (isPlayer)
                 {
-                    float opponentStrength = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
+                    float opponentIntellect = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
                     // Burn is 4 + level/2 + intellect/5. Level 6 and intellect 20 give 4 + 3 + 4 =
                     // 11 per tick.
-                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentStrength / 5f), "orange", "effect", 1);
+                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentIntellect / 5f), "orange", "effect", 1);
                     if (!isAlive)
                     {
                         gameStatus.reasonOfDeath("fire");
@@ -652,10 +652,10 @@ public class Player : MonoBehaviour
             case "greenfireball":
                 if (isPlayer)
                 {
-                    float opponentStrength = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
+                    float opponentIntellect = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
                     // Green fire scales much harder, with the full level plus half the intellect.
                     // Level 6 and intellect 20 give 16.
-                    isAlive = applyDamage(opponentLevel + (int)(opponentStrength / 2f), "lime", "effect", 1);
+                    isAlive = applyDamage(opponentLevel + (int)(opponentIntellect / 2f), "lime", "effect", 1);
                     if (!isAlive)
                     {
                         gameStatus.reasonOfDeath("wildfire");
@@ -669,10 +669,10 @@ public class Player : MonoBehaviour
             case "poisonball":
                 if (isPlayer)
                 {
-                    float opponentStrength = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
+                    float opponentIntellect = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
                     // Poison divides intellect by 6, so it ticks slightly lower than burn at the
                     // same stats.
-                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentStrength / 6f), "lime", "effect", 1);
+                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentIntellect / 6f), "lime", "effect", 1);
                     if (!isAlive)
                     {
                         gameStatus.reasonOfDeath("poison");
@@ -1225,22 +1225,22 @@ public class Player : MonoBehaviour
             case "charge":
                 int chargeStaminaAmount = 0;
                 float playerCurrentStamina = 0;
-                int staminaStrength = 0;
+                int casterIntellect = 0;
                 if (isPlayer)
                 {
-                    staminaStrength = gameStatus.getIntellect();
+                    casterIntellect = gameStatus.getIntellect();
                     playerCurrentStamina = gameStatus.currentStamina;
                     gameStatus.refreshActionButtonsCharge();
                     // Charge turns the action's stamina cost into mana, scaled by intellect
                     // percent. A cost of 20 with intellect 50 gives 20 * 1.5 = 30 mana.
-                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (staminaStrength / 100f)));
+                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (casterIntellect / 100f)));
                     gameStatus.updateMana(chargeStaminaAmount);
                 }
                 else
                 {
-                    staminaStrength = enemy.intellect;
+                    casterIntellect = enemy.intellect;
                     playerCurrentStamina = enemy.currentSP;
-                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (staminaStrength / 100f)));
+                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (casterIntellect / 100f)));
                     enemy.updateMana(chargeStaminaAmount);
                     gameStatus.getOpponentController().rechargeActionList();
                 }
@@ -1248,21 +1248,21 @@ public class Player : MonoBehaviour
             case "rogue":
                 int rogueManaAmount = 0;
                 float playerCurrentMana = 0;
-                int manaStrength = 0;
+                int casterAgility = 0;
                 if (isPlayer)
                 {
-                    manaStrength = gameStatus.getAgility();
+                    casterAgility = gameStatus.getAgility();
                     playerCurrentMana = gameStatus.currentMana;
                     // Rogue turns the action's mana cost into stamina, scaled by agility over 110.
                     // A cost of 22 with agility 11 gives 22 * 1.1 = 24.2, so 24 stamina.
-                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (manaStrength / 110f)));
+                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (casterAgility / 110f)));
                     gameStatus.updateStamina(rogueManaAmount);
                 }
                 else
                 {
-                    manaStrength = enemy.agility;
+                    casterAgility = enemy.agility;
                     playerCurrentMana = enemy.currentMP;
-                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (manaStrength / 110f)));
+                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (casterAgility / 110f)));
                     enemy.updateStamina(rogueManaAmount);
                 }
                 break;
@@ -1272,14 +1272,14 @@ public class Player : MonoBehaviour
                 break;
             case "manasteal":
                 playSound("woosh");
-                int strength = 0;
-                int oppenetStrength = 0;
+                int playerIntellect = 0;
+                int enemyIntellect = 0;
                 int manaStealAmount = 0;
                 int opponentMana = 0;
                 if (isPlayer)
                 {
-                    strength = gameStatus.getIntellect();
-                    manaStealAmount = (int)currentAction.getDamage() + strength;
+                    playerIntellect = gameStatus.getIntellect();
+                    manaStealAmount = (int)currentAction.getDamage() + playerIntellect;
                     opponentMana = (int)enemy.currentMP;
                     // The amount stolen is capped at the victim's current mana, and half of what
                     // is taken also lands as magic damage.
@@ -1292,8 +1292,8 @@ public class Player : MonoBehaviour
                 }
                 else
                 {
-                    oppenetStrength = enemy.intellect;
-                    manaStealAmount = (int)currentAction.getDamage() + oppenetStrength;
+                    enemyIntellect = enemy.intellect;
+                    manaStealAmount = (int)currentAction.getDamage() + enemyIntellect;
                     opponentMana = (int)gameStatus.currentMana;
                     if (opponentMana < manaStealAmount)
                     {
@@ -1982,18 +1982,18 @@ public class Player : MonoBehaviour
         {
             return;
         }
-        int strength = 0;
+        int agility = 0;
         if (isPlayer)
         {
-            strength = gameStatus.getAgility();
+            agility = gameStatus.getAgility();
         }
         else
         {
-            strength = gameStatus.currentEnemy.agility;
+            agility = gameStatus.currentEnemy.agility;
         }
         // The rogue bonus deals the attacker's agility as extra damage that ignores armour, sent
         // with code 2.
-        getOpponent().applyDamage(strength, "red", "hit", 2);
+        getOpponent().applyDamage(agility, "red", "hit", 2);
     }
 
     /// <summary>
