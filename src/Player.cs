@@ -9,7 +9,7 @@ public class Player : MonoBehaviour
     public GameStatus gameStatus;
     public GameObject dimBlock;
     public characterPicture characterPicture;
-    private Moving action;
+    private Moving movement;
     public bool turn;
     public State currentState;
     private float accelerationX;
@@ -196,7 +196,7 @@ public class Player : MonoBehaviour
         //caches things for faster exec.
         audioSource = GetComponent<AudioSource>();
         turnCount = 0;
-        action = Moving.Stop;
+        movement = Moving.Stop;
         currentState = State.thinking;
         currentHealth = health;
         playerTransform = this.gameObject.GetComponent<RectTransform>();
@@ -1782,7 +1782,7 @@ public class Player : MonoBehaviour
         Debug.Log("Moving " + str);
         if (str == "forward")
         {
-            action = Moving.Forward;
+            movement = Moving.Forward;
             direction = forward;
             initDust();
             spriteTransform.GetComponent<Animator>().SetBool("Walk", true);
@@ -1792,13 +1792,13 @@ public class Player : MonoBehaviour
             // The collider is off during the retreat so the trigger cannot fire a second hit on
             // the way back; stop turns it on again.
             GetComponent<Transform>().GetComponent<BoxCollider2D>().enabled = false;
-            action = Moving.Back;
+            movement = Moving.Back;
             direction = -forward;
             spriteTransform.GetComponent<Animator>().SetBool("Walk", true);
         }
         else if (str == "evade")
         {
-            action = Moving.Evade;
+            movement = Moving.Evade;
             direction = -forward;
         }
         currentState = State.moving;
@@ -1807,7 +1807,7 @@ public class Player : MonoBehaviour
 
     public bool isMoving()
     {
-        if (action == Moving.Forward || action == Moving.Back || action == Moving.Evade)
+        if (movement == Moving.Forward || movement == Moving.Back || movement == Moving.Evade)
         {
             return true;
         }
@@ -1831,7 +1831,7 @@ public class Player : MonoBehaviour
         }
         spriteTransform.GetComponent<Animator>().SetBool("Walk", false);
         GetComponent<Transform>().GetComponent<BoxCollider2D>().enabled = true;
-        action = Moving.Stop;
+        movement = Moving.Stop;
         direction = forward;
     }
     /// <summary>
@@ -1855,7 +1855,7 @@ public class Player : MonoBehaviour
     /// <param name="deltaTime">it is the displacement</param>
     private void moving(float deltaTime)
     {
-        switch (action)
+        switch (movement)
         {
             case Moving.Forward:
                 playerTransform.Translate(Vector2.right * deltaTime * speed * direction, Space.World);
@@ -2251,7 +2251,7 @@ public class Player : MonoBehaviour
                     }
                     // Jump is not handled in moving, so the fighter stays put while the hit or
                     // miss animation plays; the animator is expected to send it back.
-                    action = Moving.Jump;
+                    movement = Moving.Jump;
                 }
                 else
                 {
@@ -2261,7 +2261,7 @@ public class Player : MonoBehaviour
             else
             {
                 spriteTransform.GetComponent<Animator>().SetTrigger("miss");
-                action = Moving.Jump;
+                movement = Moving.Jump;
             }
         }
 
