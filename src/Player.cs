@@ -87,8 +87,8 @@ public class Player : MonoBehaviour
     private int[] enchantmentWeapon;
     private int[] enchantmentArmor;
     private bool isBattleScene;
-    private float dt;
-    private float dtMax = 5f;
+    private float idleTime;
+    private float idleInterval = 5f;
     private bool checkHunger;
     private Vector2 shaddowInitialPosition;
     private Action nextActionToCast;
@@ -143,8 +143,8 @@ public class Player : MonoBehaviour
         else
         {
             //update the jumping and other behavior in the palace scene
-            dt += deltaTime;
-            if (dt > dtMax)
+            idleTime += deltaTime;
+            if (idleTime > idleInterval)
             {
                 //50% chance of jumping, 25% chance of backflipping
                 if (getChance(50))
@@ -155,10 +155,10 @@ public class Player : MonoBehaviour
                 {
                     spriteTransform.GetComponent<Animator>().SetTrigger("flip");
                 }
-                dt = 0;//reset time
+                idleTime = 0;//reset time
                 // After each check a new random interval of 3 to 6 seconds is drawn, so idle moves
                 // do not line up.
-                dtMax = UnityEngine.Random.Range(3f, 6f); //get the interval again
+                idleInterval = UnityEngine.Random.Range(3f, 6f); //get the interval again
             }
             //gets the update picture
             updateEffectList();
@@ -2334,9 +2334,9 @@ public class Player : MonoBehaviour
             }
             else
             {
-                UnityEngine.UI.Text temp = CBTprefab[i].GetComponent<UnityEngine.UI.Text>();
-                temp.fontSize = size;
-                temp.text = string.Format("{2}\n<color={0}>{1}</color>", color, text, newlines);
+                UnityEngine.UI.Text combatText = CBTprefab[i].GetComponent<UnityEngine.UI.Text>();
+                combatText.fontSize = size;
+                combatText.text = string.Format("{2}\n<color={0}>{1}</color>", color, text, newlines);
                 CBTprefab[i].SetActive(true);
                 break;
             }
@@ -3400,22 +3400,22 @@ public class Player : MonoBehaviour
     }
     public void createVisualEffect(string prefabName)
     {
-        GameObject levelUpObject = ObjectPooler.instantiate("attributePrefab");//looking up an anim
-        if (levelUpObject != null)
+        GameObject effectObject = ObjectPooler.instantiate("attributePrefab");//looking up an anim
+        if (effectObject != null)
         {
-            rePosition(levelUpObject.GetComponent<Transform>(), transform, false);
-            levelUpObject.SetActive(true);
+            rePosition(effectObject.GetComponent<Transform>(), transform, false);
+            effectObject.SetActive(true);
         }
         playSound("cure");
     }
 
     public void createBookExplosion()
     {
-        GameObject levelUpObject = ObjectPooler.instantiate("strenghtenSpellPrefab");//looking up an anim
-        if (levelUpObject != null)
+        GameObject effectObject = ObjectPooler.instantiate("strenghtenSpellPrefab");//looking up an anim
+        if (effectObject != null)
         {
-            rePosition(levelUpObject.GetComponent<Transform>(), transform, false);
-            levelUpObject.SetActive(true);
+            rePosition(effectObject.GetComponent<Transform>(), transform, false);
+            effectObject.SetActive(true);
         }
         playSound("woosh");
     }
@@ -3738,10 +3738,10 @@ public class Player : MonoBehaviour
             // Only learned actions with category -1 become permanent passive effects.
             for (int i = 0; i < gameStatus.getSavedActionList().Length; i++)
             {
-                SavedAction checkerSavdAction = gameStatus.getSavedActionList()[i];
-                if (checkerSavdAction.isLearned)
+                SavedAction savedAction = gameStatus.getSavedActionList()[i];
+                if (savedAction.isLearned)
                 {
-                    Action action = gameStatus.getAction(checkerSavdAction.getActionID());
+                    Action action = gameStatus.getAction(savedAction.getActionID());
                     if (action.category == -1)
                     {
                         Effect newEffect = new Effect(action.getName(), gameStatus, this);
