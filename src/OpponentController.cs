@@ -368,9 +368,9 @@ public class OpponentController : MonoBehaviour
             }
             else
             {
-                bool hmm = hasDialog();
-                Debug.Log("TRANSFORMED:" + hmm);
-                if (hmm)
+                bool dialogPending = hasDialog();
+                Debug.Log("TRANSFORMED:" + dialogPending);
+                if (dialogPending)
                 {
                     gameStatus.showCinematic("boss_3b_start");
                     opponent.opponentDoAction(new Player.actionInQueue(opponent.sleep));
@@ -855,18 +855,18 @@ public class OpponentController : MonoBehaviour
         // Values 0 to 999. Values 901 to 999 (about 10%) pick the second-ranked action, 51 to 900
         // (about 85%) pick the top one, and 0 to 50 (about 5%) pick the lowest-ranked one.
         int randomValue = Random.Range(0, 1000);
-        int coolDown = 0;
+        int rankIndex = 0;
         if (randomValue > 900 && size > 1)
         {
-            coolDown = 1;
+            rankIndex = 1;
         }
         else if (randomValue > 50)
         {
-            coolDown = 0;
+            rankIndex = 0;
         }
         else
         {
-            coolDown = size - 1;
+            rankIndex = size - 1;
         }
 
         int actionID = 0;
@@ -877,7 +877,7 @@ public class OpponentController : MonoBehaviour
         {
             if (list[0].getPriority() == 9000)
             {
-                coolDown = 0;
+                rankIndex = 0;
             }
             else
             {
@@ -886,7 +886,7 @@ public class OpponentController : MonoBehaviour
             }
         }else if (list[0].getPriority()> 9000)
         {
-            coolDown = 0;
+            rankIndex = 0;
         }
 
         // A berserk foe whose top action is below 10000 rests instead. In effect it acts only
@@ -897,7 +897,7 @@ public class OpponentController : MonoBehaviour
             return;
         }
 
-        AvailableAction action = list[coolDown];
+        AvailableAction action = list[rankIndex];
 
         // cast() marks the action as used, so initialize() excludes it until reset or recharge.
         actionID = action.cast();
