@@ -862,8 +862,8 @@ public class Enemy
 				}
 				else
 				{
-					int actionID = generateAbilityType();
-					int action = gameStatus.fetchRandomActionByType(actionID, availableAction);
+					int abilityType = generateAbilityType();
+					int action = gameStatus.fetchRandomActionByType(abilityType, availableAction);
 					// Duplicates and actions 22 and 33 are left empty (-1) rather than rerolled,
 					// so an enemy can end up with fewer actions.
 					if(isValueInArray(availableAction, action) || action == 22 || action == 33)
