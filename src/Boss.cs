@@ -398,7 +398,6 @@ public class Boss : MonoBehaviour
 		if (gameStatus.getPlayer ().isTurn ()) {
 			gameStatus.getPlayer ().finishTurn ();
 		}
-		OpponentController opponentController = gameStatus.getOpponentController ();
 
 		gameStatus.showCinematic ("boss_5a_start_" + cinematicID);//It means the cinematic for start (Before being defeated)
 

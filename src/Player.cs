@@ -2637,9 +2637,8 @@ public class Player : MonoBehaviour
             }
         }
         string str = prefix + damage;
-        string newColor = color;
         float textSize = scale > 3 ? 2 : scale;
-        floatText(str, newColor, textSize);
+        floatText(str, color, textSize);
 
         if (damage > 0)
         {
