@@ -265,7 +265,7 @@ public class Player : MonoBehaviour
     private void setUpExtras()
     {
         CBTsize = 40;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < CBTprefab.Length; i++)
         {
             CBTprefab[i] = ObjectPooler.getPrefab("CBT");//gets the propertly instaiated floating combat text from an object pooler
             Transform prefabT = CBTprefab[i].GetComponent<Transform>();//We cache other frequnetly altered ones
