@@ -9,7 +9,7 @@ public class Player : MonoBehaviour
     public GameStatus gameStatus;
     public GameObject dimBlock;
     public characterPicture characterPicture;
-    private Moving action;
+    private Moving movement;
     public bool turn;
     public State currentState;
     private float accelerationX;
@@ -87,8 +87,8 @@ public class Player : MonoBehaviour
     private int[] enchantmentWeapon;
     private int[] enchantmentArmor;
     private bool isBattleScene;
-    private float dt;
-    private float dtMax = 5f;
+    private float idleTime;
+    private float idleInterval = 5f;
     private bool checkHunger;
     private Vector2 shaddowInitialPosition;
     private Action nextActionToCast;
@@ -143,8 +143,8 @@ public class Player : MonoBehaviour
         else
         {
             //update the jumping and other behavior in the palace scene
-            dt += deltaTime;
-            if (dt > dtMax)
+            idleTime += deltaTime;
+            if (idleTime > idleInterval)
             {
                 //50% chance of jumping, 25% chance of backflipping
                 if (getChance(50))
@@ -155,10 +155,10 @@ public class Player : MonoBehaviour
                 {
                     spriteTransform.GetComponent<Animator>().SetTrigger("flip");
                 }
-                dt = 0;//reset time
+                idleTime = 0;//reset time
                 // After each check a new random interval of 3 to 6 seconds is drawn, so idle moves
                 // do not line up.
-                dtMax = UnityEngine.Random.Range(3f, 6f); //get the interval again
+                idleInterval = UnityEngine.Random.Range(3f, 6f); //get the interval again
             }
             //gets the update picture
             updateEffectList();
@@ -196,7 +196,7 @@ public class Player : MonoBehaviour
         //caches things for faster exec.
         audioSource = GetComponent<AudioSource>();
         turnCount = 0;
-        action = Moving.Stop;
+        movement = Moving.Stop;
         currentState = State.thinking;
         currentHealth = health;
         playerTransform = this.gameObject.GetComponent<RectTransform>();
@@ -265,7 +265,7 @@ public class Player : MonoBehaviour
     private void setUpExtras()
     {
         CBTsize = 40;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < CBTprefab.Length; i++)
         {
             CBTprefab[i] = ObjectPooler.getPrefab("CBT");//gets the propertly instaiated floating combat text from an object pooler
             Transform prefabT = CBTprefab[i].GetComponent<Transform>();//We cache other frequnetly altered ones
@@ -635,10 +635,10 @@ public class Player : MonoBehaviour
             case "fireball":
                 if (isPlayer)
                 {
-                    float opponentStrength = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
+                    float opponentIntellect = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
                     // Burn is 4 + level/2 + intellect/5. Level 6 and intellect 20 give 4 + 3 + 4 =
                     // 11 per tick.
-                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentStrength / 5f), "orange", "effect", 1);
+                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentIntellect / 5f), "orange", "effect", 1);
                     if (!isAlive)
                     {
                         gameStatus.reasonOfDeath("fire");
@@ -652,10 +652,10 @@ public class Player : MonoBehaviour
             case "greenfireball":
                 if (isPlayer)
                 {
-                    float opponentStrength = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
+                    float opponentIntellect = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
                     // Green fire scales much harder, with the full level plus half the intellect.
                     // Level 6 and intellect 20 give 16.
-                    isAlive = applyDamage(opponentLevel + (int)(opponentStrength / 2f), "lime", "effect", 1);
+                    isAlive = applyDamage(opponentLevel + (int)(opponentIntellect / 2f), "lime", "effect", 1);
                     if (!isAlive)
                     {
                         gameStatus.reasonOfDeath("wildfire");
@@ -669,10 +669,10 @@ public class Player : MonoBehaviour
             case "poisonball":
                 if (isPlayer)
                 {
-                    float opponentStrength = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
+                    float opponentIntellect = gameStatus.currentEnemy != null ? gameStatus.currentEnemy.intellect : 0;
                     // Poison divides intellect by 6, so it ticks slightly lower than burn at the
                     // same stats.
-                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentStrength / 6f), "lime", "effect", 1);
+                    isAlive = applyDamage(4 + opponentLevel / 2 + (int)(opponentIntellect / 6f), "lime", "effect", 1);
                     if (!isAlive)
                     {
                         gameStatus.reasonOfDeath("poison");
@@ -1225,22 +1225,22 @@ public class Player : MonoBehaviour
             case "charge":
                 int chargeStaminaAmount = 0;
                 float playerCurrentStamina = 0;
-                int staminaStrength = 0;
+                int casterIntellect = 0;
                 if (isPlayer)
                 {
-                    staminaStrength = gameStatus.getIntellect();
+                    casterIntellect = gameStatus.getIntellect();
                     playerCurrentStamina = gameStatus.currentStamina;
                     gameStatus.refreshActionButtonsCharge();
                     // Charge turns the action's stamina cost into mana, scaled by intellect
                     // percent. A cost of 20 with intellect 50 gives 20 * 1.5 = 30 mana.
-                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (staminaStrength / 100f)));
+                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (casterIntellect / 100f)));
                     gameStatus.updateMana(chargeStaminaAmount);
                 }
                 else
                 {
-                    staminaStrength = enemy.intellect;
+                    casterIntellect = enemy.intellect;
                     playerCurrentStamina = enemy.currentSP;
-                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (staminaStrength / 100f)));
+                    chargeStaminaAmount = (int)(currentAction.getStaminaCost() * (1f + (casterIntellect / 100f)));
                     enemy.updateMana(chargeStaminaAmount);
                     gameStatus.getOpponentController().rechargeActionList();
                 }
@@ -1248,21 +1248,21 @@ public class Player : MonoBehaviour
             case "rogue":
                 int rogueManaAmount = 0;
                 float playerCurrentMana = 0;
-                int manaStrength = 0;
+                int casterAgility = 0;
                 if (isPlayer)
                 {
-                    manaStrength = gameStatus.getAgility();
+                    casterAgility = gameStatus.getAgility();
                     playerCurrentMana = gameStatus.currentMana;
                     // Rogue turns the action's mana cost into stamina, scaled by agility over 110.
                     // A cost of 22 with agility 11 gives 22 * 1.1 = 24.2, so 24 stamina.
-                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (manaStrength / 110f)));
+                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (casterAgility / 110f)));
                     gameStatus.updateStamina(rogueManaAmount);
                 }
                 else
                 {
-                    manaStrength = enemy.agility;
+                    casterAgility = enemy.agility;
                     playerCurrentMana = enemy.currentMP;
-                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (manaStrength / 110f)));
+                    rogueManaAmount = (int)(currentAction.getManaCost() * (1f + (casterAgility / 110f)));
                     enemy.updateStamina(rogueManaAmount);
                 }
                 break;
@@ -1272,14 +1272,14 @@ public class Player : MonoBehaviour
                 break;
             case "manasteal":
                 playSound("woosh");
-                int strength = 0;
-                int oppenetStrength = 0;
+                int playerIntellect = 0;
+                int enemyIntellect = 0;
                 int manaStealAmount = 0;
                 int opponentMana = 0;
                 if (isPlayer)
                 {
-                    strength = gameStatus.getIntellect();
-                    manaStealAmount = (int)currentAction.getDamage() + strength;
+                    playerIntellect = gameStatus.getIntellect();
+                    manaStealAmount = (int)currentAction.getDamage() + playerIntellect;
                     opponentMana = (int)enemy.currentMP;
                     // The amount stolen is capped at the victim's current mana, and half of what
                     // is taken also lands as magic damage.
@@ -1292,8 +1292,8 @@ public class Player : MonoBehaviour
                 }
                 else
                 {
-                    oppenetStrength = enemy.intellect;
-                    manaStealAmount = (int)currentAction.getDamage() + oppenetStrength;
+                    enemyIntellect = enemy.intellect;
+                    manaStealAmount = (int)currentAction.getDamage() + enemyIntellect;
                     opponentMana = (int)gameStatus.currentMana;
                     if (opponentMana < manaStealAmount)
                     {
@@ -1782,7 +1782,7 @@ public class Player : MonoBehaviour
         Debug.Log("Moving " + str);
         if (str == "forward")
         {
-            action = Moving.Forward;
+            movement = Moving.Forward;
             direction = forward;
             initDust();
             spriteTransform.GetComponent<Animator>().SetBool("Walk", true);
@@ -1792,13 +1792,13 @@ public class Player : MonoBehaviour
             // The collider is off during the retreat so the trigger cannot fire a second hit on
             // the way back; stop turns it on again.
             GetComponent<Transform>().GetComponent<BoxCollider2D>().enabled = false;
-            action = Moving.Back;
+            movement = Moving.Back;
             direction = -forward;
             spriteTransform.GetComponent<Animator>().SetBool("Walk", true);
         }
         else if (str == "evade")
         {
-            action = Moving.Evade;
+            movement = Moving.Evade;
             direction = -forward;
         }
         currentState = State.moving;
@@ -1807,7 +1807,7 @@ public class Player : MonoBehaviour
 
     public bool isMoving()
     {
-        if (action == Moving.Forward || action == Moving.Back || action == Moving.Evade)
+        if (movement == Moving.Forward || movement == Moving.Back || movement == Moving.Evade)
         {
             return true;
         }
@@ -1831,7 +1831,7 @@ public class Player : MonoBehaviour
         }
         spriteTransform.GetComponent<Animator>().SetBool("Walk", false);
         GetComponent<Transform>().GetComponent<BoxCollider2D>().enabled = true;
-        action = Moving.Stop;
+        movement = Moving.Stop;
         direction = forward;
     }
     /// <summary>
@@ -1855,7 +1855,7 @@ public class Player : MonoBehaviour
     /// <param name="deltaTime">it is the displacement</param>
     private void moving(float deltaTime)
     {
-        switch (action)
+        switch (movement)
         {
             case Moving.Forward:
                 playerTransform.Translate(Vector2.right * deltaTime * speed * direction, Space.World);
@@ -1982,18 +1982,18 @@ public class Player : MonoBehaviour
         {
             return;
         }
-        int strength = 0;
+        int agility = 0;
         if (isPlayer)
         {
-            strength = gameStatus.getAgility();
+            agility = gameStatus.getAgility();
         }
         else
         {
-            strength = gameStatus.currentEnemy.agility;
+            agility = gameStatus.currentEnemy.agility;
         }
         // The rogue bonus deals the attacker's agility as extra damage that ignores armour, sent
         // with code 2.
-        getOpponent().applyDamage(strength, "red", "hit", 2);
+        getOpponent().applyDamage(agility, "red", "hit", 2);
     }
 
     /// <summary>
@@ -2251,7 +2251,7 @@ public class Player : MonoBehaviour
                     }
                     // Jump is not handled in moving, so the fighter stays put while the hit or
                     // miss animation plays; the animator is expected to send it back.
-                    action = Moving.Jump;
+                    movement = Moving.Jump;
                 }
                 else
                 {
@@ -2261,7 +2261,7 @@ public class Player : MonoBehaviour
             else
             {
                 spriteTransform.GetComponent<Animator>().SetTrigger("miss");
-                action = Moving.Jump;
+                movement = Moving.Jump;
             }
         }
 
@@ -2334,9 +2334,9 @@ public class Player : MonoBehaviour
             }
             else
             {
-                UnityEngine.UI.Text temp = CBTprefab[i].GetComponent<UnityEngine.UI.Text>();
-                temp.fontSize = size;
-                temp.text = string.Format("{2}\n<color={0}>{1}</color>", color, text, newlines);
+                UnityEngine.UI.Text combatText = CBTprefab[i].GetComponent<UnityEngine.UI.Text>();
+                combatText.fontSize = size;
+                combatText.text = string.Format("{2}\n<color={0}>{1}</color>", color, text, newlines);
                 CBTprefab[i].SetActive(true);
                 break;
             }
@@ -2440,7 +2440,7 @@ public class Player : MonoBehaviour
         }
         if (opponentPlayer != null && opponentPlayer.getStrengthen())
         {
-            damage = (int)(damage * 2);
+            damage = damage * 2;
         }
         if (isStrong)
         {
@@ -2637,9 +2637,8 @@ public class Player : MonoBehaviour
             }
         }
         string str = prefix + damage;
-        string newColor = color;
         float textSize = scale > 3 ? 2 : scale;
-        floatText(str, newColor, textSize);
+        floatText(str, color, textSize);
 
         if (damage > 0)
         {
@@ -3337,7 +3336,7 @@ public class Player : MonoBehaviour
 
     public float getHealth()
     {
-        return (float)currentHealth / (float)health;
+        return (float)currentHealth / health;
     }
 
     private void consume(string itemEffect)
@@ -3400,22 +3399,22 @@ public class Player : MonoBehaviour
     }
     public void createVisualEffect(string prefabName)
     {
-        GameObject levelUpObject = ObjectPooler.instantiate("attributePrefab");//looking up an anim
-        if (levelUpObject != null)
+        GameObject effectObject = ObjectPooler.instantiate("attributePrefab");//looking up an anim
+        if (effectObject != null)
         {
-            rePosition(levelUpObject.GetComponent<Transform>(), transform, false);
-            levelUpObject.SetActive(true);
+            rePosition(effectObject.GetComponent<Transform>(), transform, false);
+            effectObject.SetActive(true);
         }
         playSound("cure");
     }
 
     public void createBookExplosion()
     {
-        GameObject levelUpObject = ObjectPooler.instantiate("strenghtenSpellPrefab");//looking up an anim
-        if (levelUpObject != null)
+        GameObject effectObject = ObjectPooler.instantiate("strenghtenSpellPrefab");//looking up an anim
+        if (effectObject != null)
         {
-            rePosition(levelUpObject.GetComponent<Transform>(), transform, false);
-            levelUpObject.SetActive(true);
+            rePosition(effectObject.GetComponent<Transform>(), transform, false);
+            effectObject.SetActive(true);
         }
         playSound("woosh");
     }
@@ -3738,10 +3737,10 @@ public class Player : MonoBehaviour
             // Only learned actions with category -1 become permanent passive effects.
             for (int i = 0; i < gameStatus.getSavedActionList().Length; i++)
             {
-                SavedAction checkerSavdAction = gameStatus.getSavedActionList()[i];
-                if (checkerSavdAction.isLearned)
+                SavedAction savedAction = gameStatus.getSavedActionList()[i];
+                if (savedAction.isLearned)
                 {
-                    Action action = gameStatus.getAction(checkerSavdAction.getActionID());
+                    Action action = gameStatus.getAction(savedAction.getActionID());
                     if (action.category == -1)
                     {
                         Effect newEffect = new Effect(action.getName(), gameStatus, this);
