@@ -164,7 +164,7 @@ public class AbilityPanel : MonoBehaviour {
 
     void generateActionSlots() {
         for (int i = 0; i < 21; i++) {
-            GameObject actionSlot = Instantiate(actionSlotPrefab) as GameObject;
+            GameObject actionSlot = Instantiate(actionSlotPrefab);
             Transform transform = actionSlot.GetComponent<Transform>();
             transform.SetParent(this.transform);
             transform.localScale = new Vector3(1, 1, 1);
@@ -176,7 +176,7 @@ public class AbilityPanel : MonoBehaviour {
 
     void generateLearnedSlots() {
         for (int i = 0; i < 9; i++) {
-            GameObject actionSlot = Instantiate(actionSlotPrefab) as GameObject;
+            GameObject actionSlot = Instantiate(actionSlotPrefab);
             Transform transform = actionSlot.GetComponent<Transform>();
             transform.SetParent(learnedSlotPanel);
             transform.localScale = new Vector3(1, 1, 1);

@@ -247,14 +247,14 @@ public class Inventory : MonoBehaviour {
 			// Image removed, and is skipped by every highlight loop. Because addItemToInventory
 			// only scans up to index 22, an item is never placed here.
 			if(i != 23){
-				GameObject newSlot = Instantiate(this.inventorySlot) as GameObject;
+				GameObject newSlot = Instantiate(this.inventorySlot);
 				newSlot.transform.SetParent(inventorySlotPanel);
 				newSlot.transform.localScale = inventorySlotPanel.localScale;
 
 				newSlot.GetComponent<ItemSlot>().id = i;
 				inventorySlots[i] = newSlot.transform;
 			}else{
-				GameObject newSlot = Instantiate(this.inventorySlot) as GameObject;
+				GameObject newSlot = Instantiate(this.inventorySlot);
 				newSlot.transform.SetParent(inventorySlotPanel);
 				newSlot.transform.localScale = inventorySlotPanel.localScale;
 				newSlot.transform.position = inventorySlotPanel.position;
@@ -264,7 +264,7 @@ public class Inventory : MonoBehaviour {
 				Destroy(newSlot.GetComponent<Image>());
 				inventorySlots[i] = newSlot.transform;
 
-				GameObject newItem = Instantiate(goldItem) as GameObject;
+				GameObject newItem = Instantiate(goldItem);
 				newItem.transform.SetParent(newSlot.transform);
 				newItem.transform.localScale = newSlot.transform.localScale;
 				newItem.transform.position = newSlot.transform.position;
@@ -363,7 +363,7 @@ public class Inventory : MonoBehaviour {
 	}
 
 	private void createAnimationEffect(ItemData itemData){
-		GameObject animation = Instantiate(enchantAnimationPrefab) as GameObject;
+		GameObject animation = Instantiate(enchantAnimationPrefab);
 		Transform animationTransform = animation.GetComponent<Transform>();
 		animationTransform.SetParent(gameStatus.Canvas);
 		animationTransform.localScale = itemData.transform.localScale;
@@ -1046,7 +1046,7 @@ public class Inventory : MonoBehaviour {
 			Transform inventorySlotX = inventorySlots[i];
 			if(savedItemList[i].ID == -1){
 
-				GameObject item = Instantiate(inventoryItem) as GameObject;
+				GameObject item = Instantiate(inventoryItem);
 				Transform transform = item.GetComponent<Transform>();
 				transform.SetParent(inventorySlotX);
 				transform.localScale = inventorySlotX.localScale;
@@ -1225,7 +1225,7 @@ public class Inventory : MonoBehaviour {
 				// game object, even though its SavedItem is still in the list.
 				if(item == null){continue;}
 
-				GameObject newInventoryItem = Instantiate(inventoryItem) as GameObject;
+				GameObject newInventoryItem = Instantiate(inventoryItem);
 
 				
 				Transform newItemTransform = newInventoryItem.transform;
@@ -1260,7 +1260,7 @@ public class Inventory : MonoBehaviour {
 		// The sale animation only plays when an item is held and a prefab is assigned, which means
 		// the call came from a sale or purchase.
 		if(itemHeld != null && sellAnimationPrefab){	//means it's from the Shop Screen
-			GameObject animation = Instantiate(sellAnimationPrefab) as GameObject;
+			GameObject animation = Instantiate(sellAnimationPrefab);
 			Transform animationTransform = animation.GetComponent<Transform>();
 			animationTransform.SetParent(gameStatus.Canvas);
 			animationTransform.localScale = itemHeld.localScale;

@@ -1574,7 +1574,7 @@ public class Shop : MonoBehaviour {
 
 
 				GameObject itemObject;
-				itemObject = Instantiate(inventoryItem) as GameObject;
+				itemObject = Instantiate(inventoryItem);
 
 				Transform itemTransform = itemObject.GetComponent<Transform>();
                 itemTransform.SetParent(itemSlot);
@@ -1733,7 +1733,7 @@ public class Shop : MonoBehaviour {
 					continue;
 				}
 
-				itemObject = Instantiate(inventoryItem) as GameObject;
+				itemObject = Instantiate(inventoryItem);
 
                 Transform itemTransform = itemObject.GetComponent<Transform>();
                 itemTransform.SetParent(itemSlot);
