@@ -95,8 +95,7 @@ public class ActionSlot : MonoBehaviour {
     }
 
     public bool isLearnedSlotEmpty() {
-        bool check = this.learnedActionSlot == null;
-        return check;
+        return this.learnedActionSlot == null;
     }
 
     /// <summary>

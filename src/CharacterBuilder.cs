@@ -417,10 +417,7 @@ public class CharacterBuilder : MonoBehaviour
 		{
 			for (int i = 0; i < bodyImage.Length; i++)
 			{
-				var obj = bodyImage[i].transform.gameObject;
-
-				Color c = bodyImage[i].color;
-				savedColors[i] = c;
+				savedColors[i] = bodyImage[i].color;
 
 				bodyImage[i].color = new Color(0, 0, 0);
 			}
@@ -440,7 +437,6 @@ public class CharacterBuilder : MonoBehaviour
 		{
 			for (int i = 0; i < bodyImage.Length; i++)
 			{
-				var obj = bodyImage[i].transform.gameObject;
 				bodyImage[i].color = savedColors[i];
 			}
 		}

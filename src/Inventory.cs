@@ -189,8 +189,7 @@ public class Inventory : MonoBehaviour {
 			// A count of 3 means the placeholder, the glow and an equipped item are all present.
 			// Any other count records the slot as empty.
 			if(inventorySlots[i].childCount == 3){
-				ItemData i2 = inventorySlots[i].GetChild(2).GetComponent<ItemData>();
-				itemEquipedList[j] = i2;
+				itemEquipedList[j] = inventorySlots[i].GetChild(2).GetComponent<ItemData>();
 			}else{
 				itemEquipedList[j] = null;
 			}
@@ -1110,7 +1109,6 @@ public class Inventory : MonoBehaviour {
 
 	public void saveInventory(){
 		for(int i = 0; i < savedItemList.Length; i++){
-			int itemID = savedItemList[i].ID;
 			PlayerPrefs.SetInt("itemID" + i, savedItemList[i].ID);
 			PlayerPrefs.SetInt("itemQty" + i, savedItemList[i].qty);
 			PlayerPrefs.SetInt("itemLevel" + i, savedItemList[i].level);

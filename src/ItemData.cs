@@ -357,7 +357,6 @@ public class ItemData : MonoBehaviour {
 			} else {
 				levelBonus = getItemLevel ();
 			}
-			int prev = level;
 			level = item.itemLevel + levelBonus;
 			type = item.type;
 			if (type == "weapon" || type == "armor") {
@@ -605,9 +604,7 @@ public class ItemData : MonoBehaviour {
 		checkForPenality ();
 		if (isDiscovered) {
 			Debug.Log ("Is discovered: " + isDiscovered);
-			string stats = constructDescription ();
-			string next = stats + descriptionEnchantment + descriptionAdder;
-			return next;
+			return constructDescription () + descriptionEnchantment + descriptionAdder;
 		} else {
 			return gameStatus.translator.translate("item_unknown");
 		}
