@@ -102,7 +102,7 @@ public class GlobalItemPanel : MonoBehaviour {
 
 	public void OnDisable(){
 		shownID = 0;
-		for (int i=0; i < 6; i+=1) {
+		for (int i=0; i < slotsPerPage; i+=1) {
 			CanvasGroup v = globalItemSlots [i].GetComponent<Transform> ().GetComponent<CanvasGroup> ();
 			v.alpha = 0;
 			v.interactable = false;
@@ -111,7 +111,7 @@ public class GlobalItemPanel : MonoBehaviour {
 	}
 
 	public void showNext(){
-		if (shownID >= 6) {
+		if (shownID >= slotsPerPage) {
 			shownID = 0;
 		} else {
 			globalItemSlots [shownID].SetActive (true);

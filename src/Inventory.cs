@@ -183,7 +183,7 @@ public class Inventory : MonoBehaviour {
 	}
 
 	public void updateEquipedList(){
-		itemEquipedList = new ItemData[6];
+		itemEquipedList = new ItemData[equipmentSlotCount];
 		for(int i = inventorySlotCount,j=0; i < savedItemList.Length; i++,j++){
 
 			// A count of 3 means the placeholder, the glow and an equipped item are all present.
@@ -392,7 +392,7 @@ public class Inventory : MonoBehaviour {
 		// This walks the six equipment slots from last to first. An empty slot's last child is the
 		// glow image, which has no ItemData, so the resulting null-reference exception is
 		// swallowed and the slot adds no stats.
-		for(int i = savedItemList.Length-1; i >= savedItemList.Length-6; i--){
+		for(int i = savedItemList.Length-1; i >= savedItemList.Length-equipmentSlotCount; i--){
 			ItemData itemData = null;
 			try{
 				itemData = inventorySlots[i].GetChild(inventorySlots[i].childCount-1).GetComponent<ItemData>();
@@ -1372,7 +1372,7 @@ public class Inventory : MonoBehaviour {
 
 		// For each equipment slot, idArray gets the item's sprite ID or -1. Offset 0 sets the
 		// current weapon type, and offset 1, the helmet, decides whether the hair is hidden.
-		for(int i = inventorySlotCount,j = 0; i < inventorySlotCount+6; i++,j++){
+		for(int i = inventorySlotCount,j = 0; i < inventorySlotCount+equipmentSlotCount; i++,j++){
 			if(savedItemList[i].ID != -1){
 				Item item = database.FetchItemByID(savedItemList[i].ID);
 				idArray[j] = item.spriteID;
