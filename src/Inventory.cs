@@ -1042,14 +1042,14 @@ public class Inventory : MonoBehaviour {
 		// The upper bound stops at 22, which keeps slot 23 (the gold display) from ever receiving
 		// an item.
 		for(int i = 0; i < inventorySlotCount - 1; i++){	//create slot with new item.
-			Transform inventorySlotX = inventorySlots[i];
+			Transform slotTransform = inventorySlots[i];
 			if(savedItemList[i].ID == -1){
 
 				GameObject item = Instantiate(inventoryItem);
 				Transform transform = item.GetComponent<Transform>();
-				transform.SetParent(inventorySlotX);
-				transform.localScale = inventorySlotX.localScale;
-				transform.position = inventorySlotX.position;
+				transform.SetParent(slotTransform);
+				transform.localScale = slotTransform.localScale;
+				transform.position = slotTransform.position;
 
 				item.GetComponent<Image>().sprite = itemToAdd.Sprite;		
 
@@ -1410,13 +1410,13 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
+			int childCount = slotTransform.childCount;
 			// A childCount of 1 is a bag slot holding an item, and 3 is an equipment slot holding
 			// one. For any other count there is no item to dim.
-			if(slotId == 1 || slotId == 3){
-				if(slotTransform.GetChild(slotId-1).GetComponent<ItemData>().getShopLocation() == type){
+			if(childCount == 1 || childCount == 3){
+				if(slotTransform.GetChild(childCount-1).GetComponent<ItemData>().getShopLocation() == type){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = false;
 					image.color = new Color(1,1,1,0.25f);
 				}
@@ -1471,11 +1471,11 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
-			if(slotId == 1 || slotId == 3){
-				if(!slotTransform.GetChild(slotId-1).GetComponent<ItemData>().getEnchantableWeapon()){
+			int childCount = slotTransform.childCount;
+			if(childCount == 1 || childCount == 3){
+				if(!slotTransform.GetChild(childCount-1).GetComponent<ItemData>().getEnchantableWeapon()){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = false;
 					image.color = new Color(1,1,1,0.25f);
 				}
@@ -1489,11 +1489,11 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
-			if(slotId == 1 || slotId == 3){
-				if(!slotTransform.GetChild(slotId-1).GetComponent<ItemData>().getEnchantableArmor()){
+			int childCount = slotTransform.childCount;
+			if(childCount == 1 || childCount == 3){
+				if(!slotTransform.GetChild(childCount-1).GetComponent<ItemData>().getEnchantableArmor()){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = false;
 					image.color = new Color(1,1,1,0.25f);
 				}
@@ -1518,10 +1518,10 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
-			if(slotId == 1 || slotId == 3){
+			int childCount = slotTransform.childCount;
+			if(childCount == 1 || childCount == 3){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = true;
 					image.color = new Color(1,1,1,1);
 				
