@@ -87,60 +87,60 @@ public class ItemData : MonoBehaviour {
 	private void getEnchantmentString () {
 		StringBuilder desc = new StringBuilder ();
 		descriptionEnchantment = string.Empty;
-		int z = 0;
+		int enchantmentCount = 0;
 		for (int i = 0; i < enchantment.Length; i++) {
 			// Copies the saved flags into the live array first, so the saved record has to be
 			// updated before this is called.
 			enchantment [i] = savedItem.enchantment [i];
 			if (i == 0) {
 				if (enchantment [i] == 1) {
-					if (z == 0) 
+					if (enchantmentCount == 0) 
 						desc.Append("\n");
-					if (z > 0)
+					if (enchantmentCount > 0)
 						desc.Append (" ");
 					if (item.type == "weapon") {
 						desc.Append("<color=orange>+" + gameStatus.translator.translate("Fire") +"</color>");
 					} else {
 						desc.Append("<color=orange>+" + gameStatus.translator.translate("Evade") +"</color>");
 					}
-					z++;
+					enchantmentCount++;
 				}
 
 			}
 			if (i == 1) {
 				if (enchantment [i] == 1) {
-					if (z == 0)
+					if (enchantmentCount == 0)
 						desc.Append("\n");
-					if (z > 0)
+					if (enchantmentCount > 0)
 						desc.Append (" ");
 					if (item.type == "weapon") {
 						desc.Append("<color=aqua>+" + gameStatus.translator.translate("Energy")+ "</color>");
 					} else {
 						desc.Append("<color=aqua>+" + gameStatus.translator.translate("Return Dmg") + "</color>");
 					}
-					z++;
+					enchantmentCount++;
 				}
 
 			}
 			if (i == 2) {
 				if (enchantment [i] == 1) {
-					if (z == 0)
+					if (enchantmentCount == 0)
 						desc.Append("\n");
-					if (z > 0)
+					if (enchantmentCount > 0)
 						desc.Append (" ");
 					if (item.type == "weapon") {
 						desc.Append("<color=lime>+" + gameStatus.translator.translate("Poison") + "</color>");
 					} else {
 						desc.Append("<color=lime>+" + gameStatus.translator.translate("Resist") + "</color>");
 					}
-					z++;
+					enchantmentCount++;
 				}
 
 			}
 		}
 		// Each enchantment adds 0.15 to the sell price's multiplier, on top of sellMultiplier (0.3
 		// for wearable types, set by checkForPenality), e.g. two enchantments then give 0.3 + 0.3.
-		enchantmentMultiplier = 0.15f * z;
+		enchantmentMultiplier = 0.15f * enchantmentCount;
 		descriptionEnchantment = desc.ToString ();
 	}
 
@@ -167,7 +167,7 @@ public class ItemData : MonoBehaviour {
 	/// </summary>
 	public void enchant () {
 		if (canEnchant ()) {
-			int g = 0;
+			int misses = 0;
 			while (true) {
 				int i = Random.Range (0, 3);
 				if (enchantment [i] == 0) {
@@ -175,8 +175,8 @@ public class ItemData : MonoBehaviour {
 					repair ();
 					break;
 				} else {
-					g++;
-					if (g > 100) {
+					misses++;
+					if (misses > 100) {
 						break;
 					}
 				}
@@ -306,15 +306,15 @@ public class ItemData : MonoBehaviour {
 		return isDiscovered;
 	}
 
-	public void setDiscovered (bool var) {
-		isDiscovered = var;
+	public void setDiscovered (bool discovered) {
+		isDiscovered = discovered;
 		if (!isDiscovered) {
 			return;
 		}
 		if (type == "potion" || type == "scroll") {
 			item.discover ();
 		}
-		savedItem.isDiscovered = var;
+		savedItem.isDiscovered = discovered;
 		updateText ();
 	}
 
@@ -322,11 +322,11 @@ public class ItemData : MonoBehaviour {
 	/// Weighted roll for bonus levels: 6 of 18 entries give 0, 5 give 1, 4 give 2, 3 give 3.
 	/// </summary>
 	private int getItemLevel () {
-		int[] iArray = { 0, 0, 0, 0, 0, 0, 
+		int[] bonusLevels = { 0, 0, 0, 0, 0, 0, 
 						 1, 1, 1, 1, 1, 
 						 2, 2, 2, 2, 
 						 3, 3, 3 };
-		return iArray[Random.Range(0, iArray.Length)];
+		return bonusLevels[Random.Range(0, bonusLevels.Length)];
 	}
 
 	/// <summary>
@@ -407,49 +407,49 @@ public class ItemData : MonoBehaviour {
 	/// requirements return early and leave sellMultiplier untouched.
 	/// </summary>
 	void checkForPenality () {
-		int level = 0;
+		int requiredStat = 0;
 		float divisor = 1f;
 		descriptionAdder = string.Empty;
 		penality = false;
-		string name = string.Empty;
+		string statName = string.Empty;
 		int characterStat = 0;
 		if (type == "weapon" ) {
 			// The enchantment bonus is kept apart, in enchantmentMultiplier.
 			sellMultiplier = 0.3f;
 			switch (item.subType) {
 			case "Dagger":
-				name = "agility";
+				statName = "agility";
 				divisor = 1;
 				break;
 			case "Sword":
-				name = "strength";
+				statName = "strength";
 				divisor = 1f;
 				break;
 			case "Axe":
-				name = "strength";
+				statName = "strength";
 				divisor = 1f;
 				break;
 			case "Mace":
-				name = "strength";
+				statName = "strength";
 				divisor = 1.0f;
 				break;
 			case "Staff":
-				name = "intellect";
+				statName = "intellect";
 				break;
 			}
 		} else if(type == "armor") {
 			sellMultiplier = 0.3f;
 			switch (item.subType) {
 			case "Light":
-				name = "agility";
+				statName = "agility";
 				divisor = 0.8f;
 				break;
 			case "Heavy":
-				name = "strength";
+				statName = "strength";
 				divisor = 1.0f;
 				break;
 			case "Magic":
-				name = "intellect";
+				statName = "intellect";
 				divisor = 1.0f;
 				break;
 			}
@@ -457,26 +457,26 @@ public class ItemData : MonoBehaviour {
 			sellMultiplier = 0.3f;
 			switch (item.subType) {
 			case "Light":
-				name = "agility";
+				statName = "agility";
 				divisor = 0.8f;
 				break;
 			case "Heavy":
-				name = "strength";
+				statName = "strength";
 				divisor = 1.0f;
 				break;
 			case "Magic":
-				name = "intellect";
+				statName = "intellect";
 				divisor = 1.0f;
 				break;
 			}
 		} else if (type == "shield") {
 			sellMultiplier = 0.3f;
-			name = "strength";
+			statName = "strength";
 			divisor = 1.1f;
 		} else { 
 			return;
 		}
-		switch (name) {
+		switch (statName) {
 		case "strength":
 			characterStat = gameStatus.getBaseStrength ();
 			break;
@@ -487,12 +487,12 @@ public class ItemData : MonoBehaviour {
 			characterStat = gameStatus.getBaseIntellect ();
 			break;
 		}
-		// Unknown subtypes leave name empty and characterStat 0, so any positive level sets a
-		// penalty.
-		level = (int)(item.itemLevel * divisor);
-		if (level > characterStat) {
+		// Unknown subtypes leave statName empty and characterStat 0, so any positive requiredStat
+		// sets a penalty.
+		requiredStat = (int)(item.itemLevel * divisor);
+		if (requiredStat > characterStat) {
 			penality = true;
-			descriptionAdder = string.Format(gameStatus.translator.translate("item_requires_this_much"), level, gameStatus.translator.translate(name), level - characterStat);
+			descriptionAdder = string.Format(gameStatus.translator.translate("item_requires_this_much"), requiredStat, gameStatus.translator.translate(statName), requiredStat - characterStat);
 		}
 	}
 
@@ -663,11 +663,11 @@ public class ItemData : MonoBehaviour {
 		if (!inv.pickUpItem (this)) {
 			return;
 		}
-		GameObject itemDescriptionSlots = Instantiate (this.gameObject);
-		Transform itemEquipSlots = itemDescriptionSlots.transform;
+		GameObject itemCopy = Instantiate (this.gameObject);
+		Transform itemCopyTransform = itemCopy.transform;
 		if (location == 1) {
 			// A copy shown from the shop hides its last child.
-			itemEquipSlots.GetChild (itemEquipSlots.childCount - 1).gameObject.SetActive (false);
+			itemCopyTransform.GetChild (itemCopyTransform.childCount - 1).gameObject.SetActive (false);
 		}
 		string usedButtonPanel = determineButtonPanel ();
 		Transform buttonPanelSlot = menuFinder.openItemDescription (usedButtonPanel);
@@ -686,10 +686,10 @@ public class ItemData : MonoBehaviour {
 			costText.text = string.Format("{0}", getSellPrice());
 		}
 		// The displayed copy has its Button removed so it cannot reopen a description.
-		Destroy (itemEquipSlots.GetComponent<Button> ());
-		itemEquipSlots.SetParent (itemDescSlot);
-		itemEquipSlots.localScale = itemDescSlot.localScale;
-		itemEquipSlots.position = itemDescSlot.position;
+		Destroy (itemCopyTransform.GetComponent<Button> ());
+		itemCopyTransform.SetParent (itemDescSlot);
+		itemCopyTransform.localScale = itemDescSlot.localScale;
+		itemCopyTransform.position = itemDescSlot.position;
 	}
 
 	public bool getEnchantableWeapon () {
