@@ -195,11 +195,11 @@ public class AbilityPanel : MonoBehaviour {
             actionSlotList[i].updateText();
         }
 
-        int value = gameStatus.getAbility();
+        int ability = gameStatus.getAbility();
         for (int i = 0; i < learnedActionSlotList.Length; i++) {
             learnedActionSlotList[i].updateText();
             learnedActionSlotList[i].setLock();
-            if (i > 3 && i < 4 + value) {
+            if (i > 3 && i < 4 + ability) {
                 learnedActionSlotList[i].setUnlock();
             }
         }
@@ -287,12 +287,12 @@ public class AbilityPanel : MonoBehaviour {
 
     public void addToLibrary() {
         Debug.Log("ADDING TO LIB" + actionSlot.savedAction);
-        int value = addActionToPanel(actionSlot.savedAction);
-        Debug.Log("Value:" + value);
+        int slotIndex = addActionToPanel(actionSlot.savedAction);
+        Debug.Log("Value:" + slotIndex);
 
         // The book effect plays only when a new slot was filled. A level-up or a full library
         // skips it and leaves the book screen open.
-        if (value < 0) {
+        if (slotIndex < 0) {
             // Something was wrong
             Debug.Log("Could not add to library");
             return;

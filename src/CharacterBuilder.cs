@@ -78,8 +78,8 @@ public class CharacterBuilder : MonoBehaviour
 			// Non-player sprites are mirrored on X so the opponent faces the player.
 			if(!isPlayer)
             {
-				Transform player2Scale = GetComponent<Transform>();
-				player2Scale.localScale = new Vector2(player2Scale.localScale.x * -1f, player2Scale.localScale.y);
+				Transform mirroredTransform = GetComponent<Transform>();
+				mirroredTransform.localScale = new Vector2(mirroredTransform.localScale.x * -1f, mirroredTransform.localScale.y);
 			}
 		}
 

@@ -69,15 +69,15 @@ public class GladiatorNamer : MonoBehaviour {
 		titleString = PlayerPrefs.GetString ("gtitle", string.Empty);
 		// A name already held this session is used before the stored one, so reopening the screen
 		// shows the last applied name.
-		string mystr = (myName != string.Empty)?myName:PlayerPrefs.GetString ("gname", initialName);
+		string currentName = (myName != string.Empty)?myName:PlayerPrefs.GetString ("gname", initialName);
 
 
 		for(int i=0;i<nameText.Length;i++){
 			// hasTitle must be at least as long as nameText. Only flagged texts get the title,
 			// added after a space.
-			nameText[i].text= mystr + (hasTitle[i]?" "+titleString:string.Empty);
+			nameText[i].text= currentName + (hasTitle[i]?" "+titleString:string.Empty);
 		}
-		myName = mystr;
+		myName = currentName;
 	}
 
 	public static void setTitle(string title){

@@ -24,11 +24,11 @@ public class GlobalItemData {
 		this.price = itemPrice;
 
 		// itemID must exist in the item data, because a miss returns -1.
-		int set=FetchItemByID (itemID);
-		name = itemData [set] [getString("name")].ToString ();
+		int itemIndex=FetchItemByID (itemID);
+		name = itemData [itemIndex] [getString("name")].ToString ();
 		// "spriteid" is optional and defaults to 0 when missing.
-		if (itemData [set].ContainsKey ("spriteid")) {
-			spriteID = (int)itemData [set] ["spriteid"];
+		if (itemData [itemIndex].ContainsKey ("spriteid")) {
+			spriteID = (int)itemData [itemIndex] ["spriteid"];
 		} else {
 			spriteID = 0;
 		}
@@ -43,8 +43,8 @@ public class GlobalItemData {
 	}
 
 	public void refresh(string itemDescriptionString){
-		int set=FetchItemByID (itemID);
-		name = itemData [set] [getString("name")].ToString ();
+		int itemIndex=FetchItemByID (itemID);
+		name = itemData [itemIndex] [getString("name")].ToString ();
 		string qtyString = itemQty > 1 ? " (x" + itemQty + ")" : "";
 		description=string.Format(itemDescriptionString,name,qtyString);
 	}
@@ -58,13 +58,13 @@ public class GlobalItemData {
 			return str;
 		}
 
-		string stri = str;
+		string key = str;
 		try{
-			stri=string.Format("{0}{1}{2}",str,"_",Translator.getLanguage());
+			key=string.Format("{0}{1}{2}",str,"_",Translator.getLanguage());
 		}catch(Exception){
-			stri=str;
+			key=str;
 		}
-		return stri;
+		return key;
 	}
 
 	/** Getters **/

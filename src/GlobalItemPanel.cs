@@ -103,10 +103,10 @@ public class GlobalItemPanel : MonoBehaviour {
 	public void OnDisable(){
 		shownID = 0;
 		for (int i=0; i < slotsPerPage; i+=1) {
-			CanvasGroup v = globalItemSlots [i].GetComponent<Transform> ().GetComponent<CanvasGroup> ();
-			v.alpha = 0;
-			v.interactable = false;
-			v.blocksRaycasts = false;
+			CanvasGroup canvasGroup = globalItemSlots [i].GetComponent<Transform> ().GetComponent<CanvasGroup> ();
+			canvasGroup.alpha = 0;
+			canvasGroup.interactable = false;
+			canvasGroup.blocksRaycasts = false;
 		}
 	}
 

@@ -48,7 +48,7 @@ public class ItemDatabase : MonoBehaviour{
         inventorySprite = Resources.LoadAll<Sprite>("Sprites/Unit/inventory");
         // Must run before constructItemDatabase, because each Item reads its discovered flag
         // through isItemDiscovered during construction.
-        loadItemsDiscoverd();
+        loadItemsDiscovered();
         // load overwrites isCreated from PlayerPrefs, so the check below reflects the saved game
         // rather than the static default.
         load();
@@ -95,7 +95,7 @@ public class ItemDatabase : MonoBehaviour{
         ItemDatabase.isCreated = PlayerPrefs.GetInt("potionListCreated", 0) == 0 ? false : true;
     }
 
-    void loadItemsDiscoverd()
+    void loadItemsDiscovered()
     {
         // One flag per JSON entry, keyed by array position; reordering the data file shifts which
         // items count as discovered.

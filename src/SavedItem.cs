@@ -59,12 +59,12 @@ public class SavedItem {
 	/// Packs occupied slots (ID not -1) at the front in their original order and fills empty ones
 	/// from the back, so empties end up reversed. Returns a new array of the same length.
 	/// </summary>
-	public static SavedItem[] sort (SavedItem[] someArray) {
-		int n = someArray.Length;
+	public static SavedItem[] sort (SavedItem[] items) {
+		int n = items.Length;
 		SavedItem[] flippedArray = new SavedItem[n];
 		int z = 0, a = 0;
 		int j = 1;
-		foreach (SavedItem savedItem in someArray) {
+		foreach (SavedItem savedItem in items) {
 			if(savedItem.ID == -1) {
 				flippedArray [n - j] = savedItem;
 				j++;

@@ -61,10 +61,10 @@ public class StatsUpdater : MonoBehaviour {
     void checkForPoints() {
         if (plusSigns == null)        
             return;        
-        int pointsToAlloctae = gameStatus.getPointsToAllocate();
+        int pointsToAllocate = gameStatus.getPointsToAllocate();
         // Plus signs are only hidden here, never shown again, so they stay hidden until something
         // else turns them back on.
-        if (pointsToAlloctae==0) {
+        if (pointsToAllocate==0) {
             for (int i=0;i<plusSigns.Length;i++) {
                 plusSigns[i].SetActive(false);
             }            
