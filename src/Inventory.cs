@@ -235,7 +235,7 @@ public class Inventory : MonoBehaviour {
 		
 	}
 
-	public ItemDatabase getDataItemDabase(){
+	public ItemDatabase getItemDatabase(){
 		return database;
 	}
 

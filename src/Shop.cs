@@ -114,7 +114,7 @@ public class Shop : MonoBehaviour {
 
     void Start () {
         
-        database = inventory.getDataItemDabase ();
+        database = inventory.getItemDatabase ();
         cameraPosition = inventory.gameStatus.cameraController.GetComponent<Transform>();
 
         if (!isLoot) {
