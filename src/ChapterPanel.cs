@@ -17,7 +17,7 @@ public class ChapterPanel : MonoBehaviour
     public void goLeft()
     {
         // Steps back one page; the lowest index is 0.
-        currentChapter -= 2;
+        currentChapter -= displayAmount;
         if(currentChapter < 0)
         {
             currentChapter = 0;
@@ -29,7 +29,7 @@ public class ChapterPanel : MonoBehaviour
     {
         // Steps forward one page. This is capped at totalChapters, not totalChapters - 1, so
         // refresh still rounds it down to a page start.
-        currentChapter += 2;
+        currentChapter += displayAmount;
         if(currentChapter > totalChapters)
         {
             currentChapter = totalChapters;
@@ -71,8 +71,8 @@ public class ChapterPanel : MonoBehaviour
     {
         // Rounds down to the first chapter index of the page. Example: chapter 5 gives indices 4
         // and 5.
-        int lowerLimitValue = (currentChapter/2) * 2;
-        int upperLimitValue = (currentChapter/2) * 2 + 2;
+        int lowerLimitValue = (currentChapter/displayAmount) * displayAmount;
+        int upperLimitValue = (currentChapter/displayAmount) * displayAmount + displayAmount;
         bool isFirstPage = false;
         bool isLastPage = false;
         // The flag names are reversed relative to the buttons they control. The first page shows
@@ -82,7 +82,7 @@ public class ChapterPanel : MonoBehaviour
         {
             isLastPage = true;
         }
-        else if(currentChapter >= (totalPages * 2)-2)
+        else if(currentChapter >= (totalPages * displayAmount)-displayAmount)
         {
             isFirstPage = true;
         }
