@@ -78,8 +78,8 @@ public class CharacterBuilder : MonoBehaviour
 			// Non-player sprites are mirrored on X so the opponent faces the player.
 			if(!isPlayer)
             {
-				Transform player2Scale = GetComponent<Transform>();
-				player2Scale.localScale = new Vector2(player2Scale.localScale.x * -1f, player2Scale.localScale.y);
+				Transform mirroredTransform = GetComponent<Transform>();
+				mirroredTransform.localScale = new Vector2(mirroredTransform.localScale.x * -1f, mirroredTransform.localScale.y);
 			}
 		}
 
@@ -417,10 +417,7 @@ public class CharacterBuilder : MonoBehaviour
 		{
 			for (int i = 0; i < bodyImage.Length; i++)
 			{
-				var obj = bodyImage[i].transform.gameObject;
-
-				Color c = bodyImage[i].color;
-				savedColors[i] = c;
+				savedColors[i] = bodyImage[i].color;
 
 				bodyImage[i].color = new Color(0, 0, 0);
 			}
@@ -440,7 +437,6 @@ public class CharacterBuilder : MonoBehaviour
 		{
 			for (int i = 0; i < bodyImage.Length; i++)
 			{
-				var obj = bodyImage[i].transform.gameObject;
 				bodyImage[i].color = savedColors[i];
 			}
 		}

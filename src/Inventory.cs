@@ -183,14 +183,13 @@ public class Inventory : MonoBehaviour {
 	}
 
 	public void updateEquipedList(){
-		itemEquipedList = new ItemData[6];
+		itemEquipedList = new ItemData[equipmentSlotCount];
 		for(int i = inventorySlotCount,j=0; i < savedItemList.Length; i++,j++){
 
 			// A count of 3 means the placeholder, the glow and an equipped item are all present.
 			// Any other count records the slot as empty.
 			if(inventorySlots[i].childCount == 3){
-				ItemData i2 = inventorySlots[i].GetChild(2).GetComponent<ItemData>();
-				itemEquipedList[j] = i2;
+				itemEquipedList[j] = inventorySlots[i].GetChild(2).GetComponent<ItemData>();
 			}else{
 				itemEquipedList[j] = null;
 			}
@@ -236,7 +235,7 @@ public class Inventory : MonoBehaviour {
 		
 	}
 
-	public ItemDatabase getDataItemDabase(){
+	public ItemDatabase getItemDatabase(){
 		return database;
 	}
 
@@ -247,14 +246,14 @@ public class Inventory : MonoBehaviour {
 			// Image removed, and is skipped by every highlight loop. Because addItemToInventory
 			// only scans up to index 22, an item is never placed here.
 			if(i != 23){
-				GameObject newSlot = Instantiate(this.inventorySlot) as GameObject;
+				GameObject newSlot = Instantiate(this.inventorySlot);
 				newSlot.transform.SetParent(inventorySlotPanel);
 				newSlot.transform.localScale = inventorySlotPanel.localScale;
 
 				newSlot.GetComponent<ItemSlot>().id = i;
 				inventorySlots[i] = newSlot.transform;
 			}else{
-				GameObject newSlot = Instantiate(this.inventorySlot) as GameObject;
+				GameObject newSlot = Instantiate(this.inventorySlot);
 				newSlot.transform.SetParent(inventorySlotPanel);
 				newSlot.transform.localScale = inventorySlotPanel.localScale;
 				newSlot.transform.position = inventorySlotPanel.position;
@@ -264,7 +263,7 @@ public class Inventory : MonoBehaviour {
 				Destroy(newSlot.GetComponent<Image>());
 				inventorySlots[i] = newSlot.transform;
 
-				GameObject newItem = Instantiate(goldItem) as GameObject;
+				GameObject newItem = Instantiate(goldItem);
 				newItem.transform.SetParent(newSlot.transform);
 				newItem.transform.localScale = newSlot.transform.localScale;
 				newItem.transform.position = newSlot.transform.position;
@@ -363,7 +362,7 @@ public class Inventory : MonoBehaviour {
 	}
 
 	private void createAnimationEffect(ItemData itemData){
-		GameObject animation = Instantiate(enchantAnimationPrefab) as GameObject;
+		GameObject animation = Instantiate(enchantAnimationPrefab);
 		Transform animationTransform = animation.GetComponent<Transform>();
 		animationTransform.SetParent(gameStatus.Canvas);
 		animationTransform.localScale = itemData.transform.localScale;
@@ -393,7 +392,7 @@ public class Inventory : MonoBehaviour {
 		// This walks the six equipment slots from last to first. An empty slot's last child is the
 		// glow image, which has no ItemData, so the resulting null-reference exception is
 		// swallowed and the slot adds no stats.
-		for(int i = savedItemList.Length-1; i >= savedItemList.Length-6; i--){
+		for(int i = savedItemList.Length-1; i >= savedItemList.Length-equipmentSlotCount; i--){
 			ItemData itemData = null;
 			try{
 				itemData = inventorySlots[i].GetChild(inventorySlots[i].childCount-1).GetComponent<ItemData>();
@@ -1043,14 +1042,14 @@ public class Inventory : MonoBehaviour {
 		// The upper bound stops at 22, which keeps slot 23 (the gold display) from ever receiving
 		// an item.
 		for(int i = 0; i < inventorySlotCount - 1; i++){	//create slot with new item.
-			Transform inventorySlotX = inventorySlots[i];
+			Transform slotTransform = inventorySlots[i];
 			if(savedItemList[i].ID == -1){
 
-				GameObject item = Instantiate(inventoryItem) as GameObject;
+				GameObject item = Instantiate(inventoryItem);
 				Transform transform = item.GetComponent<Transform>();
-				transform.SetParent(inventorySlotX);
-				transform.localScale = inventorySlotX.localScale;
-				transform.position = inventorySlotX.position;
+				transform.SetParent(slotTransform);
+				transform.localScale = slotTransform.localScale;
+				transform.position = slotTransform.position;
 
 				item.GetComponent<Image>().sprite = itemToAdd.Sprite;		
 
@@ -1110,7 +1109,6 @@ public class Inventory : MonoBehaviour {
 
 	public void saveInventory(){
 		for(int i = 0; i < savedItemList.Length; i++){
-			int itemID = savedItemList[i].ID;
 			PlayerPrefs.SetInt("itemID" + i, savedItemList[i].ID);
 			PlayerPrefs.SetInt("itemQty" + i, savedItemList[i].qty);
 			PlayerPrefs.SetInt("itemLevel" + i, savedItemList[i].level);
@@ -1225,7 +1223,7 @@ public class Inventory : MonoBehaviour {
 				// game object, even though its SavedItem is still in the list.
 				if(item == null){continue;}
 
-				GameObject newInventoryItem = Instantiate(inventoryItem) as GameObject;
+				GameObject newInventoryItem = Instantiate(inventoryItem);
 
 				
 				Transform newItemTransform = newInventoryItem.transform;
@@ -1260,7 +1258,7 @@ public class Inventory : MonoBehaviour {
 		// The sale animation only plays when an item is held and a prefab is assigned, which means
 		// the call came from a sale or purchase.
 		if(itemHeld != null && sellAnimationPrefab){	//means it's from the Shop Screen
-			GameObject animation = Instantiate(sellAnimationPrefab) as GameObject;
+			GameObject animation = Instantiate(sellAnimationPrefab);
 			Transform animationTransform = animation.GetComponent<Transform>();
 			animationTransform.SetParent(gameStatus.Canvas);
 			animationTransform.localScale = itemHeld.localScale;
@@ -1374,7 +1372,7 @@ public class Inventory : MonoBehaviour {
 
 		// For each equipment slot, idArray gets the item's sprite ID or -1. Offset 0 sets the
 		// current weapon type, and offset 1, the helmet, decides whether the hair is hidden.
-		for(int i = inventorySlotCount,j = 0; i < inventorySlotCount+6; i++,j++){
+		for(int i = inventorySlotCount,j = 0; i < inventorySlotCount+equipmentSlotCount; i++,j++){
 			if(savedItemList[i].ID != -1){
 				Item item = database.FetchItemByID(savedItemList[i].ID);
 				idArray[j] = item.spriteID;
@@ -1412,13 +1410,13 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
+			int childCount = slotTransform.childCount;
 			// A childCount of 1 is a bag slot holding an item, and 3 is an equipment slot holding
 			// one. For any other count there is no item to dim.
-			if(slotId == 1 || slotId == 3){
-				if(slotTransform.GetChild(slotId-1).GetComponent<ItemData>().getShopLocation() == type){
+			if(childCount == 1 || childCount == 3){
+				if(slotTransform.GetChild(childCount-1).GetComponent<ItemData>().getShopLocation() == type){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = false;
 					image.color = new Color(1,1,1,0.25f);
 				}
@@ -1473,11 +1471,11 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
-			if(slotId == 1 || slotId == 3){
-				if(!slotTransform.GetChild(slotId-1).GetComponent<ItemData>().getEnchantableWeapon()){
+			int childCount = slotTransform.childCount;
+			if(childCount == 1 || childCount == 3){
+				if(!slotTransform.GetChild(childCount-1).GetComponent<ItemData>().getEnchantableWeapon()){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = false;
 					image.color = new Color(1,1,1,0.25f);
 				}
@@ -1491,11 +1489,11 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
-			if(slotId == 1 || slotId == 3){
-				if(!slotTransform.GetChild(slotId-1).GetComponent<ItemData>().getEnchantableArmor()){
+			int childCount = slotTransform.childCount;
+			if(childCount == 1 || childCount == 3){
+				if(!slotTransform.GetChild(childCount-1).GetComponent<ItemData>().getEnchantableArmor()){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = false;
 					image.color = new Color(1,1,1,0.25f);
 				}
@@ -1520,10 +1518,10 @@ public class Inventory : MonoBehaviour {
 				continue;
 			}
 			Transform slotTransform = inventorySlots[i];
-			int slotId = slotTransform.childCount;
-			if(slotId == 1 || slotId == 3){
+			int childCount = slotTransform.childCount;
+			if(childCount == 1 || childCount == 3){
 					//SELECT IMAGE AND ERASE COLOR
-					Image image = slotTransform.GetChild(slotId-1).GetComponent<Image>();
+					Image image = slotTransform.GetChild(childCount-1).GetComponent<Image>();
 					image.raycastTarget = true;
 					image.color = new Color(1,1,1,1);
 				
