@@ -62,7 +62,7 @@ public class SavedItem {
 	public static SavedItem[] sort (SavedItem[] items) {
 		int n = items.Length;
 		SavedItem[] flippedArray = new SavedItem[n];
-		int z = 0, a = 0;
+		int a = 0;
 		int j = 1;
 		foreach (SavedItem savedItem in items) {
 			if(savedItem.ID == -1) {
@@ -72,7 +72,6 @@ public class SavedItem {
 				flippedArray [a] = savedItem;
 				a++;
 			}
-			z++;
 		}
 		return flippedArray;
 	}
