@@ -123,7 +123,7 @@ public class Inventory : MonoBehaviour {
 	/// equipment slots. An equipment slot's offset from 24 indexes equipedImage, glowImage and
 	/// itemEquipedList.
 	/// </summary>
-	private const int inventorySlotCount = 30 - 6;
+	private const int inventorySlotCount = 30 - equipmentSlotCount;
 	private const int equipmentSlotCount = 6;
 	private SavedItem[] savedItemList = new SavedItem[inventorySlotCount+equipmentSlotCount];
 	private Transform[] inventorySlots = new Transform[inventorySlotCount+equipmentSlotCount];
